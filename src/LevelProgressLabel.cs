@@ -1,0 +1,20 @@
+using UnityEngine;
+
+[RequireComponent(typeof(UILabel))]
+public class LevelProgressLabel : MonoBehaviour
+{
+	public string format = "{0}/{1}";
+
+	private UILabel m_LabelComponent;
+	
+	void OnEnable()
+	{
+		if(m_LabelComponent == null)
+		{
+			m_LabelComponent = GetComponent<UILabel>();
+		}
+		
+		// The level cap of 30 is fixed here and is not read from player data.
+		m_LabelComponent.text = string.Format(format, (GameRoot.Game.selectedPlayer.level), 30);
+	}
+}
