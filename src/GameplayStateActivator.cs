@@ -72,10 +72,7 @@ public class GameplayStateActivator : MonoBehaviour {
 		scoringObject.ActivateScoringObject(other.gameObject, other.transform.position);
 	}
 	
-	/// <summary>
-	/// Unity calls OnTriggerExit, not OnTriggerLeave, so nothing in the shown code calls this.
-	/// </summary>
-	void OnTriggerLeave(Collider other) {
+	void OnTriggerExit(Collider other) {
 		
 		activateLater = false;
 		

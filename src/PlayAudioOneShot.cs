@@ -17,7 +17,7 @@ public class PlayAudioOneShot : MonoBehaviour {
 		}
 	}
 	
-	void OnAwake(){
+	void Awake(){
 		if (playOnAwake){
 			PlayOneShot();
 		}

@@ -36,7 +36,7 @@ public class ScoringObjectDetector: MonoBehaviour {
 		}
 	}
 
-	void OnTriggerLeave (Collider other) {
+	void OnTriggerExit (Collider other) {
 		if (!scoring.useTagFilter || scoring.useTagFilter && scoring.ProcessTagFilter(other.tag)) {
 			currentCount--;
 		}

@@ -45,6 +45,7 @@ public class StoreItemTrial : StoreItem {
 
     public void Update () {
         if (activatedTrial && !trialComplete) {
+            if (trialTimeLeft <= 0f) CompleteTrial();
         }
     }
 

@@ -37,7 +37,7 @@ public class StoreManager : MonoBehaviour {
 				item.Reset();
 			}else if(PlayerPrefs.GetInt("StoreHelper_"+item.itemId) == 1 || buyAllIAP)
 			{
-				if(item.itemType == StoreItemType.NonConsumable){
+				if(item.itemType == StoreItem.ItemType.OneTime){
 					ProcessPurchase(item.itemId);
 				}
 			}
@@ -48,6 +48,8 @@ public class StoreManager : MonoBehaviour {
 		if(debugIAP)
 		{
 			iapHandler = new IAP.IAPHandlerDebug();
+		}else if(Application.platform == RuntimePlatform.IPhonePlayer){
+			iapHandler = new IAP.IAPHandlerIOS();
 		}else{
 			iapHandler = new IAP.IAPHandlerAndroid();
 		}

@@ -61,6 +61,7 @@ public class UnlockByStore : MonoBehaviour {
     
     void OnClick() {
         if (_locked && !unlockingStoreItem.isVirtual) {
+            GameRoot.UI.PurchaseWithPopup(unlockingStoreItem);
         }
     }
 

@@ -34,10 +34,9 @@ public class WaterVolume : MonoBehaviour {
 		{
 			floater.StartFloating();
 			
-			// sleepTimer is never advanced after Awake, so once the first second has passed every
-			// entry spawns a splash.
 			if(splashEffect != null && Time.time - sleepTimer > effectSleepTime)
 			{
+				sleepTimer = Time.time;
 				PathologicalGames.SpawnPool pool = GameRoot.Game.defaultSpawnPool;
 				
 				Transform spawned = pool.Spawn(splashEffect.transform);

@@ -92,9 +92,7 @@ public class XPBall : MonoBehaviour {
 				Vector3 playerCenter = GameRoot.Player.collider.bounds.center;
 				
 				float distSq = (this.transform.position - playerCenter).sqrMagnitude;
-				// This compares squared distance with an unsquared value, so 60 attracts balls
-				// within about 7.7 units.
-				if(distSq <= maxPlayerDistance)
+				if(distSq <= maxPlayerDistance * maxPlayerDistance)
 				{
 					rigidbody.AddForce( (playerCenter - this.transform.position).normalized * attractForce, ForceMode.Acceleration);
 					rigidbody.drag = 0.5f;

@@ -65,7 +65,7 @@ namespace brisaVik.Weapons
         void OnDrawGizmos()
         {
             Gizmos.color = new Color(1.0f, 0, 1.0f, 0.3f);
-            Gizmos.DrawSphere((rangeCheck == RangeCheckType.Owner ? transform : weaponOwner.transform).position, range);
+            Gizmos.DrawSphere((rangeCheck == RangeCheckTransform.Self ? transform : weaponOwner.transform).position, range);
             Gizmos.color = Color.magenta;
             Gizmos.DrawLine(transform.position, transform.position + Quaternion.AngleAxis((1 - minHeading) * 90, Vector3.up) * transform.forward * range);
             Gizmos.DrawLine(transform.position, transform.position + Quaternion.AngleAxis((1 - minHeading) * -90, Vector3.up) * transform.forward * range);
