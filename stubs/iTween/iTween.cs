@@ -1,0 +1,155 @@
+// Stand-in for the iTween library: ValueTo, MoveTo (to a position or along a path), RotateTo and Stop, run by an iTween component on the target in Update.
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+public class iTween : MonoBehaviour
+{
+	public enum EaseType
+	{
+		easeInQuad, easeOutQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic,
+		easeInQuart, easeOutQuart, easeInOutQuart, easeInQuint, easeOutQuint, easeInOutQuint,
+		easeInSine, easeOutSine, easeInOutSine, easeInExpo, easeOutExpo, easeInOutExpo,
+		easeInCirc, easeOutCirc, easeInOutCirc, linear
+	}
+
+	enum Kind { Value, Move, Rotate }
+
+	Kind kind;
+	Hashtable args;
+	float time = 1f, elapsed, from, to;
+	EaseType ease = EaseType.easeOutExpo;
+	bool loop, orient;
+	Vector3[] points;
+	float[] lengths;
+	Quaternion startRot, endRot;
+
+	/// <summary>Name/value pairs; names are matched case-insensitively.</summary>
+	public static Hashtable Hash(params object[] args)
+	{
+		Hashtable h = new Hashtable();
+		for (int i = 0; i + 1 < args.Length; i += 2) h[((string)args[i]).ToLowerInvariant()] = args[i + 1];
+		return h;
+	}
+
+	public static void ValueTo(GameObject target, Hashtable args) { Launch(target, Kind.Value, args); }
+
+	public static void MoveTo(GameObject target, Vector3 position, float time) { MoveTo(target, Hash("position", position, "time", time)); }
+
+	public static void MoveTo(GameObject target, Hashtable args) { Launch(target, Kind.Move, args); }
+
+	public static void RotateTo(GameObject target, Vector3 rotation, float time) { Launch(target, Kind.Rotate, Hash("rotation", rotation, "time", time)); }
+
+	/// <summary>Stops every tween running on the object.</summary>
+	public static void Stop(GameObject target)
+	{
+		foreach (iTween t in target.GetComponents<iTween>()) t.End();
+	}
+
+	void End()
+	{
+		enabled = false;
+		Destroy(this);
+	}
+
+	// A new move or rotation replaces the one running on the object.
+	static void Launch(GameObject target, Kind kind, Hashtable args)
+	{
+		foreach (iTween old in target.GetComponents<iTween>())
+			if (old.enabled && old.kind == kind && kind != Kind.Value) old.End();
+		iTween t = target.AddComponent<iTween>();
+		t.kind = kind;
+		t.args = args;
+		t.Init();
+	}
+
+	void Init()
+	{
+		if (args.Contains("time")) time = System.Convert.ToSingle(args["time"]);
+		if (args.Contains("easetype")) ease = args["easetype"] is string ? (EaseType)System.Enum.Parse(typeof(EaseType), (string)args["easetype"], true) : (EaseType)args["easetype"];
+		loop = args.Contains("looptype") && args["looptype"].ToString().ToLowerInvariant() == "loop";
+		orient = args.Contains("orienttopath") && (bool)args["orienttopath"];
+		if (kind == Kind.Value)
+		{
+			from = System.Convert.ToSingle(args["from"]);
+			to = System.Convert.ToSingle(args["to"]);
+		}
+		else if (kind == Kind.Rotate)
+		{
+			startRot = transform.rotation;
+			endRot = Quaternion.Euler((Vector3)args["rotation"]);
+		}
+		else
+		{
+			// A path starts from where the object is now, as iTween's "movetopath" does by default.
+			List<Vector3> p = new List<Vector3> { transform.position };
+			if (args["path"] is Transform[]) foreach (Transform n in (Transform[])args["path"]) p.Add(n.position);
+			else if (args["path"] is Vector3[]) p.AddRange((Vector3[])args["path"]);
+			else p.Add((Vector3)args["position"]);
+			points = p.ToArray();
+			lengths = new float[points.Length];
+			for (int i = 1; i < points.Length; i++) lengths[i] = lengths[i - 1] + Vector3.Distance(points[i - 1], points[i]);
+		}
+		if (args.Contains("speed") && kind == Kind.Move) time = lengths[lengths.Length - 1] / System.Convert.ToSingle(args["speed"]);
+	}
+
+	void Update()
+	{
+		elapsed += Time.deltaTime;
+		float pct = time > 0f ? Mathf.Clamp01(elapsed / time) : 1f;
+		Apply(Ease(ease, pct));
+		if (pct < 1f) return;
+		if (loop) { elapsed = 0f; return; }
+		End();
+		if (args.Contains("oncomplete")) Call("oncomplete", args.Contains("oncompleteparams") ? args["oncompleteparams"] : null);
+	}
+
+	void Apply(float e)
+	{
+		if (kind == Kind.Value) { Call("onupdate", from + (to - from) * e); return; }
+		if (kind == Kind.Rotate) { transform.rotation = Quaternion.Slerp(startRot, endRot, e); return; }
+		float d = e * lengths[lengths.Length - 1];
+		int i = 1;
+		while (i < points.Length - 1 && lengths[i] < d) i++;
+		float seg = lengths[i] - lengths[i - 1];
+		Vector3 pos = seg > 0f ? points[i - 1] + (points[i] - points[i - 1]) * ((d - lengths[i - 1]) / seg) : points[i];
+		Vector3 step = pos - transform.position;
+		if (orient && step.sqrMagnitude > 0f) transform.rotation = Quaternion.LookRotation(step);
+		transform.position = pos;
+	}
+
+	// iTween sends its callbacks by name (SendMessage) to the "<name>target" object, else to the tweened one.
+	void Call(string key, object value)
+	{
+		GameObject target = args.Contains(key + "target") ? (GameObject)args[key + "target"] : gameObject;
+		foreach (MonoBehaviour b in target.GetComponents<MonoBehaviour>())
+			foreach (MethodInfo m in b.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+				if (m.Name == (string)args[key] && m.GetParameters().Length == (value == null ? 0 : 1))
+				{
+					m.Invoke(b, value == null ? null : new object[] { value });
+					break;
+				}
+	}
+
+	// In, out and in-out forms of the power, sine, expo and circ curves; linear otherwise.
+	static float Ease(EaseType type, float t)
+	{
+		int k = (int)type;
+		if (k >= (int)EaseType.linear) return t;
+		int g = k / 3, form = k % 3;
+		System.Func<float, float> f = x => g < 4 ? Mathf.Pow(x, g + 2) : g == 4 ? 1f - Mathf.Cos(x * Mathf.PI / 2f)
+			: g == 5 ? (x <= 0f ? 0f : Mathf.Pow(2f, 10f * (x - 1f))) : 1f - Mathf.Sqrt(1f - x * x);
+		if (form == 0) return t >= 1f ? 1f : f(t);
+		if (form == 1) return t >= 1f ? 1f : 1f - f(1f - t);
+		return t < 0.5f ? f(2f * t) / 2f : t >= 1f ? 1f : 1f - f(2f - 2f * t) / 2f;
+	}
+}
+
+public class iTweenPath : MonoBehaviour
+{
+	public string pathName = "";
+	public List<Vector3> nodes = new List<Vector3>();
+
+	public int nodeCount { get { return nodes.Count; } }
+}
