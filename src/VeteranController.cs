@@ -1,0 +1,137 @@
+using UnityEngine;
+using System;
+using brisaVik.Weapons;
+
+/// <summary>
+/// The player's controller (on the player prefab and on the menu's model). Each physics step it
+/// reads VirtualInput: Horizontal turns and Vertical walks at the speeds of the player's stats,
+/// Jump jumps from the ground, Fire acts on the ScoringObjectActivator's target when there is one
+/// or else attacks with the current weapon, FireAlt attacks with the secondary weapon. While the
+/// controls are locked it stands still.
+/// </summary>
+public class VeteranController : MonoBehaviour {
+
+	[Serializable]
+	public class WeaponBinding {
+		public GameManager.WeaponType weaponType;
+		public AbstractWeapon weapon;
+	}
+
+	/// <summary>
+	/// The weapons the model carries, on its children; each one's object is shown only while it is
+	/// equipped or current.
+	/// </summary>
+	public WeaponBinding[] weapons = new WeaponBinding[0];
+
+	public GameManager.WeaponType primaryWeapon;
+	public GameManager.WeaponType secondaryWeapon;
+
+	public float jumpSpeed = 6;
+
+	EntityStats.Stats stats = new EntityStats.Stats();
+	Player player;
+	ScoringObjectActivator activator;
+	int current = -1;
+	bool[] equipped;
+	bool fireHeld;
+	bool jumpHeld;
+
+	AbstractWeapon currentWeapon {
+		get { return current >= 0 ? weapons[current].weapon : null; }
+	}
+
+	public int ammo {
+		get { return currentWeapon != null ? currentWeapon.ammo : 0; }
+	}
+
+	public int maxAmmo {
+		get { return currentWeapon != null ? currentWeapon.maxAmmo : 0; }
+	}
+
+	void Awake () {
+		equipped = new bool[weapons.Length];
+		foreach (WeaponBinding b in weapons) {
+			b.weapon.weaponOwner = gameObject;
+			b.weapon.gameObject.SetActive(false);
+		}
+		activator = GetComponent<ScoringObjectActivator>();
+	}
+
+	void OnEnable () {
+		player = GetComponent<Player>();
+		if (player != null) player.onPlayerStatsChanged += HandleonPlayerStatsChanged;
+		if (GameRoot.instance != null) GameRoot.Game.onWeaponChanged += HandleonWeaponChanged;
+	}
+
+	void OnDisable () {
+		if (player != null) player.onPlayerStatsChanged -= HandleonPlayerStatsChanged;
+		if (GameRoot.instance != null) GameRoot.Game.onWeaponChanged -= HandleonWeaponChanged;
+	}
+
+	void HandleonPlayerStatsChanged (PlayerData data) {
+		stats = data.currentStats;
+	}
+
+	void HandleonWeaponChanged () {
+		SwitchWeapon(GameRoot.Game.selectedWeaponType);
+	}
+
+	int IndexOf (GameManager.WeaponType weaponType) {
+		return Array.FindIndex(weapons, b => b.weaponType == weaponType);
+	}
+
+	/// <summary>
+	/// An equipped weapon is carried for the mission with full ammo; unequipped it is put away.
+	/// </summary>
+	public void EquipWeapon (GameManager.WeaponType weaponType, bool equip) {
+		int i = IndexOf(weaponType);
+		if (i < 0) return;
+		equipped[i] = equip;
+		weapons[i].weapon.gameObject.SetActive(equip || i == current);
+		if (equip) weapons[i].weapon.Reload();
+	}
+
+	/// <summary>
+	/// Makes the weapon of that type current (None: no weapon); the previous one is put away
+	/// unless equipped.
+	/// </summary>
+	public void SwitchWeapon (GameManager.WeaponType weaponType) {
+		Debug.Log("VeteranController > switch weapon to " + weaponType);
+		if (current >= 0 && !equipped[current]) weapons[current].weapon.gameObject.SetActive(false);
+		current = IndexOf(weaponType);
+		if (current >= 0) weapons[current].weapon.gameObject.SetActive(true);
+	}
+
+	public void Reload () {
+		if (currentWeapon != null) currentWeapon.Reload();
+	}
+
+	void FixedUpdate () {
+		bool locked = GameRoot.instance != null && GameRoot.Game.controlsLocked;
+		float turn = locked ? 0 : VirtualInput.GetAxis(VirtualInput.Axis.Horizontal);
+		float walk = locked ? 0 : VirtualInput.GetAxis(VirtualInput.Axis.Vertical);
+		bool jump = !locked && VirtualInput.GetButton(VirtualInput.Button.Jump);
+		bool fire = !locked && VirtualInput.GetButton(VirtualInput.Button.Fire);
+		bool fireAlt = !locked && VirtualInput.GetButton(VirtualInput.Button.FireAlt);
+
+		if (rigidbody != null && !rigidbody.isKinematic) {
+			transform.Rotate(0, turn * stats.turnSpeed * Time.fixedDeltaTime, 0);
+			Vector3 velocity = transform.forward * walk * stats.moveSpeed;
+			// Grounded when not rising or falling; one jump per press.
+			velocity.y = jump && !jumpHeld && Mathf.Abs(rigidbody.velocity.y) < 0.01f ? jumpSpeed : rigidbody.velocity.y;
+			rigidbody.velocity = velocity;
+		}
+		jumpHeld = jump;
+
+		// Acting on a target takes one press; a held Fire keeps attacking.
+		if (fire && activator != null && activator.canActivate) {
+			if (!fireHeld) activator.Activate();
+		} else if (fire && currentWeapon != null) {
+			currentWeapon.Attack();
+		}
+		fireHeld = fire;
+
+		int alt = IndexOf(secondaryWeapon);
+		if (fireAlt && alt >= 0 && weapons[alt].weapon.gameObject.activeSelf) weapons[alt].weapon.Attack();
+	}
+}
