@@ -37,13 +37,6 @@ namespace UnityEngine {
             return new Quaternion(axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos(h));
         }
 
-        public void ToAngleAxis(out float angle, out Vector3 axis) {
-            Quaternion q = Normalize(this);
-            angle = 2f * (float)Math.Acos(Mathf.Clamp(q.w, -1f, 1f)) * Mathf.Rad2Deg;
-            float s = (float)Math.Sqrt(Math.Max(0f, 1f - q.w * q.w));
-            axis = s < 1e-5f ? Vector3.right : new Vector3(q.x / s, q.y / s, q.z / s);
-        }
-
         public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
         public static Quaternion LookRotation(Vector3 forward, Vector3 upwards) {
             Vector3 f = forward.normalized;
@@ -137,88 +130,59 @@ namespace UnityEngine {
     public struct Matrix4x4 {
         public float m00, m10, m20, m30, m01, m11, m21, m31, m02, m12, m22, m32, m03, m13, m23, m33;
 
-        public float this[int row, int column] { get { return this[row + column * 4]; } set { this[row + column * 4] = value; } }
-        public float this[int i] {
-            get {
-                switch (i) {
-                    case 0: return m00; case 1: return m10; case 2: return m20; case 3: return m30;
-                    case 4: return m01; case 5: return m11; case 6: return m21; case 7: return m31;
-                    case 8: return m02; case 9: return m12; case 10: return m22; case 11: return m32;
-                    case 12: return m03; case 13: return m13; case 14: return m23; case 15: return m33;
-                    default: throw new IndexOutOfRangeException("Invalid matrix index!");
-                }
-            }
-            set {
-                switch (i) {
-                    case 0: m00 = value; break; case 1: m10 = value; break; case 2: m20 = value; break; case 3: m30 = value; break;
-                    case 4: m01 = value; break; case 5: m11 = value; break; case 6: m21 = value; break; case 7: m31 = value; break;
-                    case 8: m02 = value; break; case 9: m12 = value; break; case 10: m22 = value; break; case 11: m32 = value; break;
-                    case 12: m03 = value; break; case 13: m13 = value; break; case 14: m23 = value; break; case 15: m33 = value; break;
-                    default: throw new IndexOutOfRangeException("Invalid matrix index!");
-                }
-            }
+        // Column-major copies, as Unity indexes a matrix.
+        float[] A() { return new[] { m00, m10, m20, m30, m01, m11, m21, m31, m02, m12, m22, m32, m03, m13, m23, m33 }; }
+        static Matrix4x4 M(float[] a) {
+            return new Matrix4x4 { m00 = a[0], m10 = a[1], m20 = a[2], m30 = a[3], m01 = a[4], m11 = a[5], m21 = a[6], m31 = a[7],
+                m02 = a[8], m12 = a[9], m22 = a[10], m32 = a[11], m03 = a[12], m13 = a[13], m23 = a[14], m33 = a[15] };
         }
-
         public static Matrix4x4 zero { get { return new Matrix4x4(); } }
-        public static Matrix4x4 identity { get { Matrix4x4 m = new Matrix4x4(); m.m00 = m.m11 = m.m22 = m.m33 = 1f; return m; } }
-
-        public Vector4 GetColumn(int c) { return new Vector4(this[0, c], this[1, c], this[2, c], this[3, c]); }
-        public void SetColumn(int c, Vector4 v) { this[0, c] = v.x; this[1, c] = v.y; this[2, c] = v.z; this[3, c] = v.w; }
+        public static Matrix4x4 identity { get { return new Matrix4x4 { m00 = 1f, m11 = 1f, m22 = 1f, m33 = 1f }; } }
 
         public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s) {
-            Matrix4x4 m = identity;
-            Vector3 cx = q * new Vector3(s.x, 0, 0), cy = q * new Vector3(0, s.y, 0), cz = q * new Vector3(0, 0, s.z);
-            m.SetColumn(0, new Vector4(cx.x, cx.y, cx.z, 0));
-            m.SetColumn(1, new Vector4(cy.x, cy.y, cy.z, 0));
-            m.SetColumn(2, new Vector4(cz.x, cz.y, cz.z, 0));
-            m.SetColumn(3, new Vector4(pos.x, pos.y, pos.z, 1));
-            return m;
+            Vector3 x = q * new Vector3(s.x, 0, 0), y = q * new Vector3(0, s.y, 0), z = q * new Vector3(0, 0, s.z);
+            return M(new[] { x.x, x.y, x.z, 0f, y.x, y.y, y.z, 0f, z.x, z.y, z.z, 0f, pos.x, pos.y, pos.z, 1f });
         }
 
-        public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b) {
-            Matrix4x4 m = new Matrix4x4();
+        public static Matrix4x4 operator *(Matrix4x4 ma, Matrix4x4 mb) {
+            float[] a = ma.A(), b = mb.A(), m = new float[16];
             for (int r = 0; r < 4; r++)
                 for (int c = 0; c < 4; c++)
-                    m[r, c] = a[r, 0] * b[0, c] + a[r, 1] * b[1, c] + a[r, 2] * b[2, c] + a[r, 3] * b[3, c];
-            return m;
-        }
-        public static Vector4 operator *(Matrix4x4 m, Vector4 v) {
-            return new Vector4(
-                m.m00 * v.x + m.m01 * v.y + m.m02 * v.z + m.m03 * v.w,
-                m.m10 * v.x + m.m11 * v.y + m.m12 * v.z + m.m13 * v.w,
-                m.m20 * v.x + m.m21 * v.y + m.m22 * v.z + m.m23 * v.w,
-                m.m30 * v.x + m.m31 * v.y + m.m32 * v.z + m.m33 * v.w);
+                    m[r + c * 4] = a[r] * b[c * 4] + a[r + 4] * b[c * 4 + 1] + a[r + 8] * b[c * 4 + 2] + a[r + 12] * b[c * 4 + 3];
+            return M(m);
         }
 
         public Vector3 MultiplyPoint(Vector3 v) {
-            Vector4 r = this * new Vector4(v.x, v.y, v.z, 1f);
-            return r.w != 0f ? new Vector3(r.x / r.w, r.y / r.w, r.z / r.w) : (Vector3)r;
+            Vector3 p = MultiplyPoint3x4(v);
+            float w = m30 * v.x + m31 * v.y + m32 * v.z + m33;
+            return w != 0f ? p / w : p;
         }
-        public Vector3 MultiplyPoint3x4(Vector3 v) { return this * new Vector4(v.x, v.y, v.z, 1f); }
-        public Vector3 MultiplyVector(Vector3 v) { return this * new Vector4(v.x, v.y, v.z, 0f); }
+        public Vector3 MultiplyPoint3x4(Vector3 v) { return MultiplyVector(v) + new Vector3(m03, m13, m23); }
+        public Vector3 MultiplyVector(Vector3 v) {
+            return new Vector3(m00 * v.x + m01 * v.y + m02 * v.z, m10 * v.x + m11 * v.y + m12 * v.z, m20 * v.x + m21 * v.y + m22 * v.z);
+        }
 
         public Matrix4x4 inverse {
             get {
-                // Gauss-Jordan elimination with partial pivoting.
-                Matrix4x4 a = this, inv = identity;
+                // Gauss-Jordan elimination with partial pivoting; element (r, c) is at r + c * 4.
+                float[] a = A(), inv = identity.A();
                 for (int c = 0; c < 4; c++) {
                     int p = c;
-                    for (int r = c + 1; r < 4; r++) if (Math.Abs(a[r, c]) > Math.Abs(a[p, c])) p = r;
-                    if (Math.Abs(a[p, c]) < 1e-12f) return zero;
-                    for (int k = 0; k < 4; k++) {
-                        float t = a[c, k]; a[c, k] = a[p, k]; a[p, k] = t;
-                        t = inv[c, k]; inv[c, k] = inv[p, k]; inv[p, k] = t;
+                    for (int r = c + 1; r < 4; r++) if (Math.Abs(a[r + c * 4]) > Math.Abs(a[p + c * 4])) p = r;
+                    if (Math.Abs(a[p + c * 4]) < 1e-12f) return zero;
+                    for (int k = 0; k < 16; k += 4) {
+                        float t = a[c + k]; a[c + k] = a[p + k]; a[p + k] = t;
+                        t = inv[c + k]; inv[c + k] = inv[p + k]; inv[p + k] = t;
                     }
-                    float d = a[c, c];
-                    for (int k = 0; k < 4; k++) { a[c, k] /= d; inv[c, k] /= d; }
+                    float d = a[c + c * 4];
+                    for (int k = 0; k < 16; k += 4) { a[c + k] /= d; inv[c + k] /= d; }
                     for (int r = 0; r < 4; r++) {
-                        if (r == c) continue;
-                        float f = a[r, c];
-                        if (f == 0f) continue;
-                        for (int k = 0; k < 4; k++) { a[r, k] -= f * a[c, k]; inv[r, k] -= f * inv[c, k]; }
+                        float f = a[r + c * 4];
+                        if (r == c || f == 0f) continue;
+                        for (int k = 0; k < 16; k += 4) { a[r + k] -= f * a[c + k]; inv[r + k] -= f * inv[c + k]; }
                     }
                 }
-                return inv;
+                return M(inv);
             }
         }
     }
