@@ -95,12 +95,13 @@ public class ScoringObject : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// XP balls come from the game's spawn pool (GameManager.GenerateXPDrop) and go back to it;
-	/// everything else placed or instantiated is destroyed.
+	/// What the game's spawn pool made (XP balls from GameManager.GenerateXPDrop) sits under the pool
+	/// and goes back to it; everything else placed or instantiated is destroyed.
 	/// </summary>
 	void Despawn () {
-		if (GameRoot.instance != null && GetComponent<XPBall>() != null)
-			GameRoot.Game.defaultSpawnPool.Despawn(transform);
+		PathologicalGames.SpawnPool pool = GameRoot.instance != null ? GameRoot.Game.defaultSpawnPool : null;
+		if (pool != null && transform.parent == pool.transform)
+			pool.Despawn(transform);
 		else
 			Destroy(gameObject);
 	}
