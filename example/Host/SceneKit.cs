@@ -28,14 +28,25 @@ public static class SceneKit
 		return go;
 	}
 
-	/// <summary>A prefab asset: no lifecycle until Instantiate'd; children added with Obj belong to it.</summary>
+	/// <summary>A prefab asset: no lifecycle until Instantiate'd; children added with Obj belong to it.
+	/// An asset is a root of its own unless its parent is a prefab too (the parent is then only for reading).</summary>
 	public static GameObject Prefab(string name, GameObject parent = null)
 	{
 		GameObject go = EngineHost.CreatePrefab(name);
 		prefabs.Add(go);
-		if (parent != null) go.transform.parent = parent.transform;
+		if (IsPrefab(parent)) go.transform.parent = parent.transform;
 		return go;
 	}
+
+	/// <summary>An NGUI root, placed far below the world so its buttons' colliders stay out of the game's physics.</summary>
+	public static UIRoot UI(string name, GameObject parent = null)
+	{
+		GameObject go = Obj(name, parent, new Vector3(0, -10000, 0));
+		go.layer = UILayer;
+		return go.Add<UIRoot>();
+	}
+
+	public const int UILayer = 5;
 
 	/// <summary>Adds a component and lets the caller set its fields.</summary>
 	public static T Add<T>(this GameObject go, Action<T> set = null) where T : Component
@@ -65,24 +76,41 @@ public static class SceneKit
 		return l;
 	}
 
-	/// <summary>A UIButton whose onClick calls the given method (as wired in the NGUI inspector), with a caption label.</summary>
-	public static UIButton Button(string name, GameObject parent, EventDelegate.Callback onClick = null, string caption = null)
+	/// <summary>A UIButton whose onClick calls the given methods in order (as wired in the NGUI inspector),
+	/// with a collider for taps and a caption label named NAME + "Label".</summary>
+	public static UIButton Button(string name, GameObject parent, string caption, params EventDelegate.Callback[] onClick)
 	{
-		UIButton b = Comp<UIButton>(name, parent);
-		if (onClick != null) b.onClick.Add(new EventDelegate(onClick));
-		if (caption != null) Label("Label", b.gameObject, caption);
+		UIButton b = Tap(Obj(name, parent)).Add<UIButton>();
+		foreach (EventDelegate.Callback c in onClick) b.onClick.Add(new EventDelegate(c));
+		if (caption != null) Label(name + "Label", b.gameObject, caption);
 		return b;
 	}
 
-	/// <summary>An object that reacts to a tap through its own script's OnClick.</summary>
-	public static T Clickable<T>(string name, GameObject parent, Action<T> set = null) where T : Component
+	/// <summary>A tappable object whose own script reacts (OnClick); a [RequireComponent] UIButton comes with it.</summary>
+	public static T Clickable<T>(string name, GameObject parent, string caption = null, Action<T> set = null) where T : Component
 	{
-		return Comp<T>(name, parent, set);
+		T c = Tap(Obj(name, parent)).Add(set);
+		if (caption != null) Label(name + "Label", c.gameObject, caption);
+		return c;
+	}
+
+	/// <summary>The collider NGUI's camera hits; a disabled UIButton turns it off, so taps miss.</summary>
+	public static GameObject Tap(GameObject go)
+	{
+		go.Box(new Vector3(1, 1, 0.1f), true);
+		go.layer = UILayer;
+		return go;
 	}
 
 	public static UIPanel Panel(string name, GameObject parent)
 	{
 		return Comp<UIPanel>(name, parent);
+	}
+
+	/// <summary>A renderer with its own blank material.</summary>
+	public static Renderer Mesh(GameObject go, string material)
+	{
+		return go.Add<MeshRenderer>(r => r.sharedMaterial = Mat(material));
 	}
 
 	/// <summary>A position tween of a show/hide group; onFinished is called when it ends.</summary>
@@ -100,9 +128,7 @@ public static class SceneKit
 	/// <summary>A blank audio clip of the given length.</summary>
 	public static AudioClip Clip(string name, float seconds = 1f)
 	{
-		AudioClip c = AudioClip.Create(name, Mathf.RoundToInt(seconds * 44100), 1, 44100, false, false);
-		c.name = name;
-		return c;
+		return AudioClip.Create(name, seconds);
 	}
 
 	public static AudioClip[] Clips(string name, int count, float seconds = 1f)
@@ -114,16 +140,12 @@ public static class SceneKit
 
 	public static Material Mat(string name)
 	{
-		Material m = new Material(Shader.Find("Diffuse"));
-		m.name = name;
-		return m;
+		return new Material { name = name };
 	}
 
 	public static Texture2D Tex(string name)
 	{
-		Texture2D t = new Texture2D(2, 2);
-		t.name = name;
-		return t;
+		return new Texture2D(2, 2) { name = name };
 	}
 
 	/// <summary>A box collider (trigger or not) of the given size.</summary>
