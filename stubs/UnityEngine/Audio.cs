@@ -1,0 +1,50 @@
+// Stand-in for the Unity engine: audio (no sound: a clip "plays" for its length in real time).
+using System;
+
+namespace UnityEngine {
+    public sealed class AudioClip : Object {
+        float m_Length;
+        public float length { get { return m_Length; } }
+        public int frequency { get { return 44100; } }
+        public int samples { get { return (int)(m_Length * 44100); } }
+        public int channels { get { return 1; } }
+        // The host's part: a named clip of the given length in seconds.
+        public static AudioClip Create(string name, float seconds) { return new AudioClip { name = name, m_Length = seconds }; }
+    }
+
+    public sealed class AudioSource : Behaviour {
+        public AudioClip clip;
+        public float volume = 1f, pitch = 1f, minDistance = 1f, maxDistance = 500f;
+        public bool loop, mute, playOnAwake = true;
+        bool playing;
+        double playEnd, oneShotEnd;
+
+        static double Now { get { return Engine.realtime; } }
+        static double Length(AudioClip c, float pitch) { return c == null ? 0 : c.length / Math.Max(0.01f, Math.Abs(pitch)); }
+        public bool isPlaying {
+            get { return (playing && clip != null && (loop || Now < playEnd)) || Now < oneShotEnd; }
+        }
+        public float time { get { return playing && clip != null && clip.length > 0 ? (float)((Now - (playEnd - Length(clip, pitch))) % clip.length) : 0f; } }
+        public void Play() { playing = true; playEnd = Now + Length(clip, pitch); }
+        public void Play(ulong delay) { Play(); }
+        public void Stop() { playing = false; oneShotEnd = 0; }
+        public void Pause() { playing = false; }
+        public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
+        public void PlayOneShot(AudioClip clip, float volumeScale) { oneShotEnd = Math.Max(oneShotEnd, Now + Length(clip, pitch)); }
+        // A temporary "One shot audio" object at the position, destroyed when the clip ends.
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1f) {
+            if (clip == null) return;
+            var go = new GameObject("One shot audio");
+            go.transform.position = position;
+            var s = go.AddComponent<AudioSource>();
+            s.clip = clip; s.volume = volume;
+            s.Play();
+            Object.Destroy(go, clip.length);
+        }
+    }
+
+    public sealed class AudioListener : Behaviour {
+        public static float volume { get; set; } = 1f;
+        public static bool pause { get; set; }
+    }
+}

@@ -1,0 +1,58 @@
+// Stand-in for the Unity engine: Camera (main camera, plain perspective or orthographic projection, full screen).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine {
+    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
+
+    public sealed class Camera : Behaviour {
+        internal static readonly List<Camera> cameras = new List<Camera>();
+        public Camera() { cameras.Add(this); }
+        internal override void OnInternalDestroy() { cameras.Remove(this); }
+
+        public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, orthographicSize = 5f, depth;
+        public bool orthographic;
+        public int cullingMask = -1;
+        public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
+        public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
+        public float fov { get { return fieldOfView; } set { fieldOfView = value; } }
+        public float aspect { get { return (float)Screen.width / Screen.height; } }
+        public int pixelWidth { get { return Screen.width; } }
+        public int pixelHeight { get { return Screen.height; } }
+
+        static bool Usable(Camera c) { return !c.destroyed && c.m_Enabled && c.gameObject.activeInHierarchy && !c.gameObject.isPrefabAsset; }
+        // The first enabled camera on an active object tagged "MainCamera".
+        public static Camera main { get { return cameras.FirstOrDefault(c => Usable(c) && c.gameObject.tag == "MainCamera"); } }
+        public static Camera current { get { return main; } }
+        public static Camera[] allCameras { get { return cameras.Where(Usable).ToArray(); } }
+        public static int allCamerasCount { get { return allCameras.Length; } }
+
+        // Half sizes of the view at distance 1 (perspective) or of the view box (orthographic).
+        float HalfHeight(float z) { return orthographic ? orthographicSize : z * (float)Math.Tan(fieldOfView * Math.PI / 360.0); }
+
+        public Vector3 WorldToViewportPoint(Vector3 position) {
+            var t = transform;
+            var v = Quaternion.Inverse(t.rotation) * (position - t.position);
+            float hh = orthographic ? orthographicSize : HalfHeight(1f) * v.z, hw = hh * aspect;
+            if (hh == 0) return new Vector3(0.5f, 0.5f, v.z);
+            return new Vector3(0.5f + v.x / (2 * hw), 0.5f + v.y / (2 * hh), v.z);
+        }
+        public Vector3 ViewportToWorldPoint(Vector3 position) {
+            var t = transform;
+            float hh = HalfHeight(position.z), hw = hh * aspect;
+            var v = new Vector3((position.x - 0.5f) * 2 * hw, (position.y - 0.5f) * 2 * hh, position.z);
+            return t.position + t.rotation * v;
+        }
+        public Vector3 WorldToScreenPoint(Vector3 position) { return ViewportToScreenPoint(WorldToViewportPoint(position)); }
+        public Vector3 ScreenToWorldPoint(Vector3 position) { return ViewportToWorldPoint(ScreenToViewportPoint(position)); }
+        public Vector3 ScreenToViewportPoint(Vector3 p) { return new Vector3(p.x / pixelWidth, p.y / pixelHeight, p.z); }
+        public Vector3 ViewportToScreenPoint(Vector3 p) { return new Vector3(p.x * pixelWidth, p.y * pixelHeight, p.z); }
+        public Ray ViewportPointToRay(Vector3 position) {
+            var a = ViewportToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
+            var b = ViewportToWorldPoint(new Vector3(position.x, position.y, nearClipPlane + 1f));
+            return new Ray(a, (b - a).normalized);
+        }
+        public Ray ScreenPointToRay(Vector3 position) { return ViewportPointToRay(ScreenToViewportPoint(position)); }
+    }
+}
