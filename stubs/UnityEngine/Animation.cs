@@ -75,10 +75,9 @@ namespace UnityEngine {
 
     public struct AnimatorStateInfo {
         internal string m_Name;
-        internal float m_Length, m_NormalizedTime;
+        internal float m_NormalizedTime;
         public int nameHash { get { return Animator.StringToHash("Base Layer." + m_Name); } }
         public int tagHash { get { return 0; } }
-        public float length { get { return m_Length; } }
         public float normalizedTime { get { return m_NormalizedTime; } }
         public bool loop { get { return false; } }
         public bool IsName(string name) { return name == m_Name || name == "Base Layer." + m_Name; }

@@ -167,7 +167,14 @@ namespace UnityEngine {
                 bool more;
                 try { more = top.MoveNext(); } catch (Exception e) { LogException(e); c.done = true; return; }
                 if (c.done) return;
-                if (!more) { c.stack.Pop(); if (c.stack.Count == 0) c.done = true; continue; }
+                if (!more) {
+                    c.stack.Pop();
+                    if (c.stack.Count > 0) continue;
+                    c.done = true;
+                    // A coroutine that waits for this one goes on at once.
+                    foreach (var waiter in coroutines.ToArray()) if (waiter.wait == c && !waiter.done) Advance(waiter);
+                    return;
+                }
                 var y = top.Current;
                 if (y is IEnumerator nested) { c.stack.Push(nested); continue; }
                 c.wait = y;

@@ -116,7 +116,7 @@ namespace UnityEngine {
             for (var t = type; t != null && !engineBases.Contains(t) && t != typeof(object); t = t.BaseType) {
                 bool engine = t.Assembly == typeof(Object).Assembly;
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-                    if (f.IsNotSerialized || f.IsInitOnly || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+                    if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
                     if (!engine && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                     if (!engine && !Serializable(f.FieldType)) continue;
                     list.Add(f);
@@ -129,7 +129,7 @@ namespace UnityEngine {
             if (t.IsArray) return t.GetArrayRank() == 1 && Serializable(t.GetElementType());
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0]);
             if (t.IsValueType && t.Namespace == "UnityEngine") return true;
-            return !t.IsAbstract && !t.IsInterface && !t.IsGenericType && t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t);
+            return !t.IsAbstract && !t.IsInterface && !t.IsGenericType && (t.Attributes & TypeAttributes.Serializable) != 0 && !typeof(Delegate).IsAssignableFrom(t);
         }
         static void CopyFields(object src, object dst, Dictionary<Object, Object> map, int depth = 0) {
             foreach (var f in SerializedFields(src.GetType())) f.SetValue(dst, CopyValue(f.GetValue(src), map, depth));
