@@ -18,7 +18,7 @@ namespace UnityEngine {
         internal static double time, realtime, fixedAccum, levelLoadTime;
         internal static float deltaTime, timeScale = 1f, fixedDeltaTime = 0.02f;
         internal static int frameCount, loadedLevel, deferDepth;
-        internal static bool inFixed, inFrame;
+        internal static bool inFixed, inFrame, loading;
         internal static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
 
         // ---- messages by name, private ones included, cached per type ----
@@ -198,7 +198,8 @@ namespace UnityEngine {
 
         // ---- levels ----
         internal static void LoadLevel(int index, bool additive) {
-            if (inFrame) pendingLoads.Add(new KeyValuePair<int, bool>(index, additive));
+            // Outside a frame (the host starting the game) a level loads at once; otherwise at the next frame.
+            if (inFrame || loading || deferDepth > 0) pendingLoads.Add(new KeyValuePair<int, bool>(index, additive));
             else DoLoad(index, additive);
         }
         static void DoLoad(int index, bool additive) {
@@ -212,7 +213,8 @@ namespace UnityEngine {
                 loadedLevel = index;
                 levelLoadTime = time;
             }
-            BuildDeferred(build);
+            loading = true;
+            try { BuildDeferred(build); } finally { loading = false; }
             foreach (var b in behaviours.ToArray()) if (b.enabledState && !b.destroyed) Call(b, "OnLevelWasLoaded", index, true);
         }
 
@@ -264,7 +266,7 @@ namespace UnityEngine {
             deferDepth = 0; frameCount = 0; loadedLevel = 0;
             time = realtime = fixedAccum = levelLoadTime = 0;
             deltaTime = 0; timeScale = 1f; fixedDeltaTime = 0.02f;
-            inFixed = inFrame = false;
+            inFixed = inFrame = loading = false;
             platform = RuntimePlatform.LinuxPlayer;
             Input.Reset();
             Physics.ResetState();

@@ -113,12 +113,13 @@ namespace UnityEngine {
             foreach (var g in Hierarchy().ToArray()) if (g.activeInHierarchy) any |= g.SendMessageInternal(methodName, value);
             if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
         }
-        // Calls the method of that name (private too) on every enabled behaviour; true if one had it.
+        // Calls the method of that name (private too) on every behaviour of an active object; true if one had it.
+        // As in Unity, disabled behaviours get messages (and collision events) too.
         internal bool SendMessageInternal(string method, object arg) {
             bool found = false;
-            if (destroyed || !activeInHierarchy) return false;
+            if (destroyed || !activeInHierarchy || isPrefabAsset) return false;
             foreach (var c in components.ToArray())
-                if (c is MonoBehaviour b && !b.destroyed && b.m_Enabled) found |= Engine.Call(b, method, arg, true);
+                if (c is MonoBehaviour b && !b.destroyed) found |= Engine.Call(b, method, arg, true);
             return found;
         }
 
