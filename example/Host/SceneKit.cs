@@ -76,9 +76,15 @@ public static class SceneKit
 		return l;
 	}
 
-	/// <summary>A UIButton whose onClick calls the given methods in order (as wired in the NGUI inspector),
-	/// with a collider for taps and a caption label named NAME + "Label".</summary>
-	public static UIButton Button(string name, GameObject parent, string caption, params EventDelegate.Callback[] onClick)
+	/// <summary>A UIButton whose onClick calls the given method (as wired in the NGUI inspector), with a collider
+	/// for taps and a caption label named NAME + "Label".</summary>
+	public static UIButton Button(string name, GameObject parent, EventDelegate.Callback onClick = null, string caption = null)
+	{
+		return ButtonTo(name, parent, caption, onClick == null ? new EventDelegate.Callback[0] : new EventDelegate.Callback[] { onClick });
+	}
+
+	/// <summary>A UIButton whose onClick calls several methods in order.</summary>
+	public static UIButton ButtonTo(string name, GameObject parent, string caption, params EventDelegate.Callback[] onClick)
 	{
 		UIButton b = Tap(Obj(name, parent)).Add<UIButton>();
 		foreach (EventDelegate.Callback c in onClick) b.onClick.Add(new EventDelegate(c));
@@ -87,7 +93,7 @@ public static class SceneKit
 	}
 
 	/// <summary>A tappable object whose own script reacts (OnClick); a [RequireComponent] UIButton comes with it.</summary>
-	public static T Clickable<T>(string name, GameObject parent, string caption = null, Action<T> set = null) where T : Component
+	public static T Clickable<T>(string name, GameObject parent, Action<T> set = null, string caption = null) where T : Component
 	{
 		T c = Tap(Obj(name, parent)).Add(set);
 		if (caption != null) Label(name + "Label", c.gameObject, caption);
