@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+#pragma warning disable SYSLIB0050 // NotSerialized/Serializable flags: the marks Unity serialization reads
 
 namespace UnityEngine {
     public class Object {
