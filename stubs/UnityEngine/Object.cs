@@ -20,9 +20,10 @@ namespace UnityEngine {
         public int GetInstanceID() { return RuntimeHelpers.GetHashCode(this); }
 
         public static implicit operator bool(Object o) { return !ReferenceEquals(o, null) && !o.destroyed; }
+        // As Unity: a destroyed object equals null, but two distinct objects never equal each other.
         public static bool operator ==(Object x, Object y) {
-            bool xn = !x, yn = !y;
-            if (xn || yn) return xn && yn;
+            if (ReferenceEquals(y, null)) return !x;
+            if (ReferenceEquals(x, null)) return !y;
             return ReferenceEquals(x, y);
         }
         public static bool operator !=(Object x, Object y) { return !(x == y); }
