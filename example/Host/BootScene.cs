@@ -15,22 +15,22 @@ public static class BootScene
 	public static void Build()
 	{
 		GameObject root = Obj("GameRoot");
-		GameRoot gameRoot = root.Add<GameRoot>();
+		GameRoot gameRoot = root.Add<GameRoot>(r => r.resetPrefs = ResetPrefs);
 		GameManager game = root.Add<GameManager>();
 		gameRoot.game = game;
 
 		// store first: the unlockable items, the popup icons and the menu's buttons point at its items
 		StoreManager store = Comp<StoreManager>("StoreManager", root);
-		StoreItem rocket = Item(store, "RocketLauncher", Config.IAP_Rocket, false, StoreItem.ItemType.OneTime);
+		StoreItem rocket = Item(store, "RocketLauncher", "Rocket launcher", Config.IAP_Rocket, false, StoreItem.ItemType.OneTime);
 		rocket.gameObject.Add<IAP.UnlockAbility>();
-		StoreItem homing = Item(store, "HomingRockets", Config.IAP_Homing, false, StoreItem.ItemType.OneTime);
+		StoreItem homing = Item(store, "HomingRockets", "Homing rockets", Config.IAP_Homing, false, StoreItem.ItemType.OneTime);
 		homing.gameObject.Add<IAP.UnlockAbility>();
 		StoreItemTrial unlim = Obj("UnlimitedEnergy", store.gameObject).Add<StoreItemTrial>(t => t.trialPeriod = 600f);
 		Fill(unlim, "Unlimited energy", Config.IAP_Unlim, false, StoreItem.ItemType.Consumable);
 		unlim.gameObject.Add<IAP.RefillEnergy>();
-		StoreItem map2 = Item(store, "Map2", Config.IAP_Map2, false, StoreItem.ItemType.OneTime);
+		StoreItem map2 = Item(store, "Map2", "Map 2", Config.IAP_Map2, false, StoreItem.ItemType.OneTime);
 		map2.gameObject.Add<IAP.UnlockAbility>();
-		StoreItem refill = Item(store, "EnergyRefill", "energy.refill", true, StoreItem.ItemType.Consumable);
+		StoreItem refill = Item(store, "EnergyRefill", "Energy refill", "energy.refill", true, StoreItem.ItemType.Consumable);
 		refill.gameObject.Add<IAP.RefillEnergy>();
 		store._items = new StoreItem[] { rocket, homing, unlim, map2, refill };
 		gameRoot.store = store;
@@ -105,12 +105,15 @@ public static class BootScene
 		hud.Add<DebugHUD>();
 	}
 
+	/// <summary>GameRoot's debug switch: wipe every pref at boot (tests set it before GameHost.Start).</summary>
+	public static bool ResetPrefs;
+
 	/// <summary>The store items, for the menu's buttons: rocket, homing, unlimited (trial), map 2, energy refill.</summary>
 	public static StoreItem[] Items;
 
-	static StoreItem Item(StoreManager store, string name, string id, bool isVirtual, StoreItem.ItemType type)
+	static StoreItem Item(StoreManager store, string name, string label, string id, bool isVirtual, StoreItem.ItemType type)
 	{
-		return Fill(Comp<StoreItem>(name, store.gameObject), name, id, isVirtual, type);
+		return Fill(Comp<StoreItem>(name, store.gameObject), label, id, isVirtual, type);
 	}
 
 	static T Fill<T>(T item, string label, string id, bool isVirtual, StoreItem.ItemType type) where T : StoreItem
@@ -239,7 +242,7 @@ public static class BootScene
 		popup.purchaseButton = Button("PurchaseButton", p, null, "Buy");
 		popup.productLabel = Label("ProductLabel", p);
 		popup.freeMarker = Label("FreeMarker", p, "FREE").gameObject;
-		Button("ClosePurchaseButton", p, popup.Hide, "Close");
+		MessageButton("ClosePurchaseButton", p, p, "Hide", "Close");
 		popup.iconBinding = System.Array.ConvertAll(Items, i => new PurchasePopup.ProductIconBinding { item = i, icon = Label(i.name + "Icon", p, "[" + i.label + "]").gameObject });
 		return popup;
 	}
@@ -252,7 +255,7 @@ public static class BootScene
 		box.titleLabel = Label("HintTitle", h);
 		box.hintLabel = Label("HintText", h);
 		Tween(h, 0, 0.3f);
-		Button("HintCloseButton", h, box.OnHintClose, "OK");
+		MessageButton("HintCloseButton", h, h, "OnHintClose", "OK");
 		return box;
 	}
 }

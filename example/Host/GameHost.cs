@@ -52,7 +52,7 @@ public static class GameHost
 		GameObject go = Find(name);
 		if (go == null || (go.collider != null && !go.collider.enabled))
 		{
-			Console.WriteLine("click: no active " + name);
+			Console.WriteLine("click: " + name + (go == null ? " is not shown" : " is disabled"));
 			return false;
 		}
 		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);

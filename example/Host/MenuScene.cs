@@ -213,7 +213,6 @@ public static class MenuScene
 		m.missionKey = GameManager.MissionKeys.Mission01;
 		if (next != null) go.GetComponent<UIButton>().onClick.Add(new EventDelegate(next));
 		m.levelLabel = Label(name + "Label", go);
-		m.scoreLabel = Label(name + "Score", go);
 		m.lockIcon = Label(name + "Lock", go, "Locked").gameObject;
 		m.energyShortIcon = Label(name + "NoEnergy", go, "No energy").gameObject;
 		m.starContainer = Obj(name + "Stars", go);
