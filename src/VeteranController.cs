@@ -5,7 +5,7 @@ using brisaVik.Weapons;
 /// <summary>
 /// The player's controller (on the player prefab and on the menu's model). Each physics step it
 /// reads VirtualInput: Horizontal turns and Vertical walks at the speeds of the player's stats,
-/// Jump jumps from the ground, Fire acts on the ScoringObjectActivator's target when there is one
+/// Jump jumps, Fire acts on the ScoringObjectActivator's target when there is one
 /// or else attacks with the current weapon, FireAlt attacks with the secondary weapon. While the
 /// controls are locked it stands still.
 /// </summary>
@@ -35,6 +35,7 @@ public class VeteranController : MonoBehaviour {
 	bool[] equipped;
 	bool fireHeld;
 	bool jumpHeld;
+	float jumpTime = -1;
 
 	AbstractWeapon currentWeapon {
 		get { return current >= 0 ? weapons[current].weapon : null; }
@@ -117,8 +118,20 @@ public class VeteranController : MonoBehaviour {
 		if (rigidbody != null && !rigidbody.isKinematic) {
 			transform.Rotate(0, turn * stats.turnSpeed * Time.fixedDeltaTime, 0);
 			Vector3 velocity = transform.forward * walk * stats.moveSpeed;
-			// Grounded when not rising or falling; one jump per press.
-			velocity.y = jump && !jumpHeld && Mathf.Abs(rigidbody.velocity.y) < 0.01f ? jumpSpeed : rigidbody.velocity.y;
+			velocity.y = rigidbody.velocity.y;
+			// A jump (one per press, none in the air) is a set arc under Physics.gravity that ends
+			// back at the height it left from.
+			if (jumpTime >= 0) {
+				jumpTime += Time.fixedDeltaTime;
+				velocity.y = jumpSpeed + Physics.gravity.y * jumpTime;
+				if (jumpTime >= -2 * jumpSpeed / Physics.gravity.y) {
+					jumpTime = -1;
+					velocity.y = 0;
+				}
+			} else if (jump && !jumpHeld) {
+				jumpTime = 0;
+				velocity.y = jumpSpeed;
+			}
 			rigidbody.velocity = velocity;
 		}
 		jumpHeld = jump;
