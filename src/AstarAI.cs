@@ -9,7 +9,7 @@ using UnityEngine;
 public class AstarAI : MonoBehaviour {
 	public float speed = 10;
 	/// <summary>
-	/// A point of the path counts as reached this close.
+	/// A point on the way counts as reached this close.
 	/// </summary>
 	public float nextWaypointDistance = 1;
 
@@ -58,6 +58,8 @@ public class AstarAI : MonoBehaviour {
 		if (heading.sqrMagnitude > 0.0001f) transform.rotation = Quaternion.LookRotation(heading);
 
 		transform.position = Vector3.MoveTowards(transform.position, next, speed * Time.deltaTime);
-		if ((next - transform.position).sqrMagnitude <= nextWaypointDistance * nextWaypointDistance) waypoint++;
+		// The last point is walked to the end.
+		float reach = waypoint < path.vectorPath.Count - 1 ? nextWaypointDistance : 0.01f;
+		if ((next - transform.position).sqrMagnitude <= reach * reach) waypoint++;
 	}
 }
