@@ -25,7 +25,7 @@ public static class BootScene
 		rocket.gameObject.Add<IAP.UnlockAbility>();
 		StoreItem homing = Item(store, "HomingRockets", "Homing rockets", Config.IAP_Homing, false, StoreItem.ItemType.OneTime);
 		homing.gameObject.Add<IAP.UnlockAbility>();
-		StoreItemTrial unlim = Obj("UnlimitedEnergy", store.gameObject).Add<StoreItemTrial>(t => t.trialPeriod = 600f);
+		StoreItemTrial unlim = Obj("UnlimitedEnergy", store.gameObject).Add<StoreItemTrial>(t => t.trialPeriod = 60f);
 		Fill(unlim, "Unlimited energy", Config.IAP_Unlim, false, StoreItem.ItemType.Consumable);
 		unlim.gameObject.Add<IAP.RefillEnergy>();
 		StoreItem map2 = Item(store, "Map2", "Map 2", Config.IAP_Map2, false, StoreItem.ItemType.OneTime);
@@ -202,7 +202,7 @@ public static class BootScene
 
 	static T Weapon<T>(GameObject hand, GameObject owner, string name, float range, int ammo, System.Action<T> set) where T : AbstractWeapon
 	{
-		T w = Comp<T>(name, hand, x => { x.range = range; x.maxAmmo = ammo; x.ammo = ammo; x.weaponOwner = owner; x.fireSounds = Clips(name + "Shot", 1, 0.3f); x.emptyClipSound = Clip("Empty", 0.2f); });
+		T w = Comp<T>(name, hand, x => { x.range = range; if (x is RangedWeapon) ((RangedWeapon)(object)x).launchPoints = new Transform[] { Obj(name + "Muzzle", x.gameObject, new Vector3(0, 0, 0.5f)).transform }; x.maxAmmo = ammo; x.ammo = ammo; x.weaponOwner = owner; x.fireSounds = Clips(name + "Shot", 1, 0.3f); x.emptyClipSound = Clip("Empty", 0.2f); });
 		set(w);
 		return w;
 	}

@@ -72,12 +72,15 @@ public static class MenuScene
 		ButtonTo("HighscoreButton", t, "Leaderboard", state.OnHighscorePressed);
 		ButtonTo("AchievementsButton", t, "Achievements", state.ShowAchievementUI);
 		ButtonTo("WatchVideoButton", t, "Watch video: +25 XP", state.OnWatchVideo);
-		Bind(Label("EnergyLabel", t), state, "energyLabel", "Energy {0}");
-		Bind(Label("RechargeTimer", t), state, "rechargeTimer", "Next energy in {0}");
-		Comp<UISlider>("EnergyBar", t).gameObject.Add<BindValueToProgressBar>(b => b.source = new PropertyReference(state, "energyPercent"));
-		UIButton refillButton = Clickable<PurchaseStoreItemButton>("RefillEnergyButton", t, b => b.storeItem = refill, "Refill energy").GetComponent<UIButton>();
-		refillButton.gameObject.Add<PurchaseEnergyButton>(b => b.maxPurchaseEnergy = 9f);
 		Platforms(Obj("PlatformInfo", t));
+
+		// the energy bar over every screen
+		GameObject e = Panel("EnergyPanel", ui).gameObject;
+		Bind(Label("EnergyLabel", e), state, "energyLabel", "Energy {0}");
+		Bind(Label("RechargeTimer", e), state, "rechargeTimer", "Next energy in {0}");
+		Comp<UISlider>("EnergyBar", e).gameObject.Add<BindValueToProgressBar>(b => b.source = new PropertyReference(state, "energyPercent"));
+		UIButton refillButton = Clickable<PurchaseStoreItemButton>("RefillEnergyButton", e, b => b.storeItem = refill, "Refill energy").GetComponent<UIButton>();
+		refillButton.gameObject.Add<PurchaseEnergyButton>(b => b.maxPurchaseEnergy = 9f);
 
 		// level select: map tabs with scores, the mission list and the map's loot
 		GameObject l = levels.gameObject;
@@ -152,6 +155,7 @@ public static class MenuScene
 		UIButton start = ButtonTo("StartMissionButton", w, "Start mission", state.OnStarMission);
 		start.gameObject.Add<StartMissionButton>(b => b.energyShortIcon = Label("StartEnergyIcon", start.gameObject, "Not enough energy").gameObject);
 		ButtonTo("WeaponBackButton", w, "Back", state.OnBackPressed);
+		ButtonTo("HomeButton", w, "Title", state.OnReturnToTitle);
 
 		// loading: the label's tween starts the game level when it has shown
 		Tween(Label("LoadingLabel", loading.gameObject, "Loading...").gameObject, 0, 0.5f, 0f, state.OnLoadingLabelShown);
