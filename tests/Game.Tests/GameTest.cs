@@ -1,0 +1,49 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in's state is global: tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the game from the host's scenes with fresh prefs in a temporary file and keeps the game's log.
+/// Tests drive it with the host's own commands.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+	protected readonly StringWriter log = new StringWriter();
+	readonly TextWriter stdout = Console.Out;
+	readonly string prefs = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N") + ".txt");
+
+	protected GameTest()
+	{
+		Console.SetOut(log);
+		EngineHost.prefsPath = prefs;
+		GameHost.Start();
+	}
+
+	/// <summary>Plays the commands and returns what the game logged meanwhile.</summary>
+	protected string Do(params string[] commands)
+	{
+		int from = log.GetStringBuilder().Length;
+		foreach (string command in commands) GameHost.Execute(command);
+		return log.ToString().Substring(from);
+	}
+
+	/// <summary>Quits as the player would and starts the program again on the same prefs.</summary>
+	protected void Restart()
+	{
+		EngineHost.Quit();
+		GameHost.Start();
+	}
+
+	protected static string Screen() { return GameHost.Screen(); }
+
+	public void Dispose()
+	{
+		Console.SetOut(stdout);
+		EngineHost.Reset();
+		if (File.Exists(prefs)) File.Delete(prefs);
+	}
+}
