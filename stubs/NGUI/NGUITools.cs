@@ -3,24 +3,35 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
+/// <summary>Kept as a target and method name when the callback is a behaviour's method (as NGUI serializes it), so
+/// a copied prefab calls its own copy of the target.</summary>
+[System.Serializable]
 public class EventDelegate
 {
 	public delegate void Callback();
 
-	const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-
+	[SerializeField] MonoBehaviour mTarget;
+	[SerializeField] string mMethodName;
 	Callback mCall;
 
-	public EventDelegate(Callback call) { mCall = call; }
+	public EventDelegate() { }
 
-	/// <summary>A target and method name, as NGUI scenes wire their delegates.</summary>
-	public EventDelegate(MonoBehaviour target, string methodName)
+	public EventDelegate(Callback call)
 	{
-		mCall = (Callback)System.Delegate.CreateDelegate(typeof(Callback), target, target.GetType().GetMethod(methodName, Flags, null, System.Type.EmptyTypes, null));
+		mCall = call;
+		mTarget = call == null ? null : call.Target as MonoBehaviour;
+		if (mTarget != null) mMethodName = call.Method.Name;
 	}
+
+	public EventDelegate(MonoBehaviour target, string methodName) { mTarget = target; mMethodName = methodName; }
 
 	public bool Execute()
 	{
+		for (System.Type t = mTarget != null ? mTarget.GetType() : null; mCall == null && t != null; t = t.BaseType)
+		{
+			MethodInfo m = t.GetMethod(mMethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, System.Type.EmptyTypes, null);
+			if (m != null) mCall = (Callback)System.Delegate.CreateDelegate(typeof(Callback), mTarget, m);
+		}
 		if (mCall == null) return false;
 		mCall();
 		return true;

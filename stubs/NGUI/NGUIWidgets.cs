@@ -17,7 +17,7 @@ public abstract class UIRect : MonoBehaviour
 
 public class UIWidget : UIRect
 {
-	int mWidth = 100, mHeight = 100;
+	[SerializeField] int mWidth = 100, mHeight = 100;
 
 	public Color color = Color.white;
 
@@ -35,7 +35,7 @@ public class UIWidget : UIRect
 
 public class UIBasicSprite : UIWidget
 {
-	float mFill = 1f;
+	[SerializeField] float mFill = 1f;
 
 	public float fillAmount { get { return mFill; } set { mFill = Mathf.Clamp01(value); } }
 }
@@ -47,7 +47,7 @@ public class UISprite : UIBasicSprite
 
 public class UILabel : UIWidget
 {
-	string mText = "";
+	[SerializeField] string mText = "";
 
 	public string text { get { return mText; } set { mText = value ?? ""; } }
 }
@@ -66,7 +66,7 @@ public class UIWidgetContainer : MonoBehaviour { }
 
 public class UIProgressBar : UIWidgetContainer
 {
-	float mValue = 1f;
+	[SerializeField] float mValue = 1f;
 
 	public float value { get { return mValue; } set { mValue = Mathf.Clamp01(value); } }
 }
