@@ -8,13 +8,27 @@ using UnityEngine;
 /// </summary>
 public static class GameHost
 {
-	/// <summary>Registers the levels, runs as an iPhone, loads level 0 and runs one frame.</summary>
+	/// <summary>Registers the levels, runs as an iPhone, loads level 0 and runs one frame. A reset first ends a game
+	/// that runs (see Stop) and clears the engine.</summary>
 	public static void Start(bool reset = true)
 	{
-		if (reset) EngineHost.Reset();
+		if (reset)
+		{
+			Stop();
+			EngineHost.Reset();
+		}
 		Scenes.Register();
 		EngineHost.platform = RuntimePlatform.IPhonePlayer;
 		Application.LoadLevel(0);
+		EngineHost.Step();
+	}
+
+	/// <summary>Ends the running game as quitting the application does: every object is destroyed, so the game's
+	/// scripts get OnDisable/OnDestroy and let go of the static events they joined.</summary>
+	public static void Stop()
+	{
+		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+			if (t.parent == null) UnityEngine.Object.Destroy(t.gameObject);
 		EngineHost.Step();
 	}
 
