@@ -32,7 +32,8 @@ public static class GameScene
 		state.stateUI = root.Add<UIRoot>();
 		GameObject uiCam = Obj("UI Camera", root);
 		uiCam.layer = UILayer;
-		uiCam.Add<Camera>(c => c.cullingMask = 1 << UILayer);
+		// NGUI's UI camera: orthographic, one unit a pixel.
+		uiCam.Add<Camera>(c => { c.cullingMask = 1 << UILayer; c.orthographic = true; c.orthographicSize = Screen.height / 2f; });
 		uiCam.Add<UICamera>();
 
 		BuildHud(state, root);
@@ -49,6 +50,7 @@ public static class GameScene
 		loading.loadingLabel = Label("LoadingLabel", loading.gameObject, "Loading...").gameObject.Off();
 		Tween(loading.gameObject, 0, 0.5f, 0f, state.OnStartLevelLoading);
 		inter.loadingOverlay = loading;
+		state.intermissionPanel = inter;
 		inter.gameObject.Off();
 
 		// The minimap; its world map shows on pause.
@@ -57,8 +59,8 @@ public static class GameScene
 		// The crosshair marker the ranged weapons aim with.
 		Comp<WeaponCrosshair>("Crosshair", null);
 
-		// The wave panel, switched on with the wave task.
-		wavePanel = Comp<WaveInfo>("WavePanel", root, w => {
+		// The wave panel on the HUD, switched on with the wave task.
+		wavePanel = Comp<WaveInfo>("WavePanel", state.hudScreen, w => {
 			w.waveCaption = Label("WaveCaption", w.gameObject);
 			w.timerLabel = Label("WaveTimer", w.gameObject);
 			w.waveProgress = Comp<UISlider>("WaveProgress", w.gameObject);
@@ -84,6 +86,7 @@ public static class GameScene
 	/// <summary>A HUD button that shows while a bool property of the state is true.</summary>
 	static UIButton ShownWhen(UIButton button, Component source, string property)
 	{
+		Label(button.name + "Label", button.gameObject, button.name.Replace("Button", ""));
 		button.gameObject.Add<UISprite>(s => s.spriteName = button.name);
 		button.gameObject.Add<BindWidgetVisibility>(b => b.source = new PropertyReference(source, property));
 		return button;
@@ -91,7 +94,7 @@ public static class GameScene
 
 	static void BuildHud(GameState state, GameObject root)
 	{
-		GameObject hud = Obj("HUD", root);
+		GameObject hud = Panel("HUD", root).gameObject;
 		state.hudScreen = hud;
 		Bind(Label("Score", hud), state, "score", "Score {0}");
 		Bind(Label("TimeLeft", hud), state, "timeLeft");
@@ -99,7 +102,8 @@ public static class GameScene
 		Bind(Label("Ammo", hud), state, "ammoString", "Ammo {0}");
 		Bind(Label("MissionLabel", hud), state, "missionLabel");
 		Bind(Label("RechargeTimer", hud), state, "rechargeTimer");
-		Label("XP", hud).gameObject.Add<BindPrefInt>(b => { b.bindedKey = PlayerPrefsExt.PrefKeys.XP; b.textFormat = "XP {0}"; });
+		// The demolition achievement's stored progress.
+		Label("Demolitions", hud).gameObject.Add<BindPrefInt>(b => { b.bindedKey = PlayerPrefsExt.PrefKeys.Achievement2; b.textFormat = "Demolitions {0}"; });
 
 		// The health bar widens with max health: five health is one heart.
 		UISlider health = Bar("HealthBar", hud, state, "healthPercent");
@@ -111,9 +115,9 @@ public static class GameScene
 		Bar("EnergyBar", hud, state, "energyPercent");
 		Bar("XPBar", hud, state, "xpPercent");
 
-		actionButton = ShownWhen(Button("ActionButton", hud, null, "Action"), state, "canActivate");
-		attackButton = ShownWhen(Button("AttackButton", hud, null, "Attack"), state, "canAttack");
-		switchButton = ShownWhen(Button("SwitchButton", hud, null, "Switch"), state, "canSwitchWeapons");
+		actionButton = ShownWhen(Button("ActionButton", hud), state, "canActivate");
+		attackButton = ShownWhen(Button("AttackButton", hud), state, "canAttack");
+		switchButton = ShownWhen(Button("SwitchButton", hud), state, "canSwitchWeapons");
 		Button("PauseButton", hud, state.OnPauseGame, "Pause");
 		// Saved off: GameState shows it in StartPlaying, once the bound properties have a player.
 		hud.Off();
@@ -147,7 +151,7 @@ public static class GameScene
 	/// </summary>
 	static void BuildControls(GameState state, GameObject root)
 	{
-		GameObject controls = Obj("Controls", root);
+		GameObject controls = Panel("Controls", root).gameObject;
 		state.controlsGroup = controls;
 		GameplayState keys = Scheme("KeyboardControls", controls);
 		keys.gameObject.Add<KeyboardController>();
@@ -206,6 +210,7 @@ public static class GameScene
 	{
 		EndGameUI end = Comp<EndGameUI>("EndGamePopup", root);
 		GameObject go = end.gameObject;
+		go.Add<UIPanel>();
 		state.endGamePopup = end;
 		end.resultLabel = Label("ResultLabel", go);
 		end.starsContainer = Obj("Stars", go);

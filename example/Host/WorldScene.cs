@@ -21,10 +21,10 @@ using Object = UnityEngine.Object;
 ///   at -15, the health canister at -18, the pen (detector) at -21, the crate stack at -24 and the
 ///   supply drop spawner at -32;
 /// - left (-x, turn left): the campfire (progression) at -2, the tripwire at -6 that fires the blast
-///   by the soldier;
+///   by the soldier, three sheep at -14, -16 and -18;
 /// - right (+x, turn right): the shop gate at 4, the locked area at 7, the bike at 10; the pond with
 ///   the whale and the drifting log at (14, 10), the spider at (6..9, 6..9), the boat at (8, -8), the
-///   researcher at (-4, -8), the helicopter flying over (0, 15).
+///   researcher at (-2.5, -10), the helicopter flying over (0, 15).
 /// The "Live" group (spawners, creatures and pickups, which need the player) shows with each
 /// mission's first task. Labels named ...Watch show the state of the props on `screen`.
 /// </summary>
@@ -120,7 +120,9 @@ public static class WorldScene
 			mi.introCutscene = Prefab("IntroCutscene").Add<Cutscene>(c => c.Duration = 2f);
 		if (m.missionKey == GameManager.MissionKeys.Mission03)
 			mi.previewAnimation = AnimationClip.Create("CameraPreview", 3f);
-		GameObject[] goals = Array.ConvertAll(m.tasks, t => Label("Goal" + (Array.IndexOf(m.tasks, t) + 1), p, "Goal: " + t.taskLabel).gameObject.Off());
+		// The goal signs are scene objects the setup points at (a clone keeps such references).
+		GameObject signs = Obj(m.missionKey + "Goals");
+		GameObject[] goals = Array.ConvertAll(m.tasks, t => Label("Goal" + (Array.IndexOf(m.tasks, t) + 1), signs, "Goal: " + t.taskLabel).gameObject.Off());
 		mi.taskObjects = Array.ConvertAll(m.tasks, t => {
 			int i = Array.IndexOf(m.tasks, t);
 			return new MissionInitializer.BindToTask {
@@ -243,6 +245,7 @@ public static class WorldScene
 		GameObject stack = Thing("CrateStack", live, new Vector3(0, 1, -24), 1.5f);
 		stack.layer = ObstacleLayer;
 		Body(stack, true);
+		Scoring(stack, ScoringObjectType.Box, 20);
 		GameObject top = Thing("TopCrate", stack, new Vector3(0, 1.5f, 0));
 		stack.Add<WakeOnTouch>(w => w.activateChildren = new Rigidbody[] { Body(top, true) });
 		Watch(stack, stack.rigidbody, "isKinematic", "Crate stack kinematic {0}");
@@ -253,7 +256,7 @@ public static class WorldScene
 		Obj("SupplyDropSpawner", live, new Vector3(0, 1, -32)).Add<ObjectSpawner>(o => { o.objectPrefab = drop; o.spawnDistance = 10; o.despawnDistance = 20; });
 	}
 
-	/// <summary>Left: the campfire built in steps, the tripwire and the blast by the soldier.</summary>
+	/// <summary>Left: the campfire built in steps, the tripwire and the blast by the soldier, the flock.</summary>
 	static void Left()
 	{
 		GameObject fire = Thing("Campfire", live, new Vector3(-2, 1, 0));
@@ -292,6 +295,14 @@ public static class WorldScene
 		GameObject blast = Obj("TrapBlast", live, new Vector3(-10, 1, 3));
 		blast.Add<Explosion>(e => { e.damage = 40; e.radius = 3; e.force = 5; e.forceMode = ForceMode.VelocityChange; });
 		blast.Off();
+		// A flock further left, to hunt by touch.
+		for (int i = 0; i < 3; i++)
+		{
+			GameObject sheep = Thing("FlockSheep" + (i + 1), live, new Vector3(-14 - 2 * i, 1, 0), 1f, true);
+			Scoring(sheep, ScoringObjectType.Sheep, 20, true, true);
+			Destroyable(sheep, 5, false);
+		}
+
 		GameObject wire = Thing("Tripwire", live, new Vector3(-6, 1, 0), 2f, true);
 		Scoring(wire, ScoringObjectType.MO_Trap, 10, true);
 		wire.Add<ShowHideOnActivate>(s => s.gameObjects = new GameObject[] { blast });
@@ -361,7 +372,7 @@ public static class WorldScene
 		Body(spider, true);
 		Scoring(spider, ScoringObjectType.Spider, 40, false);
 		Destroyable(spider, 10);
-		spider.Add<SpiderController>(s => { s.walkSpeed = 2; s.turnSpeed = 360; s.walkPoints = new Transform[] { Point("SpiderPoint1", live, new Vector3(6, 1, 6)), Point("SpiderPoint2", live, new Vector3(9, 1, 6)), Point("SpiderPoint3", live, new Vector3(9, 1, 9)) }; });
+		spider.Add<SpiderController>(s => { s.walkSpeed = 2; s.turnSpeed = 360; s.walkPoints = new Transform[] { Point("SpiderPoint1", live, new Vector3(9, 1, 6)), Point("SpiderPoint2", live, new Vector3(9, 1, 9)), Point("SpiderPoint3", live, new Vector3(6, 1, 6)) }; });
 		Watch(spider, spider.transform, "position", "Spider at {0}");
 
 		GameObject boat = Thing("Boat", live, new Vector3(8, 1, -8), 2f);
@@ -369,18 +380,19 @@ public static class WorldScene
 		boat.Add<BoatAI>(b => { b.graphIndex = 0; b.swimRange = 10; b.swimSpeed = 3; });
 		Watch(boat, boat.transform, "position", "Boat at {0}");
 
-		GameObject man = Thing("Researcher", live, new Vector3(-4, 1, -8));
+		GameObject man = Thing("Researcher", live, new Vector3(-2.5f, 1, -10));
 		Scoring(man, ScoringObjectType.AI_Researcher, 10, false);
 		Destroyable(man, 10);
 		man.Add<Pathfinding.Seeker>();
 		PedestrianAI walker = man.Add<PedestrianAI>(p => {
-			p.graphIndex = 0; p.wanderRange = 6; p.wanderChance = 0.02f; p.wanderSpeed = 2; p.runSpeed = 4;
+			p.graphIndex = 0; p.wanderRange = 4; p.wanderChance = 0.005f; p.wanderSpeed = 2; p.runSpeed = 4;
 			p.animations = Array.ConvertAll((PedestrianAI.BehaviourPattern[])Enum.GetValues(typeof(PedestrianAI.BehaviourPattern)), b => new PedestrianAI.StateAnimation {
 				pattern = b, clips = new AnimationClip[] { AnimationClip.Create(b.ToString(), b == PedestrianAI.BehaviourPattern.Afraid ? 2 : 1) },
 				sounds = b == PedestrianAI.BehaviourPattern.Panic ? Clips("Scream", 1) : new AudioClip[0] });
 		});
 		foreach (PedestrianAI.StateAnimation s in walker.animations) man.animation.AddClip(s.clips[0], s.clips[0].name);
 		Watch(man, walker, "pattern", "Researcher {0}");
+		Label("ResearcherPlace", man).gameObject.Add<BindLabelValue>(b => { b.source = new PropertyReference(man.transform, "position"); b.textFormat = "Researcher at {0}"; });
 
 		GameObject heli = Thing("Helicopter", live, new Vector3(-10, 8, 10), 3f);
 		Scoring(heli, ScoringObjectType.Helicopter, 200, false);
@@ -478,8 +490,8 @@ public static class WorldScene
 		GetMainCamera camera = new GetMainCamera { store = new ObjectParameter() };
 		Obj("StateMachine").Add<ActionRunner>(r => r.actions = new List<StateAction> {
 			new Disable { gameObject = Param(guard) },
-			new FollowPath { gameObject = Param(walkerGo), path = new ListParameter { Value = new List<object> { new Vector3(3, 1, 10), new Vector3(6, 1, 10) } },
-				speed = new FloatParameter { Value = 2 }, turnSpeed = new FloatParameter { Value = 5 }, threshold = new FloatParameter { Value = 0.5f } },
+			new FollowPath { gameObject = Param(walkerGo), path = new ListParameter { Value = new List<object> { new Vector3(3, 1, 10), new Vector3(8, 1, 10), new Vector3(8, 1, 6) } },
+				speed = new FloatParameter { Value = 1 }, turnSpeed = new FloatParameter { Value = 5 }, threshold = new FloatParameter { Value = 0.5f } },
 			state, camera });
 	}
 
