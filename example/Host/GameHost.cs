@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -23,13 +24,18 @@ public static class GameHost
 		EngineHost.Step();
 	}
 
-	/// <summary>Ends the running game as quitting the application does: every object is destroyed, so the game's
-	/// scripts get OnDisable/OnDestroy and let go of the static events they joined.</summary>
+	/// <summary>Ends the running game as quitting the application does: every object is destroyed (OnDisable,
+	/// OnDestroy), and the static events of the game's code are emptied, as in a new process.</summary>
 	public static void Stop()
 	{
 		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
 			if (t.parent == null) UnityEngine.Object.Destroy(t.gameObject);
 		EngineHost.Step();
+		// as a new process would: no static event of the game's code still calls into the old objects
+		foreach (Type type in typeof(GameRoot).Assembly.GetTypes())
+			if (!type.ContainsGenericParameters)
+				foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+					if (typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.IsInitOnly && !f.IsLiteral) f.SetValue(null, null);
 	}
 
 	/// <summary>Plays one command line; false on quit.</summary>
