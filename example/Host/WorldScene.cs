@@ -251,7 +251,7 @@ public static class WorldScene
 		Watch(stack, stack.rigidbody, "isKinematic", "Crate stack kinematic {0}");
 
 		GameObject drop = Prefab("SupplyDrop");
-		Scoring(drop, ScoringObjectType.MO_FoodDrop, 20);
+		Scoring(drop, ScoringObjectType.Box, 20);
 		drop.Box(Vector3.one * 2f, true);
 		Obj("SupplyDropSpawner", live, new Vector3(0, 1, -32)).Add<ObjectSpawner>(o => { o.objectPrefab = drop; o.spawnDistance = 10; o.despawnDistance = 20; });
 	}
