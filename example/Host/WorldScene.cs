@@ -117,7 +117,14 @@ public static class WorldScene
 		mi.cameraStart = Obj("CameraStart", p, new Vector3(0, 5, -9)).transform;
 		mi.cameraStart.LookAt(mi.spawnPoint.position);
 		if (m.missionKey == GameManager.MissionKeys.Mission02)
+		{
+			// The cutscene films with its own camera while the game camera is off.
 			mi.introCutscene = Prefab("IntroCutscene").Add<Cutscene>(c => c.Duration = 2f);
+			GameObject shot = Obj("CutsceneCamera", mi.introCutscene.gameObject, new Vector3(10, 6, -10));
+			shot.tag = "MainCamera";
+			shot.Add<Camera>(c => c.cullingMask = ~(1 << GameScene.UILayer));
+			shot.transform.LookAt(Vector3.zero);
+		}
 		if (m.missionKey == GameManager.MissionKeys.Mission03)
 			mi.previewAnimation = AnimationClip.Create("CameraPreview", 3f);
 		// The goal signs are scene objects the setup points at (a clone keeps such references).
