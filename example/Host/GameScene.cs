@@ -56,7 +56,7 @@ public static class GameScene
 		// The minimap; its world map shows on pause.
 		state.minimap = Comp<NJGMap>("Minimap", root);
 
-		// The crosshair marker the ranged weapons aim with.
+		// The crosshair the ranged weapons aim with (its Init, which ties it to a weapon, has no caller in src).
 		Comp<WeaponCrosshair>("Crosshair", null);
 
 		// The wave panel on the HUD, switched on with the wave task.

@@ -425,7 +425,6 @@ public static class WorldScene
 	{
 		LayerMask groundMask = 1 << GroundLayer;
 		GameObject sheep = Enemy("Sheep", ScoringObjectType.Sheep, 5);
-		sheep.GetComponent<ScoringObject>().activateOnTouch = true;
 		MobSpawner mobs = Comp<MobSpawner>("SheepSpawner", live, s => {
 			s.mobPrefabs = new GameObject[] { sheep }; s.maxMobs = 3; s.spawnRadius = 200; s.spawnDistanceMin = 20; s.spawnDistanceMax = 30;
 			s.spawnProbability = 0.5f; s.spawnableLayers = groundMask; s.spawnEffect = Prefab("SpawnPuff");
