@@ -350,13 +350,17 @@ public static class WorldScene
 		Button("LeaveBike", bike, rider.DeactivateBikeMode, "Leave");
 		Watch(bike, bike.rigidbody, "velocity", "Bike velocity {0}");
 
-		GameObject pond = Thing("Pond", live, new Vector3(14, 1, 10), 1f, true);
+		// The pond stands from the load, so its splash cooldown (from its Awake) is over when the log drops in.
+		GameObject pond = Thing("Pond", null, new Vector3(14, 1, 10), 1f, true);
 		pond.GetComponent<BoxCollider>().size = new Vector3(8, 2.2f, 8);
 		pond.Add<WaterVolume>();
 		SetField(pond.GetComponent<WaterVolume>(), "splashEffect", Prefab("Splash").Add<ParticleSystem>().gameObject);
 		SetField(pond.GetComponent<WaterVolume>(), "splashSounds", Clips("Splash", 2));
-		GameObject log = Thing("DriftLog", live, new Vector3(14, 5, 10));
-		Body(log, false).velocity = new Vector3(0, -1.5f, 0);
+		GameObject log = Thing("DriftLog", live, new Vector3(14, 3, 10));
+		// Drops into the pond; its own drag settles it just over the waterline once lifted out.
+		Rigidbody logBody = Body(log, false);
+		logBody.velocity = new Vector3(0, -2, 0);
+		logBody.drag = 3;
 		log.Add<FloatInWater>();
 		Watch(log, log.transform, "position", "Drift log at {0}");
 
