@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using UnityEngine;
 using brisaVik.BundleEditor;
 using CinemaDirector;
-using PathologicalGames;
 using StateMachine;
 using StateMachine.Action;
 using StateMachine.Action.UnityAnimator;
 using StateMachine.Action.UnityCamera;
 using static SceneKit;
-using Object = UnityEngine.Object;
 
 /// <summary>
 /// Level 4, the world, added to the game scene: LevelData with its skies and one mission setup per
