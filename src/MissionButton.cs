@@ -70,6 +70,7 @@ public class MissionButton : MonoBehaviour
         int tempScore = linkedMission.starCount;
 
         levelLabel.text = linkedMission.label;
+        levelLabel.gameObject.SetActive(true);
 		if(starContainer != null)
 		{
 			for(int i=0; i<3; i++)

@@ -8,12 +8,12 @@ public class MissionTabs : MonoBehaviour
 
 	private void ChangePage(GameObject page)
 	{
-		if(shownPage != null)
+		// Every other page is hidden before the new one is shown, so only one page is visible at a
+		// time, also before the first change.
+		foreach(GameObject other in pages)
 		{
-			shownPage.SetActive(false);
+			if(other != page) other.SetActive(false);
 		}
-		// The previous page is hidden before the new one is shown, so only one page is visible at
-		// a time.
 		page.SetActive(true);
 		shownPage = page;
 	}

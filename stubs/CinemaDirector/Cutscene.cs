@@ -6,11 +6,10 @@ namespace CinemaDirector {
 	public class Cutscene : MonoBehaviour {
 		public enum CutsceneState { Inactive, Playing }
 
-		public float Duration { get; set; }
+		[SerializeField] float duration = 30f;
+		public float Duration { get { return duration; } set { duration = value; } }
 		public float RunningTime { get; set; }
 		public CutsceneState State { get; private set; }
-
-		public Cutscene() { Duration = 30f; }
 
 		public void Play() { State = CutsceneState.Playing; }
 
