@@ -229,7 +229,8 @@ public static class BootScene
 		b.Add<Rigidbody>();
 		b.Add<SphereCollider>(c => c.radius = 0.3f);
 		b.Add<ScoringObject>(s => { s.objectType = ScoringObjectType.XP; s.score = 1; s.activateOnTouch = true; s.destroyOnActivate = true; });
-		return b.Add<XPBall>(x => { x.randomDirection = new Vector3(1, 0, 1); x.randomForce = 4f; x.randomColors = new Color[] { Color.yellow, Color.cyan }; });
+		// Pickable after 0.5 s, drawn to the player from 1 s, gone unpicked after 8 s.
+		return b.Add<XPBall>(x => { x.randomDirection = new Vector3(1, 0, 1); x.randomForce = 4f; x.randomColors = new Color[] { Color.yellow, Color.cyan }; x.pickupTimeout = 0.5f; x.aliveTimeout = 1f; x.lifeTime = 8f; });
 	}
 
 	static PurchasePopup PurchasePopupPrefab()
