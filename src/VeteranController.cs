@@ -28,6 +28,16 @@ public class VeteranController : MonoBehaviour {
 
 	public float jumpSpeed = 6;
 
+	/// <summary>
+	/// The crosshair shown while the current weapon is a ranged one (none on the menu's model):
+	/// its marker prefab, the layers it locks on and its normal and locked sprites.
+	/// </summary>
+	public WeaponCrosshair crosshair;
+	public Marker3D crosshairMarker;
+	public LayerMask crosshairVictims;
+	public string crosshairSprite;
+	public string crosshairLockedSprite;
+
 	EntityStats.Stats stats = new EntityStats.Stats();
 	Player player;
 	ScoringObjectActivator activator;
@@ -36,6 +46,7 @@ public class VeteranController : MonoBehaviour {
 	bool fireHeld;
 	bool jumpHeld;
 	float jumpTime = -1;
+	RangedWeapon crosshairWeapon;
 
 	AbstractWeapon currentWeapon {
 		get { return current >= 0 ? weapons[current].weapon : null; }
@@ -101,6 +112,19 @@ public class VeteranController : MonoBehaviour {
 		if (current >= 0 && !equipped[current]) weapons[current].weapon.gameObject.SetActive(false);
 		current = IndexOf(weaponType);
 		if (current >= 0) weapons[current].weapon.gameObject.SetActive(true);
+		if (crosshair == null) return;
+		RangedWeapon ranged = currentWeapon as RangedWeapon;
+		if (ranged == null) {
+			crosshair.Hide();
+			return;
+		}
+		// One marker at a time: a new ranged weapon replaces the last one's.
+		if (ranged != crosshairWeapon) {
+			GameRoot.UI.DestroyMarkerFor(crosshair.transform);
+			crosshair.Init(ranged, crosshairMarker, crosshairVictims, crosshairSprite, crosshairLockedSprite);
+			crosshairWeapon = ranged;
+		}
+		crosshair.Show();
 	}
 
 	public void Reload () {

@@ -179,7 +179,14 @@ public static class BootScene
 		Player player = p.Add<Player>();
 		p.Add<ScoringObjectActivator>(a => { a.layerMask = ~(1 << PlayerLayer); a.activationRange = 3f; });
 		p.Add<FootstepGenerator>(f => { f.footstepSounds = Clips("Step", 2, 0.2f); f.legs = new Transform[] { Obj("LeftLeg", p, new Vector3(-0.3f, -1, 0)).transform, Obj("RightLeg", p, new Vector3(0.3f, -1, 0)).transform }; });
-		Arm(p, Projectile(name + "Bullet", 10f, 40f, 0.2f, null), Projectile(name + "Slug", 25f, 0f, 1f, ExplosionPrefab(name + "Blast")));
+		VeteranController v = Arm(p, Projectile(name + "Bullet", 10f, 40f, 0.2f, null), Projectile(name + "Slug", 25f, 0f, 1f, ExplosionPrefab(name + "Blast")));
+		// The crosshair moves itself to where the ranged weapon aims, so it sits on a child of the player.
+		v.crosshair = Obj("Crosshair", p).Add<WeaponCrosshair>();
+		v.crosshairMarker = Prefab(name + "CrosshairMarker").Add<UISprite>().gameObject.Add<Marker3D>(m => m.startDistance = 0);
+		v.crosshairVictims = ~(1 << PlayerLayer);
+		v.crosshairSprite = "Crosshair";
+		v.crosshairLockedSprite = "CrosshairLocked";
+		Label("CrosshairWatch", v.crosshair.gameObject).gameObject.Add<BindLabelValue>(b => { b.source = new PropertyReference(v.crosshair, "target"); b.textFormat = "Crosshair on {0}"; });
 		return player;
 	}
 
