@@ -165,7 +165,7 @@ public static class BootScene
 		});
 	}
 
-	// the player: body, health, action activator, footsteps, and the four weapons under it
+	// the player: body, health, action activator, footsteps, and the four weapons under it (the ranger's with rockets and a rush)
 	static Player PlayerPrefab(string name)
 	{
 		GameObject p = Prefab(name + "Player");
@@ -179,7 +179,8 @@ public static class BootScene
 		Player player = p.Add<Player>();
 		p.Add<ScoringObjectActivator>(a => { a.layerMask = ~(1 << PlayerLayer); a.activationRange = 3f; });
 		p.Add<FootstepGenerator>(f => { f.footstepSounds = Clips("Step", 2, 0.2f); f.legs = new Transform[] { Obj("LeftLeg", p, new Vector3(-0.3f, -1, 0)).transform, Obj("RightLeg", p, new Vector3(0.3f, -1, 0)).transform }; });
-		VeteranController v = Arm(p, Projectile(name + "Bullet", 10f, 40f, 0.2f, null), Projectile(name + "Slug", 25f, 0f, 1f, ExplosionPrefab(name + "Blast")));
+		VeteranController v = Arm(p, Projectile(name + "Bullet", 10f, 40f, 0.2f, null), Projectile(name + "Slug", 25f, 0f, 1f, ExplosionPrefab(name + "Blast")),
+			name == "Ranger" ? Projectile(name + "Rocket", 10f, 20f, 0.3f, ExplosionPrefab(name + "RocketBlast"), true) : null);
 		// The crosshair moves itself to where the ranged weapon aims, so it sits on a child of the player.
 		v.crosshair = Obj("Crosshair", p).Add<WeaponCrosshair>();
 		v.crosshairMarker = Prefab(name + "CrosshairMarker").Add<UISprite>().gameObject.Add<Marker3D>(m => m.startDistance = 0);
@@ -192,14 +193,17 @@ public static class BootScene
 
 	public const int PlayerLayer = 8;
 
-	/// <summary>The four weapons under a "Weapons" child (Pistol, Rifle, Shotgun, Machete) and the VeteranController bound to them.</summary>
-	public static VeteranController Arm(GameObject p, ProjectileBase bullet, ProjectileBase slug)
+	/// <summary>The four weapons under a "Weapons" child (Pistol, Rifle, Shotgun, Machete) and the VeteranController bound to them.
+	/// Given rockets, a rocket launcher takes the pistol's place and a rush (10 units ahead) the machete's.</summary>
+	public static VeteranController Arm(GameObject p, ProjectileBase bullet, ProjectileBase slug, ProjectileBase rocket = null)
 	{
 		GameObject hand = Obj("Weapons", p, new Vector3(0.4f, 0.5f, 0.5f));
-		RangedWeapon pistol = Weapon<RangedWeapon>(hand, p, "Pistol", 30f, 12, w => { w.projectilePrefab = bullet; w.cooldownTime = 0.3f; });
+		RangedWeapon pistol = rocket != null ? Weapon<RangedWeapon>(hand, p, "RocketLauncher", 30f, 4, w => { w.projectilePrefab = rocket; w.cooldownTime = 1f; })
+			: Weapon<RangedWeapon>(hand, p, "Pistol", 30f, 12, w => { w.projectilePrefab = bullet; w.cooldownTime = 0.3f; });
 		InstantRangedWeapon rifle = Weapon<InstantRangedWeapon>(hand, p, "Rifle", 60f, 30, w => { w.projectilePrefab = slug; w.raycastMask = ~(1 << PlayerLayer); w.delayTime = 0.05f; });
 		RangedWeapon shotgun = Weapon<RangedWeapon>(hand, p, "Shotgun", 20f, 8, w => { w.projectilePrefab = bullet; w.bulletsPerShot = 5; w.recoil = new Vector3(5, 5, 0); w.cooldownTime = 0.6f; });
-		MeleeWeapon machete = Weapon<MeleeWeapon>(hand, p, "Machete", 2f, 0, w => w.attacks = new MeleeWeapon.WeaponAttackPoint[] { new MeleeWeapon.WeaponAttackPoint { time = 0.1f, damage = 20f, distance = 2f } });
+		AbstractWeapon machete = rocket != null ? Weapon<RushAttack>(hand, p, "Rush", 2f, 0, w => { w.hitCollider = w.gameObject.Box(Vector3.one, true); w.damage = 20f; w.cooldownTime = 1.2f; w.rushDelay = 0.2f; })
+			: (AbstractWeapon)Weapon<MeleeWeapon>(hand, p, "Machete", 2f, 0, w => w.attacks = new MeleeWeapon.WeaponAttackPoint[] { new MeleeWeapon.WeaponAttackPoint { time = 0.1f, damage = 20f, distance = 2f } });
 		return p.Add<VeteranController>(v => v.weapons = new VeteranController.WeaponBinding[] {
 			new VeteranController.WeaponBinding { weaponType = GameManager.WeaponType.Pistol1, weapon = pistol },
 			new VeteranController.WeaponBinding { weaponType = GameManager.WeaponType.Rifle, weapon = rifle },
@@ -214,13 +218,15 @@ public static class BootScene
 		return w;
 	}
 
-	static ProjectileBase Projectile(string name, float damage, float speed, float radius, GameObject dieEffect)
+	// a seeker with no target (it seeks only the player, as an enemy's shot) flies straight
+	static ProjectileBase Projectile(string name, float damage, float speed, float radius, GameObject dieEffect, bool seeker = false)
 	{
 		GameObject b = Prefab(name);
 		b.tag = Config.ProjectileTag;
 		b.Add<SphereCollider>(c => c.radius = radius);
 		b.Add<Rigidbody>(r => r.isKinematic = true);
-		return b.Add<ProjectileBase>(x => { x.damage = damage; x.flySpeed = speed; x.lifeTime = 2f; x.dieEffectPrefab = dieEffect; });
+		System.Action<ProjectileBase> set = x => { x.damage = damage; x.flySpeed = speed; x.lifeTime = 2f; x.dieEffectPrefab = dieEffect; };
+		return seeker ? b.Add<SeekerProjectile>(set) : b.Add<ProjectileBase>(set);
 	}
 
 	static GameObject ExplosionPrefab(string name)
