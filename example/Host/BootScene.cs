@@ -256,7 +256,7 @@ public static class BootScene
 		popup.purchaseButton = Button("PurchaseButton", p, null, "Buy");
 		popup.productLabel = Label("ProductLabel", p);
 		popup.freeMarker = Label("FreeMarker", p, "FREE").gameObject;
-		MessageButton("ClosePurchaseButton", p, p, "Hide", "Close");
+		Button("ClosePurchaseButton", p, popup.Hide, "Close");
 		popup.iconBinding = System.Array.ConvertAll(Items, i => new PurchasePopup.ProductIconBinding { item = i, icon = Label(i.name + "Icon", p, "[" + i.label + "]").gameObject });
 		return popup;
 	}
@@ -269,7 +269,7 @@ public static class BootScene
 		box.titleLabel = Label("HintTitle", h);
 		box.hintLabel = Label("HintText", h);
 		Tween(h, 0, 0.3f);
-		MessageButton("HintCloseButton", h, h, "OnHintClose", "OK");
+		Button("HintCloseButton", h, box.OnHintClose, "OK");
 		return box;
 	}
 }

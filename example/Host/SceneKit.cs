@@ -100,15 +100,6 @@ public static class SceneKit
 		return c;
 	}
 
-	/// <summary>A button inside a prefab: the tap is sent on as a message to a target in the same prefab (the role of
-	/// NGUI's UIButtonMessage), since a copied prefab keeps object references but not onClick delegates.</summary>
-	public static UIButton MessageButton(string name, GameObject parent, GameObject target, string functionName, string caption = null)
-	{
-		UIButton b = Button(name, parent, null, caption);
-		b.gameObject.Add<ButtonMessage>(m => { m.target = target; m.functionName = functionName; });
-		return b;
-	}
-
 	/// <summary>The collider NGUI's camera hits; a disabled UIButton turns it off, so taps miss.</summary>
 	public static GameObject Tap(GameObject go)
 	{
@@ -170,17 +161,5 @@ public static class SceneKit
 		b.size = size;
 		b.isTrigger = trigger;
 		return b;
-	}
-}
-
-/// <summary>Sends a tap on to a method of the target (NGUI's UIButtonMessage).</summary>
-public class ButtonMessage : MonoBehaviour
-{
-	public GameObject target;
-	public string functionName;
-
-	void OnClick()
-	{
-		target.SendMessage(functionName, SendMessageOptions.DontRequireReceiver);
 	}
 }
