@@ -419,6 +419,8 @@ public static class WorldScene
 		Scoring(e, type, 20, false);
 		e.Add<DestroyableObject>(d => d.totalHp = hp);
 		e.Add<DamageListener>();
+		// Its stats bring a pooled enemy back whole each time it is spawned again.
+		e.Add<EntityStats>(x => x.minStats = x.maxStats = new EntityStats.Stats { health = hp, size = 1 });
 		return e;
 	}
 
