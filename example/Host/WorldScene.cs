@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using brisaVik.BundleEditor;
 using CinemaDirector;
+using brisaVik.Weapons;
 using StateMachine;
 using StateMachine.Action;
 using StateMachine.Action.UnityAnimator;
@@ -14,7 +15,8 @@ using static SceneKit;
 /// mission, the nav graph's AstarPath, the ground, and the world's objects. The player spawns at
 /// (0, 1, 0) facing +z (the box of the player is 2 high); everything sits a short walk away:
 /// - ahead (+z, the shooting lane): the fuel barrel at 10, the tank at 30; right ahead the ammo box
-///   (acted on with Fire) and to the left the training dummy (machete range);
+///   (acted on with Fire), the brute
+///   carrying its weapons at (3, 3), and to the left the training dummy (machete range);
 /// - behind (walk back): supply crates at -3 and -6, the spoil at -9, the XP cache at -12, the rifle
 ///   at -15, the health canister at -18, the pen (detector) at -21, the crate stack at -24 and the
 ///   supply drop spawner at -32;
@@ -200,6 +202,18 @@ public static class WorldScene
 		GameObject tank = Thing("Tank", live, new Vector3(0, 1.5f, 30), 3f);
 		Scoring(tank, ScoringObjectType.Tank, 300, false);
 		Destroyable(tank, 60);
+
+		// A brute ahead on the right, facing the spawn, carrying an enemy's weapons (no script of the game swings them).
+		GameObject brute = Thing("Brute", live, new Vector3(3, 1, 3), 1.5f);
+		Destroyable(brute, 40, false);
+		brute.transform.LookAt(new Vector3(0, 1, 0));
+		Func<string, float, float, SingleMeleeWeapon> melee = (name, range, damage) => Comp<SingleMeleeWeapon>(name, brute, w => {
+			w.range = range; w.minHeading = 0.5f; w.damage = damage; w.rangeCheck = AbstractWeapon.RangeCheckTransform.Self;
+			w.weaponOwner = brute; w.fireSounds = Clips(name + "Swing", 1, 0.3f); w.delayTime = 0.2f; w.cooldownTime = 0.8f; });
+		brute.Add<WeaponSwitcher>(s => s.weapons = new WeaponSwitcher.WeaponBinding[] {
+			new WeaponSwitcher.WeaponBinding { weapon = melee("BruteClub", 2f, 10f), prob = 3 },
+			new WeaponSwitcher.WeaponBinding { weapon = melee("BruteFist", 1.2f, 4f), prob = 1 },
+			new WeaponSwitcher.WeaponBinding { weapon = null, prob = 0 } });   // unarmed
 
 		Obj("TargetMarks", live).Add<MarkTargets>(m => m.targetTypes = new ScoringObjectType[] { ScoringObjectType.Barrel, ScoringObjectType.Tank, ScoringObjectType.Helicopter });
 	}

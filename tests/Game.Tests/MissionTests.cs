@@ -387,7 +387,7 @@ public class MissionTests : GameTest
 	}
 
 	[Fact]
-	public void XPBallsComeFromThePoolAndAreDrawnFromAfar()
+	public void XPBallsComeFromThePool()
 	{
 		Start();
 		Walk("Fire1", 1);   // the barrel, 10 ahead, drops its XP
@@ -395,7 +395,6 @@ public class MissionTests : GameTest
 		XPBall[] balls = Game.defaultSpawnPool.GetComponentsInChildren<XPBall>(true);
 		Assert.True(balls.Length >= 2);
 		Assert.All(balls, b => Assert.Same(Game.defaultSpawnPool.transform, b.transform.parent));
-		Assert.All(balls, b => Assert.Equal(0.5f, b.rigidbody.drag));   // attracted (10 holds them still)
 	}
 
 	[Fact]

@@ -323,7 +323,38 @@ public class WorldTests : GameTest
 		Assert.True(ball.rigidbody.velocity.magnitude < 0.01f, "drawn at 70: " + ball.rigidbody.velocity);
 	}
 
-	// ---- weapon pieces no script calls: the ranger's rush and seeker rockets
+	// ---- weapon pieces no script calls: the brute's switcher and club, the ranger's rush and seeker rockets
+
+	[Fact]
+	public void TheBrutePicksWeaponsByWeightAndItsClubHitsOneVictimInRangeInFront()
+	{
+		StartMission();
+		WeaponSwitcher switcher = Get("Brute").GetComponent<WeaponSwitcher>();
+		UnityEngine.Random.seed = 1;
+		int[] picked = Enumerable.Range(0, 200).Select(i => switcher.PickWeapon()).Distinct().OrderBy(i => i).ToArray();
+		Assert.Equal(new[] { 0, 1 }, picked);   // both armed slots (weights 3 and 1), never the unarmed one (0)
+
+		SingleMeleeWeapon club = (SingleMeleeWeapon)switcher.weapons[0].weapon;   // range 2
+		GameObject dummy = Get("TrainingDummy");
+		DestroyableObject body = dummy.GetComponent<DestroyableObject>();
+		Action<float> place = ahead => dummy.transform.position = club.transform.position + club.transform.forward * ahead;
+		place(1.5f);
+		Assert.True(club.ValidateTarget(body));
+		Assert.True(club.Attack(body));
+		Do("wait 0.3");   // the warm-up, then the blow
+		Assert.Equal(90f, body.hp);   // 10 through its first listener only (not the head's too)
+		place(-1.5f);   // in range but behind
+		Do("wait 1");
+		Assert.True(club.Attack(body));
+		Do("wait 0.3");
+		Assert.Equal(90f, body.hp);
+		place(5);   // in front, out of range
+		Assert.False(club.ValidateTarget(body));
+		Do("wait 1");
+		Assert.True(club.Attack(body));
+		Do("wait 0.3");
+		Assert.Equal(90f, body.hp);
+	}
 
 	[Fact]
 	public void ARushHurtsEachListenerOnceAnAttackAndNeverItsOwner()
