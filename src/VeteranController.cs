@@ -164,7 +164,9 @@ public class VeteranController : MonoBehaviour {
 		if (fire && activator != null && activator.canActivate) {
 			if (!fireHeld) activator.Activate();
 		} else if (fire && currentWeapon != null) {
-			currentWeapon.Attack();
+			// A ranged weapon shoots at the crosshair's aim point.
+			if (currentWeapon == crosshairWeapon) crosshairWeapon.Attack(crosshair.position);
+			else currentWeapon.Attack();
 		}
 		fireHeld = fire;
 

@@ -56,9 +56,6 @@ public static class GameScene
 		// The minimap; its world map shows on pause.
 		state.minimap = Comp<NJGMap>("Minimap", root);
 
-		// The crosshair the ranged weapons aim with (its Init, which ties it to a weapon, has no caller in src).
-		Comp<WeaponCrosshair>("Crosshair", null);
-
 		// The wave panel on the HUD, switched on with the wave task.
 		wavePanel = Comp<WaveInfo>("WavePanel", state.hudScreen, w => {
 			w.waveCaption = Label("WaveCaption", w.gameObject);

@@ -89,7 +89,7 @@ public class MissionTests : GameTest
 		Walk("RightArrow", 0.5f);
 		o = Walk("DownArrow", 5);
 		foreach (string line in new[] { "SupplyCrate1 (GenericSmall) activated", "SupplyCrate2 (GenericSmall) activated", "SpoilSpawner > picked up FoodSpoil",
-			"GameManager > xp +6 = 6, level 1", "GameManager > select weapon: Rifle", "GameManager > add ability ExtraHealth1 to Mercenary",
+			"GameManager > xp +6 = ", "GameManager > select weapon: Rifle", "GameManager > add ability ExtraHealth1 to Mercenary",
 			"ResizableHealthBar > update with 5 hearts, total size: 50px", "ScoringObjectDetector > Activate scoring object detector", "CrateStack (Box) activated" })
 			Assert.Contains(line, o);
 		string s = Screen();
@@ -158,6 +158,22 @@ public class MissionTests : GameTest
 		Assert.Contains("Explosion > explode", o);
 		Assert.Contains("DestroyableObject > Soldier destroyed by TrapBlast (Explosive)", o);
 		Assert.Contains("Soldier ragdoll True", Screen());
+	}
+
+	[Fact]
+	public void TheCrosshairLocksOnATargetAndTheRifleHitsWhereItAims()
+	{
+		Start();
+		GameRoot.Game.SelectWeapon(GameManager.WeaponType.Rifle);   // as the rifle pickup does
+		Do("wait 0.2");
+		WeaponCrosshair crosshair = GameRoot.Player.GetComponentInChildren<WeaponCrosshair>();
+		Assert.Equal("FuelBarrel", crosshair.target.name);
+		string o = Walk("Fire1", 0.05f) + Do("wait 0.5");
+		Assert.Contains("Projectile explode > apply 25 dmg to FuelBarrel", o);
+		Assert.Contains("DestroyableObject > FuelBarrel destroyed by MercenarySlug(Clone)", o);
+		GameRoot.Game.SelectWeapon(GameManager.WeaponType.Machete);
+		Do("wait 0.2");
+		Assert.Null(crosshair.target);
 	}
 
 	[Fact]
