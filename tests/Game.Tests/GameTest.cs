@@ -20,6 +20,7 @@ public abstract class GameTest : IDisposable
 	{
 		Console.SetOut(log);
 		EngineHost.prefsPath = prefs;
+		UnityEngine.Random.seed = 1;   // the same spawns and picks every run
 		GameHost.Start();
 	}
 
