@@ -15,7 +15,7 @@ namespace UnityEngine {
         internal static readonly Dictionary<int, Action> levels = new Dictionary<int, Action>();
         static readonly List<KeyValuePair<int, bool>> pendingLoads = new List<KeyValuePair<int, bool>>();
         static readonly List<MonoBehaviour> deferred = new List<MonoBehaviour>();
-        internal static double time, realtime, fixedAccum, levelLoadTime;
+        internal static double time, realtime, fixedAccum;
         internal static float deltaTime, timeScale = 1f, fixedDeltaTime = 0.02f;
         internal static int frameCount, loadedLevel, deferDepth;
         internal static bool inFixed, inFrame, loading;
@@ -211,7 +211,6 @@ namespace UnityEngine {
                 foreach (var go in GameObject.all.ToArray())
                     if (!go.destroyed && go.transform.parent == null && !go.assetRoot && !go.dontDestroyOnLoad) DestroyNow(go);
                 loadedLevel = index;
-                levelLoadTime = time;
             }
             loading = true;
             try { BuildDeferred(build); } finally { loading = false; }
@@ -264,7 +263,7 @@ namespace UnityEngine {
             behaviours.Clear(); coroutines.Clear(); pendingDestroys.Clear(); timedDestroys.Clear();
             levels.Clear(); pendingLoads.Clear(); deferred.Clear();
             deferDepth = 0; frameCount = 0; loadedLevel = 0;
-            time = realtime = fixedAccum = levelLoadTime = 0;
+            time = realtime = fixedAccum = 0;
             deltaTime = 0; timeScale = 1f; fixedDeltaTime = 0.02f;
             inFixed = inFrame = loading = false;
             platform = RuntimePlatform.LinuxPlayer;
@@ -303,20 +302,15 @@ namespace UnityEngine {
         }
         public static void SetKey(string name, bool held) { Input.SetKey(name, held); }
         public static void SetAxis(string name, float value) { Input.axes[name] = value; }
-        public static void SetMouse(Vector3 position) { Input.mousePosition = position; }
-        public static void SetTouches(params Touch[] touches) { Input.touches = touches ?? new Touch[0]; }
         public static void Quit() { PlayerPrefs.Save(); }
     }
 
     public static class Time {
         public static float time { get { return (float)Engine.time; } }
         public static float deltaTime { get { return Engine.inFixed ? Engine.fixedDeltaTime * (Engine.timeScale > 0 ? 1 : 0) : Engine.deltaTime; } }
-        public static float unscaledDeltaTime { get { return Engine.frameCount > 0 ? Engine.fixedDeltaTime : 0; } }
         public static float fixedDeltaTime { get { return Engine.fixedDeltaTime; } set { Engine.fixedDeltaTime = value; } }
         public static float realtimeSinceStartup { get { return (float)Engine.realtime; } }
-        public static float timeSinceLevelLoad { get { return (float)(Engine.time - Engine.levelLoadTime); } }
         public static float timeScale { get { return Engine.timeScale; } set { Engine.timeScale = Math.Max(0f, value); } }
-        public static int frameCount { get { return Engine.frameCount; } }
     }
 
     public static class Application {
@@ -327,28 +321,17 @@ namespace UnityEngine {
         public static void LoadLevel(int index) { Engine.LoadLevel(index, false); }
         public static void LoadLevelAdditive(int index) { Engine.LoadLevel(index, true); }
         public static void OpenURL(string url) { Debug.Log("Application > OpenURL " + url); }
-        public static void Quit() { EngineHost.Quit(); }
     }
 
     public static class Screen {
         public static int width { get { return 1024; } }
         public static int height { get { return 768; } }
-        public static float dpi { get { return 160f; } }
     }
 
     public static class Debug {
         static string Text(object message) { return message == null ? "Null" : message.ToString(); }
         public static void Log(object message) { Console.Out.WriteLine(Text(message)); }
-        public static void Log(object message, Object context) { Log(message); }
         public static void LogWarning(object message) { Console.Out.WriteLine("Warning: " + Text(message)); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Console.Out.WriteLine("Error: " + Text(message)); }
-        public static void LogError(object message, Object context) { LogError(message); }
-        public static void LogException(Exception exception) { Engine.LogException(exception); }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0f) { }
-        public static bool isDebugBuild { get { return true; } }
     }
 }
