@@ -4,13 +4,11 @@ using static SceneKit;
 /// <summary>
 /// Level 2, the game scene: GameState with its UI root (HUD bound to the state's properties, pause
 /// screen, end popup, task and achievement banners, intermission with the loading overlay, minimap,
-/// crosshair, wave panel), the controls group with one GameplayState per control scheme, and the
+/// wave panel), the controls group with one GameplayState per control scheme, and the
 /// main camera with GoatCamera. The world (level 4) is added by GameState.OnStartLevelLoading.
 /// </summary>
 public static class GameScene
 {
-	public const int UILayer = 5;
-
 	/// <summary>The wave panel; the world scene hands it its wave spawner and shows it with the wave task.</summary>
 	public static WaveInfo wavePanel;
 

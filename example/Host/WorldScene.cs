@@ -122,7 +122,7 @@ public static class WorldScene
 			mi.introCutscene = Prefab("IntroCutscene").Add<Cutscene>(c => c.Duration = 2f);
 			GameObject shot = Obj("CutsceneCamera", mi.introCutscene.gameObject, new Vector3(10, 6, -10));
 			shot.tag = "MainCamera";
-			shot.Add<Camera>(c => c.cullingMask = ~(1 << GameScene.UILayer));
+			shot.Add<Camera>(c => c.cullingMask = ~(1 << UILayer));
 			shot.transform.LookAt(Vector3.zero);
 		}
 		if (m.missionKey == GameManager.MissionKeys.Mission03)
