@@ -187,7 +187,7 @@ public static class BootScene
 		v.crosshairVictims = ~(1 << PlayerLayer);
 		v.crosshairSprite = "Crosshair";
 		v.crosshairLockedSprite = "CrosshairLocked";
-		Label("CrosshairWatch", v.crosshair.gameObject).gameObject.Add<BindLabelValue>(b => { b.source = new PropertyReference(v.crosshair, "target"); b.textFormat = "Crosshair on {0}"; });
+		Bind(Label("CrosshairWatch", v.crosshair.gameObject), v.crosshair, "target", "Crosshair on {0}");
 		return player;
 	}
 

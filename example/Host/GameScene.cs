@@ -63,12 +63,6 @@ public static class GameScene
 		wavePanel.gameObject.Off();
 	}
 
-	static UILabel Bind(UILabel label, Component source, string property, string format = "{0}")
-	{
-		label.gameObject.Add<BindLabelValue>(b => { b.source = new PropertyReference(source, property); b.textFormat = format; });
-		return label;
-	}
-
 	/// <summary>A bar bound to a float property, with a label showing the same value.</summary>
 	static UISlider Bar(string name, GameObject parent, Component source, string property)
 	{

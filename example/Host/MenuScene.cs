@@ -187,11 +187,6 @@ public static class MenuScene
 		return panel;
 	}
 
-	static void Bind(UILabel label, Component source, string property, string format)
-	{
-		label.gameObject.Add<BindLabelValue>(b => { b.source = new PropertyReference(source, property); b.textFormat = format; });
-	}
-
 	// a map tab: the episode button selects its map (its own OnClick, run first here), then its page and the mission list show
 	static void Episode(GameObject parent, string name, GameManager.MapType map, GameManager.PlayerAbilities ability, StoreItem item, EventDelegate.Callback page)
 	{

@@ -76,6 +76,13 @@ public static class SceneKit
 		return l;
 	}
 
+	/// <summary>The label shows a component's property through the game's BindLabelValue.</summary>
+	public static UILabel Bind(UILabel label, Component source, string property, string format = "{0}")
+	{
+		label.gameObject.Add<BindLabelValue>(b => { b.source = new PropertyReference(source, property); b.textFormat = format; });
+		return label;
+	}
+
 	/// <summary>A UIButton whose onClick calls the given method (as wired in the NGUI inspector), with a collider
 	/// for taps and a caption label named NAME + "Label".</summary>
 	public static UIButton Button(string name, GameObject parent, EventDelegate.Callback onClick = null, string caption = null)

@@ -167,8 +167,7 @@ public static class WorldScene
 	/// <summary>A label under the object showing one of a component's properties (the object's state on `screen`).</summary>
 	static void Watch(GameObject go, Component source, string property, string format)
 	{
-		UILabel l = Label(go.name + "Watch", go);
-		l.gameObject.Add<BindLabelValue>(b => { b.source = new PropertyReference(source, property); b.textFormat = format; });
+		Bind(Label(go.name + "Watch", go), source, property, format);
 	}
 
 	static Rigidbody Body(GameObject go, bool kinematic)
@@ -305,7 +304,7 @@ public static class WorldScene
 		DestroyableObjectRagdoll ragdoll = soldier.Add<DestroyableObjectRagdoll>(r => r.ragdollBones = new Transform[] { bone.transform });
 		soldier.Add<XPDropGenerator>(x => { x.generateOnHit = true; x.xpMin = 1; x.xpMax = 2; });
 		Watch(soldier, body, "hp", "Soldier hp {0}");
-		Label("SoldierRagdoll", live).gameObject.Add<BindLabelValue>(b => { b.source = new PropertyReference(ragdoll, "isDead"); b.textFormat = "Soldier ragdoll {0}"; });
+		Bind(Label("SoldierRagdoll", live), ragdoll, "isDead", "Soldier ragdoll {0}");
 
 		GameObject drum = Thing("OilDrum", live, new Vector3(-11, 1, 2));
 		Body(drum, false).useGravity = false;
@@ -415,7 +414,7 @@ public static class WorldScene
 		});
 		foreach (PedestrianAI.StateAnimation s in walker.animations) man.animation.AddClip(s.clips[0], s.clips[0].name);
 		Watch(man, walker, "pattern", "Researcher {0}");
-		Label("ResearcherPlace", man).gameObject.Add<BindLabelValue>(b => { b.source = new PropertyReference(man.transform, "position"); b.textFormat = "Researcher at {0}"; });
+		Bind(Label("ResearcherPlace", man), man.transform, "position", "Researcher at {0}");
 
 		GameObject heli = Thing("Helicopter", live, new Vector3(-10, 8, 10), 3f);
 		Scoring(heli, ScoringObjectType.Helicopter, 200, false);
