@@ -280,7 +280,7 @@ public static class MenuScene
 	}
 
 	// the sky: a dome with its material, the sun and moon lights and billboards, gradient textures
-	static MobileSkySystem Sky()
+	public static MobileSkySystem Sky()
 	{
 		GameObject go = Obj("Sky");
 		GameObject dome = Obj("ClearSky", go);

@@ -69,26 +69,12 @@ public static class WorldScene
 
 	// ---- level data
 
+	/// <summary>The menu's sky, turning with the day (a day in two minutes).</summary>
 	static MobileSkySystem Sky()
 	{
-		GameObject go = Obj("Sky");
-		MobileSkySystem sky = go.AddComponent<MobileSkySystem>();
+		MobileSkySystem sky = MenuScene.Sky();
 		sky.dayInterval = 120f;
-		sky.clearSkyMesh = Obj("ClearSky", go).Add<MeshRenderer>(r => r.sharedMaterial = new Material { name = "SkyMaterial" }).transform;
-		sky.sunDirectLight = Comp<Light>("SunLight", go).transform;
-		sky.moonDirectLight = Comp<Light>("MoonLight", go).transform;
-		sky.sunBillboard = Obj("Sun", go).transform;
-		sky.moonBillboard = Obj("Moon", go).transform;
-		sky.morningSky = Tex("MorningSky");
-		sky.afternoonSky = Tex("AfternoonSky");
-		sky.eveningSky = Tex("EveningSky");
-		sky.nightSky = Tex("NightSky");
-		sky.sunColorGradient = Tex("SunColors");
-		sky.customAmbientLight = Tex("AmbientColors");
-		sky.customFogColor = Tex("FogColors");
-		sky.customCloudsTint = Tex("CloudTints");
-		sky.clouds = new Texture2D[] { Tex("Clouds") };
-		Watch(go, sky, "currentTime", "Sky time {0:0.000}");
+		Watch(sky.gameObject, sky, "currentTime", "Sky time {0:0.000}");
 		return sky;
 	}
 
