@@ -306,6 +306,7 @@ public static class MenuScene
 		Label("FreeEditionLabel", parent, "Free edition").gameObject.Add<HideInFree>(b => b.show = true);
 		Label("AmazonLinkLabel", parent, "More games").gameObject.Add<HideInAmazon>(b => b.show = false);
 		Label("ProEditionLabel", parent, "Pro edition").gameObject.Add<HideInPro>(b => b.show = true);
-		Obj("BundleDemo", parent).Add<DemoGameObject>(d => d.someBundledString = new BundleProperty { strings = new BundleProperty.BundleString[] { new BundleProperty.BundleString { value = "default" } } });
+		Obj("BundleDemo", parent).Add<DemoGameObject>(d => d.someBundledString = new BundleProperty { strings = new BundleProperty.BundleString[] { new BundleProperty.BundleString { value = "default" },
+			new BundleProperty.BundleString { selector = new BundleSelector { platform = brisaVik.BundleEditor.Platforms.iPhone }, value = "iPhone text" } } });
 	}
 }

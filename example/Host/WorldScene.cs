@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using brisaVik.BundleEditor;
 using CinemaDirector;
 using brisaVik.Weapons;
 using StateMachine;
@@ -457,7 +456,7 @@ public static class WorldScene
 		Watch(raptors.gameObject, raptors, "spawnTotal", "Raptors {0}");
 	}
 
-	/// <summary>Scenery and switches that stand from the start: billboard, camera rain, flowers, platform and edition signs, the state-machine walker.</summary>
+	/// <summary>Scenery that stands from the start: billboard, camera rain, flowers, the state-machine walker.</summary>
 	static void Props()
 	{
 		GameObject sign = Obj("Billboard", null, new Vector3(-2, 2, -2));
@@ -471,21 +470,6 @@ public static class WorldScene
 		GameObject flowers = Obj("Flowers", null, new Vector3(2, 0, -2));
 		flowers.Add<RandomizeGameObject>(r => r.gameObjects = new GameObject[] {
 			Label("RedFlowers", flowers, "Red flowers").gameObject.Off(), Label("BlueFlowers", flowers, "Blue flowers").gameObject.Off(), Label("WhiteFlowers", flowers, "White flowers").gameObject.Off() });
-
-		// Platform and edition switches (the host runs as iPhone, free edition).
-		GameObject signs = Obj("PlatformSigns");
-		Label("IPhoneSign", signs, "iPhone").gameObject.Add<PlatformSpecific>(p => { p.platform = RuntimePlatform.IPhonePlayer; p.show = true; });
-		Label("AndroidSign", signs, "Android").gameObject.Add<PlatformSpecific>(p => { p.platform = RuntimePlatform.Android; p.show = true; });
-		Label("AmazonSign", signs, "Not on Amazon").gameObject.Add<HideInAmazon>(h => h.show = false);
-		Label("FreeSign", signs, "Free edition").gameObject.Add<HideInFree>(h => h.show = true);
-		Label("ProSign", signs, "Pro edition").gameObject.Add<HideInPro>(h => h.show = true);
-		Label("FreeIPhoneBundle", signs, "Free on iPhone").gameObject.Add<BundleGameObject>(b => b.versions = new BundleSelector[] { new BundleSelector { platform = Platforms.iPhone, versionId = BundleInfo.SelectedVersionId } });
-		Label("ProBundle", signs, "Pro anywhere").gameObject.Add<BundleGameObject>(b => b.versions = new BundleSelector[] { new BundleSelector { platform = Platforms.Any, versionId = "PRO_VERSION" } });
-		Label("MobileSign", signs, "Mobile").gameObject.Add<PlatformGameObject>(p => p.platforms = Platforms.iPhone | Platforms.Android);
-		Label("WebSign", signs, "Web").gameObject.Add<PlatformGameObject>(p => p.platforms = Platforms.Web);
-		Comp<DemoGameObject>("DemoObject", signs, d => d.someBundledString = new BundleProperty { strings = new BundleProperty.BundleString[] {
-			new BundleProperty.BundleString { value = "default text" },
-			new BundleProperty.BundleString { selector = new BundleSelector { platform = Platforms.iPhone }, value = "iPhone text" } } });
 
 		// The state-machine actions: the guard's controller is switched off, the walker follows its path
 		// while its animator state is read, and the main camera is fetched.
