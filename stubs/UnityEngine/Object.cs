@@ -16,8 +16,6 @@ namespace UnityEngine {
             get { return this is Component c ? c.gameObject.name : m_Name; }
             set { if (this is Component c) c.gameObject.name = value; else m_Name = value; }
         }
-        public HideFlags hideFlags { get; set; }
-        public int GetInstanceID() { return RuntimeHelpers.GetHashCode(this); }
 
         public static implicit operator bool(Object o) { return !ReferenceEquals(o, null) && !o.destroyed; }
         // As Unity: a destroyed object equals null, but two distinct objects never equal each other.
@@ -42,7 +40,6 @@ namespace UnityEngine {
             if (obj is GameObject go) foreach (var g in go.Hierarchy()) g.destroyPending = true;
             Engine.pendingDestroys.Add(obj);
         }
-        public static void DestroyImmediate(Object obj) { if (obj) Engine.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target) {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
             if (go != null) go.transform.root.gameObject.dontDestroyOnLoad = true;
@@ -67,7 +64,6 @@ namespace UnityEngine {
             return Clone(original, null, null);
         }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, position, rotation); }
-        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 
         static Object Clone(Object original, Vector3? position, Quaternion? rotation) {
             var map = new Dictionary<Object, Object>();
@@ -161,5 +157,4 @@ namespace UnityEngine {
         }
     }
 
-    [Flags] public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 4, NotEditable = 8, HideAndDontSave = 13 }
 }
