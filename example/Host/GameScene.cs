@@ -25,9 +25,8 @@ public static class GameScene
 		cam.Add<Animation>();
 		state.goatCamera = cam.Add<GoatCamera>();
 
-		GameObject root = Obj("UI Root");
-		root.layer = UILayer;
-		state.stateUI = root.Add<UIRoot>();
+		state.stateUI = UI("UI Root");
+		GameObject root = state.stateUI.gameObject;
 		GameObject uiCam = Obj("UI Camera", root);
 		uiCam.layer = UILayer;
 		// NGUI's UI camera: orthographic, one unit a pixel.
