@@ -44,15 +44,9 @@ namespace UnityEngine {
             }
             object[] args = ps.Length == 0 ? null : new[] { arg ?? (ps[0].ParameterType.IsValueType ? Activator.CreateInstance(ps[0].ParameterType) : null) };
             try {
-                if (m.Invoke(b, args) is IEnumerator e) StartCoroutine(b, e, name);
+                if (m.Invoke(b, args) is IEnumerator e) StartCoroutine(b, e);
             } catch (TargetInvocationException e) { LogException(e.InnerException); }
             return true;
-        }
-        internal static object Invoke(MonoBehaviour b, string name, object arg) {
-            var m = Methods(b.GetType(), name).FirstOrDefault();
-            if (m == null) { Debug.LogError("Coroutine '" + name + "' couldn't be started!"); return null; }
-            try { return m.Invoke(b, m.GetParameters().Length == 0 ? null : new[] { arg }); }
-            catch (TargetInvocationException e) { LogException(e.InnerException); return null; }
         }
         internal static void LogException(Exception e) {
             var at = (e.StackTrace ?? "").Split('\n')[0].Trim();
@@ -66,7 +60,7 @@ namespace UnityEngine {
             if (b.destroyed) return;
             var go = b.gameObject;
             bool live = go.live;
-            if (!live) StopCoroutines(b, false);
+            if (!live) StopCoroutines(b);
             if (!b.awoken) {
                 if (!live) return;
                 b.awoken = true;
@@ -126,7 +120,7 @@ namespace UnityEngine {
         }
         static void Kill(Component c) {
             if (c.destroyed) return;
-            if (c is MonoBehaviour b) StopCoroutines(b, true);
+            if (c is MonoBehaviour b) StopCoroutines(b);
             c.destroyed = c.destroyPending = true;
             c.OnInternalDestroy();
         }
@@ -144,21 +138,21 @@ namespace UnityEngine {
         }
 
         // ---- coroutines ----
-        internal static Coroutine StartCoroutine(MonoBehaviour b, IEnumerator routine, string method) {
+        internal static Coroutine StartCoroutine(MonoBehaviour b, IEnumerator routine) {
             if (routine == null) return null;
             if (!b.gameObject.live) {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + b.name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = b, root = routine, method = method };
+            var c = new Coroutine { owner = b };
             c.stack.Push(routine);
             coroutines.Add(c);
             b.routines.Add(c);
             Advance(c);
             return c;
         }
-        static void StopCoroutines(MonoBehaviour b, bool invokes) {
-            foreach (var c in b.routines) if (invokes || !c.invoke) c.done = true;
+        static void StopCoroutines(MonoBehaviour b) {
+            foreach (var c in b.routines) c.done = true;
             b.routines.RemoveAll(c => c.done);
         }
         static void Advance(Coroutine c) {
