@@ -14,25 +14,21 @@ namespace UnityEngine {
         internal bool m_Active = true, dontDestroyOnLoad, assetRoot;
         Transform m_Transform;
 
-        public GameObject() : this("New Game Object") { }
-        public GameObject(string name, params Type[] components) {
+        public GameObject(string name) {
             this.name = name;
             tag = "Untagged";
             all.Add(this);
             m_Transform = (Transform)AddComponent(typeof(Transform));
-            foreach (var t in components) AddComponent(t);
         }
 
         public string tag { get; set; }
         public int layer { get; set; }
-        public bool CompareTag(string t) { return tag == t; }
         public Transform transform { get { return m_Transform; } }
         public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return m_Active; } }
         public bool activeInHierarchy {
             get { var p = m_Transform.parent; return m_Active && (p == null || p.gameObject.activeInHierarchy); }
         }
-        [Obsolete] public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
         // An asset (made by EngineHost.CreatePrefab) or a child of one: outside the scene.
         internal bool isPrefabAsset { get { return m_Transform.root.gameObject.assetRoot; } }
         // Gets lifecycle calls: in the scene, active in the hierarchy, not destroyed.
@@ -86,10 +82,6 @@ namespace UnityEngine {
         }
         public T[] GetComponentsInChildren<T>() where T : Component { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray(); }
-        public T GetComponentInParent<T>() where T : Component {
-            for (var t = m_Transform; t != null; t = t.parent) { var c = t.GetComponent<T>(); if (c != null) return c; }
-            return null;
-        }
 
         // ---- Unity 4 shortcuts ----
         public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
@@ -98,20 +90,13 @@ namespace UnityEngine {
         public Animation animation { get { return GetComponent<Animation>(); } }
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public Light light { get { return GetComponent<Light>(); } }
-        public Camera camera { get { return GetComponent<Camera>(); } }
 
         // ---- messages ----
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) {
             if (!SendMessageInternal(methodName, value) && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) {
-            bool any = false;
-            foreach (var g in Hierarchy().ToArray()) if (g.activeInHierarchy) any |= g.SendMessageInternal(methodName, value);
-            if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
         }
         // Calls the method of that name (private too) on every behaviour of an active object; true if one had it.
         // As in Unity, disabled behaviours get messages (and collision events) too.
@@ -125,19 +110,6 @@ namespace UnityEngine {
 
         // ---- find ----
         static IEnumerable<GameObject> SceneObjects() { return all.ToArray().Where(g => !g.destroyed && !g.isPrefabAsset && g.activeInHierarchy); }
-        public static GameObject Find(string name) {
-            if (name.Contains("/")) {
-                var parts = name.TrimStart('/').Split(new[] { '/' }, 2);
-                foreach (var g in SceneObjects()) if (g.transform.parent == null && g.name == parts[0]) {
-                    var t = g.transform.Find(parts[1]);
-                    if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-                }
-                return null;
-            }
-            return SceneObjects().FirstOrDefault(g => g.name == name);
-        }
         public static GameObject FindGameObjectWithTag(string tag) { return SceneObjects().FirstOrDefault(g => g.tag == tag); }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-        public static GameObject[] FindGameObjectsWithTag(string tag) { return SceneObjects().Where(g => g.tag == tag).ToArray(); }
     }
 }
