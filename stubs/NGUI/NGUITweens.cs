@@ -13,8 +13,6 @@ public abstract class UITweener : MonoBehaviour
 	float mFactor, mAmountPerDelta = 1f, mStartTime, mLast;
 	bool mStarted;
 
-	public float tweenFactor { get { return mFactor; } }
-
 	public Direction direction { get { return mAmountPerDelta < 0f ? Direction.Reverse : Direction.Forward; } }
 
 	// The delay counts again each time the tween is enabled.
@@ -55,13 +53,6 @@ public abstract class UITweener : MonoBehaviour
 	public void PlayForward() { Play(true); }
 
 	public void PlayReverse() { Play(false); }
-
-	public void ResetToBeginning()
-	{
-		mStarted = false;
-		mFactor = mAmountPerDelta < 0f ? 1f : 0f;
-		Sample(mFactor, false);
-	}
 
 	public void AddOnFinished(EventDelegate.Callback del) { onFinished.Add(new EventDelegate(del)); }
 }

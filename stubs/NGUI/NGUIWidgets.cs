@@ -33,16 +33,13 @@ public class UIWidget : UIRect
 	public void SetDimensions(int w, int h) { mWidth = w; mHeight = h; }
 }
 
-public class UIBasicSprite : UIWidget
+public class UISprite : UIWidget
 {
 	[SerializeField] float mFill = 1f;
 
-	public float fillAmount { get { return mFill; } set { mFill = Mathf.Clamp01(value); } }
-}
-
-public class UISprite : UIBasicSprite
-{
 	public string spriteName;
+
+	public float fillAmount { get { return mFill; } set { mFill = Mathf.Clamp01(value); } }
 }
 
 public class UILabel : UIWidget

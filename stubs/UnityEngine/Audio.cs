@@ -5,9 +5,6 @@ namespace UnityEngine {
     public sealed class AudioClip : Object {
         float m_Length;
         public float length { get { return m_Length; } }
-        public int frequency { get { return 44100; } }
-        public int samples { get { return (int)(m_Length * 44100); } }
-        public int channels { get { return 1; } }
         // The host's part: a named clip of the given length in seconds.
         public static AudioClip Create(string name, float seconds) { return new AudioClip { name = name, m_Length = seconds }; }
     }
@@ -28,7 +25,6 @@ namespace UnityEngine {
         public void Play() { playing = true; playEnd = Now + Length(clip, pitch); }
         public void Play(ulong delay) { Play(); }
         public void Stop() { playing = false; oneShotEnd = 0; }
-        public void Pause() { playing = false; }
         public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
         public void PlayOneShot(AudioClip clip, float volumeScale) { oneShotEnd = Math.Max(oneShotEnd, Now + Length(clip, pitch)); }
         // A temporary "One shot audio" object at the position, destroyed when the clip ends.
@@ -44,7 +40,6 @@ namespace UnityEngine {
     }
 
     public sealed class AudioListener : Behaviour {
-        public static float volume { get; set; } = 1f;
         public static bool pause { get; set; }
     }
 }

@@ -4,19 +4,15 @@ using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine {
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
-
     public sealed class Camera : Behaviour {
         internal static readonly List<Camera> cameras = new List<Camera>();
         public Camera() { cameras.Add(this); }
         internal override void OnInternalDestroy() { cameras.Remove(this); }
 
-        public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, orthographicSize = 5f, depth;
+        public float fieldOfView = 60f, nearClipPlane = 0.3f, orthographicSize = 5f;
         public bool orthographic;
         public int cullingMask = -1;
         public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
-        public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-        public float fov { get { return fieldOfView; } set { fieldOfView = value; } }
         public float aspect { get { return (float)Screen.width / Screen.height; } }
         public int pixelWidth { get { return Screen.width; } }
         public int pixelHeight { get { return Screen.height; } }
@@ -24,9 +20,6 @@ namespace UnityEngine {
         static bool Usable(Camera c) { return !c.destroyed && c.m_Enabled && c.gameObject.activeInHierarchy && !c.gameObject.isPrefabAsset; }
         // The first enabled camera on an active object tagged "MainCamera".
         public static Camera main { get { return cameras.FirstOrDefault(c => Usable(c) && c.gameObject.tag == "MainCamera"); } }
-        public static Camera current { get { return main; } }
-        public static Camera[] allCameras { get { return cameras.Where(Usable).ToArray(); } }
-        public static int allCamerasCount { get { return allCameras.Length; } }
 
         // Half sizes of the view at distance 1 (perspective) or of the view box (orthographic).
         float HalfHeight(float z) { return orthographic ? orthographicSize : z * (float)Math.Tan(fieldOfView * Math.PI / 360.0); }
@@ -44,10 +37,8 @@ namespace UnityEngine {
             var v = new Vector3((position.x - 0.5f) * 2 * hw, (position.y - 0.5f) * 2 * hh, position.z);
             return t.position + t.rotation * v;
         }
-        public Vector3 WorldToScreenPoint(Vector3 position) { return ViewportToScreenPoint(WorldToViewportPoint(position)); }
         public Vector3 ScreenToWorldPoint(Vector3 position) { return ViewportToWorldPoint(ScreenToViewportPoint(position)); }
         public Vector3 ScreenToViewportPoint(Vector3 p) { return new Vector3(p.x / pixelWidth, p.y / pixelHeight, p.z); }
-        public Vector3 ViewportToScreenPoint(Vector3 p) { return new Vector3(p.x * pixelWidth, p.y * pixelHeight, p.z); }
         public Ray ViewportPointToRay(Vector3 position) {
             var a = ViewportToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
             var b = ViewportToWorldPoint(new Vector3(position.x, position.y, nearClipPlane + 1f));

@@ -25,11 +25,7 @@ namespace UnityEngine {
             Engine.Refresh(gameObject);
         }
         public Transform root { get { var t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
-        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.m_Parent) if (t == p) return true; return false; }
-        public void DetachChildren() { foreach (var c in children.ToArray()) c.parent = null; }
         public Transform Find(string name) {
             var t = this;
             foreach (var part in name.Split('/')) {
@@ -40,7 +36,6 @@ namespace UnityEngine {
             }
             return t;
         }
-        public Transform FindChild(string name) { return Find(name); }
 
         // ---- pose ----
         public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
@@ -72,7 +67,6 @@ namespace UnityEngine {
             var v = m_LocalPosition + m_LocalRotation * Vector3.Scale(m_LocalScale, p);
             return m_Parent == null ? v : m_Parent.TransformPoint(v);
         }
-        public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
         public Vector3 InverseTransformPoint(Vector3 p) {
             if (m_Parent != null) p = m_Parent.InverseTransformPoint(p);
             return Div(Quaternion.Inverse(m_LocalRotation) * (p - m_LocalPosition), m_LocalScale);
@@ -87,7 +81,6 @@ namespace UnityEngine {
         public void Translate(Vector3 translation, Space relativeTo = Space.Self) {
             position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
         }
-        public void Translate(float x, float y, float z, Space relativeTo = Space.Self) { Translate(new Vector3(x, y, z), relativeTo); }
         public void Rotate(Vector3 eulerAngles, Space relativeTo = Space.Self) {
             var q = Quaternion.Euler(eulerAngles);
             if (relativeTo == Space.Self) m_LocalRotation = m_LocalRotation * q;
@@ -97,11 +90,6 @@ namespace UnityEngine {
         public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self) {
             if (relativeTo == Space.Self) axis = TransformDirection(axis);
             rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-        }
-        public void RotateAround(Vector3 point, Vector3 axis, float angle) {
-            var q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point);
-            rotation = q * rotation;
         }
         public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
         public void LookAt(Vector3 worldPosition, Vector3 worldUp) {
