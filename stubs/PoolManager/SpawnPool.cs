@@ -7,8 +7,6 @@ namespace PathologicalGames
 {
 	public class SpawnPool : MonoBehaviour
 	{
-		public string poolName = "";
-
 		Dictionary<Transform, Transform> prefabOf = new Dictionary<Transform, Transform>();
 		Dictionary<Transform, List<Transform>> despawned = new Dictionary<Transform, List<Transform>>();
 

@@ -67,7 +67,7 @@ public class iTween : MonoBehaviour
 	void Init()
 	{
 		if (args.Contains("time")) time = System.Convert.ToSingle(args["time"]);
-		if (args.Contains("easetype")) ease = args["easetype"] is string ? (EaseType)System.Enum.Parse(typeof(EaseType), (string)args["easetype"], true) : (EaseType)args["easetype"];
+		if (args.Contains("easetype")) ease = (EaseType)args["easetype"];
 		loop = args.Contains("looptype") && args["looptype"].ToString().ToLowerInvariant() == "loop";
 		orient = args.Contains("orienttopath") && (bool)args["orienttopath"];
 		if (kind == Kind.Value)
@@ -84,14 +84,12 @@ public class iTween : MonoBehaviour
 		{
 			// A path starts from where the object is now, as iTween's "movetopath" does by default.
 			List<Vector3> p = new List<Vector3> { transform.position };
-			if (args["path"] is Transform[]) foreach (Transform n in (Transform[])args["path"]) p.Add(n.position);
-			else if (args["path"] is Vector3[]) p.AddRange((Vector3[])args["path"]);
+			if (args["path"] is Vector3[]) p.AddRange((Vector3[])args["path"]);
 			else p.Add((Vector3)args["position"]);
 			points = p.ToArray();
 			lengths = new float[points.Length];
 			for (int i = 1; i < points.Length; i++) lengths[i] = lengths[i - 1] + Vector3.Distance(points[i - 1], points[i]);
 		}
-		if (args.Contains("speed") && kind == Kind.Move) time = lengths[lengths.Length - 1] / System.Convert.ToSingle(args["speed"]);
 	}
 
 	void Update()
@@ -102,7 +100,6 @@ public class iTween : MonoBehaviour
 		if (pct < 1f) return;
 		if (loop) { elapsed = 0f; return; }
 		End();
-		if (args.Contains("oncomplete")) Call("oncomplete", args.Contains("oncompleteparams") ? args["oncompleteparams"] : null);
 	}
 
 	void Apply(float e)
@@ -119,11 +116,10 @@ public class iTween : MonoBehaviour
 		transform.position = pos;
 	}
 
-	// iTween sends its callbacks by name (SendMessage) to the "<name>target" object, else to the tweened one.
+	// iTween sends its callbacks by name (SendMessage) to the tweened object.
 	void Call(string key, object value)
 	{
-		GameObject target = args.Contains(key + "target") ? (GameObject)args[key + "target"] : gameObject;
-		foreach (MonoBehaviour b in target.GetComponents<MonoBehaviour>())
+		foreach (MonoBehaviour b in GetComponents<MonoBehaviour>())
 			foreach (MethodInfo m in b.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 				if (m.Name == (string)args[key] && m.GetParameters().Length == (value == null ? 0 : 1))
 				{
@@ -148,7 +144,6 @@ public class iTween : MonoBehaviour
 
 public class iTweenPath : MonoBehaviour
 {
-	public string pathName = "";
 	public List<Vector3> nodes = new List<Vector3>();
 
 	public int nodeCount { get { return nodes.Count; } }
