@@ -9,8 +9,6 @@ namespace UnityEngine {
         bool m_Enabled = true;
         Material m_Material, m_SharedMaterial;
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-        public bool castShadows { get; set; } = true;
-        public bool receiveShadows { get; set; } = true;
         public bool isVisible { get { return m_Enabled && gameObject.activeInHierarchy; } }
         // A unit box scaled and placed by the transform.
         public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
@@ -20,15 +18,10 @@ namespace UnityEngine {
             get { if (m_Material == null) m_Material = m_SharedMaterial != null ? new Material(m_SharedMaterial) { name = m_SharedMaterial.name + " (Instance)" } : new Material(); return m_Material; }
             set { m_Material = value; m_SharedMaterial = value; }
         }
-        public Material[] sharedMaterials { get { return m_SharedMaterial != null ? new[] { m_SharedMaterial } : new Material[0]; } set { sharedMaterial = value.Length > 0 ? value[0] : null; } }
-        public Material[] materials { get { return m_SharedMaterial != null ? new[] { material } : new Material[0]; } set { material = value.Length > 0 ? value[0] : null; } }
     }
     public class MeshRenderer : Renderer { }
     public class TrailRenderer : Renderer {
         public float time { get; set; } = 5f;
-        public float startWidth { get; set; } = 1f;
-        public float endWidth { get; set; } = 1f;
-        public bool autodestruct { get; set; }
     }
 
     public class Material : Object {
@@ -36,14 +29,11 @@ namespace UnityEngine {
         public Material() { }
         public Material(Material source) { name = source.name; props = new Dictionary<string, object>(source.props); }
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-        public bool HasProperty(string propertyName) { return props.ContainsKey(propertyName); }
         public void SetFloat(string propertyName, float value) { props[propertyName] = value; }
         public void SetColor(string propertyName, Color color) { props[propertyName] = color; }
         public void SetTexture(string propertyName, Texture texture) { props[propertyName] = texture; }
         public float GetFloat(string propertyName) { return props.TryGetValue(propertyName, out var v) && v is float f ? f : 0f; }
         public Color GetColor(string propertyName) { return props.TryGetValue(propertyName, out var v) && v is Color c ? c : Color.white; }
-        public Texture GetTexture(string propertyName) { return props.TryGetValue(propertyName, out var v) ? v as Texture : null; }
     }
 
     public class Texture : Object {
@@ -53,7 +43,6 @@ namespace UnityEngine {
     public class Texture2D : Texture {
         Color[] pixels;
         public Texture2D(int width, int height) { this.width = width; this.height = height; pixels = new Color[width * height]; }
-        public void SetPixel(int x, int y, Color color) { pixels[Clamp(y, height) * width + Clamp(x, width)] = color; }
         public Color GetPixel(int x, int y) { return pixels.Length == 0 ? Color.white : pixels[Clamp(y, height) * width + Clamp(x, width)]; }
         public void Apply() { }
         static int Clamp(int v, int n) { return v < 0 ? 0 : v >= n ? n - 1 : v; }
@@ -72,26 +61,19 @@ namespace UnityEngine {
     public class ParticleSystem : Component {
         bool playing = true;
         public bool isPlaying { get { return playing; } }
-        public bool isStopped { get { return !playing; } }
-        public int particleCount { get; private set; }
         public bool loop { get; set; } = true;
         public bool playOnAwake { get; set; } = true;
-        public bool enableEmission { get; set; } = true;
         public float duration { get; set; } = 5f;
-        public float startSpeed { get; set; } = 5f;
-        public float startSize { get; set; } = 1f;
         public Color startColor { get; set; } = Color.white;
         public void Play(bool withChildren = true) { playing = true; }
         public void Stop(bool withChildren = true) { playing = false; }
         public void Pause(bool withChildren = true) { playing = false; }
-        public void Clear(bool withChildren = true) { particleCount = 0; }
-        public void Emit(int count) { particleCount += count; }
+        public void Clear(bool withChildren = true) { }
     }
 
     public enum LightType { Spot = 0, Directional = 1, Point = 2 }
     public sealed class Light : Behaviour {
         public Color color { get; set; } = Color.white;
-        public float intensity { get; set; } = 1f;
         public float range { get; set; } = 10f;
         public LightType type { get; set; } = LightType.Point;
     }
@@ -120,19 +102,14 @@ namespace UnityEngine {
                 return null;
             }
         }
-        public float SampleHeight(Vector3 worldPosition) { return transform.position.y; }
     }
 
     public static class Gizmos {
         public static Color color { get; set; } = Color.white;
-        public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
         public static void DrawLine(Vector3 from, Vector3 to) { }
-        public static void DrawRay(Vector3 from, Vector3 direction) { }
         public static void DrawSphere(Vector3 center, float radius) { }
         public static void DrawWireSphere(Vector3 center, float radius) { }
         public static void DrawCube(Vector3 center, Vector3 size) { }
-        public static void DrawWireCube(Vector3 center, Vector3 size) { }
-        public static void DrawIcon(Vector3 center, string name) { }
     }
 
     public static class GUI {
