@@ -64,6 +64,12 @@ public class MissionTests : GameTest
 		Vector3 before = PlayerAt;
 		Do("click MoveStickPress", "wait 1", "click MoveStickRelease", "wait 0.5");
 		Assert.True(Vector3.Distance(before, PlayerAt) > 1);
+		GameObject jump = GameHost.Find("JumpButton");   // held as NGUI's camera holds a touch: OnPress
+		jump.SendMessage("OnPress", true);
+		Do("wait 0.3");
+		Assert.True(PlayerAt.y > 2);
+		jump.SendMessage("OnPress", false);
+		Do("wait 1");
 
 		Do("click PauseButton", "wait 0.5", "click GiveUpButton", "wait 1");
 		before = PlayerAt;
