@@ -11,8 +11,8 @@ namespace UnityEngine {
 
     public sealed class AudioSource : Behaviour {
         public AudioClip clip;
-        public float volume = 1f, pitch = 1f, minDistance = 1f, maxDistance = 500f;
-        public bool loop, mute, playOnAwake = true;
+        public float volume = 1f, pitch = 1f, maxDistance = 500f;
+        public bool loop, playOnAwake = true;
         bool playing;
         double playEnd, oneShotEnd;
 
@@ -21,9 +21,7 @@ namespace UnityEngine {
         public bool isPlaying {
             get { return (playing && clip != null && (loop || Now < playEnd)) || Now < oneShotEnd; }
         }
-        public float time { get { return playing && clip != null && clip.length > 0 ? (float)((Now - (playEnd - Length(clip, pitch))) % clip.length) : 0f; } }
         public void Play() { playing = true; playEnd = Now + Length(clip, pitch); }
-        public void Play(ulong delay) { Play(); }
         public void Stop() { playing = false; oneShotEnd = 0; }
         public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
         public void PlayOneShot(AudioClip clip, float volumeScale) { oneShotEnd = Math.Max(oneShotEnd, Now + Length(clip, pitch)); }
@@ -40,6 +38,5 @@ namespace UnityEngine {
     }
 
     public sealed class AudioListener : Behaviour {
-        public static bool pause { get; set; }
     }
 }

@@ -10,14 +10,11 @@ namespace UnityEngine {
         public float distance { get; internal set; }
         public Collider collider { get; internal set; }
         public Transform transform { get { return collider != null ? collider.transform : null; } }
-        public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
     }
 
     public struct ContactPoint {
         public Vector3 point { get; internal set; }
         public Vector3 normal { get; internal set; }
-        public Collider thisCollider { get; internal set; }
-        public Collider otherCollider { get; internal set; }
     }
 
     // What one side of a collision learns about the other.
@@ -26,8 +23,6 @@ namespace UnityEngine {
         public Vector3 relativeVelocity { get; internal set; }
         public ContactPoint[] contacts { get; internal set; }
         public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
-        public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
     }
 
     public static class Physics {
@@ -159,7 +154,7 @@ namespace UnityEngine {
         static Collision Describe(Collider other, Collider self, Bounds ob, Bounds sb, Rigidbody orb, Rigidbody srb) {
             Vector3 lo = Vector3.Max(ob.min, sb.min), hi = Vector3.Min(ob.max, sb.max);
             Vector3 vo = orb != null ? orb.velocity : Vector3.zero, vs = srb != null ? srb.velocity : Vector3.zero;
-            ContactPoint cp = new ContactPoint { point = (lo + hi) * 0.5f, normal = (sb.center - ob.center).normalized, thisCollider = self, otherCollider = other };
+            ContactPoint cp = new ContactPoint { point = (lo + hi) * 0.5f, normal = (sb.center - ob.center).normalized };
             return new Collision { collider = other, relativeVelocity = vs - vo, contacts = new[] { cp } };
         }
 

@@ -75,7 +75,7 @@ namespace UnityEngine {
     }
 
     [Flags]
-    public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+    public enum CollisionFlags { None = 0, Below = 4 }
 
     // No ground exists in the stand-in: a move is grounded when it did not go up.
     public class CharacterController : Collider {
@@ -116,7 +116,6 @@ namespace UnityEngine {
 
         public void Sleep() { sleeping = true; v = angularVelocity = Vector3.zero; }
         public void WakeUp() { sleeping = false; }
-        public bool IsSleeping() { return sleeping; }
 
         public void MovePosition(Vector3 position) { transform.position = position; }
 
