@@ -5,17 +5,13 @@ namespace NJG
 {
 	public class UIWorldMapBase : MonoBehaviour
 	{
-		public bool isVisible;
-
 		public void Show()
 		{
-			isVisible = true;
 			Debug.Log("NJGMap > world map shown");
 		}
 
 		public void Hide()
 		{
-			isVisible = false;
 			Debug.Log("NJGMap > world map hidden");
 		}
 

@@ -13,24 +13,21 @@ namespace StateMachine {
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public class TooltipAttribute : Attribute {
-		public string text;
-		public TooltipAttribute(string text) { this.text = text; }
+		public TooltipAttribute(string text) { }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public class ObjectTypeAttribute : Attribute {
-		public Type type;
-		public ObjectTypeAttribute(Type type) { this.type = type; }
+		public ObjectTypeAttribute(Type type) { }
 	}
 
 	/// <summary>DefaultReference.Owner: ActionRunner fills an empty ObjectParameter with its own game object.</summary>
 	[AttributeUsage(AttributeTargets.Field)]
 	public class RequiredFieldAttribute : Attribute {
 		public DefaultReference defaultReference;
-		public bool canBeNull;
 		public RequiredFieldAttribute() {}
 		public RequiredFieldAttribute(DefaultReference defaultReference) { this.defaultReference = defaultReference; }
-		public RequiredFieldAttribute(DefaultReference defaultReference, bool canBeNull) { this.defaultReference = defaultReference; this.canBeNull = canBeNull; }
+		public RequiredFieldAttribute(DefaultReference defaultReference, bool canBeNull) { this.defaultReference = defaultReference; }
 	}
 
 	[Serializable] public class ObjectParameter { public UnityEngine.Object Value { get; set; } }
