@@ -251,6 +251,34 @@ public class MissionTests : GameTest
 		Assert.Contains("MissionLabel: 2", Screen());
 	}
 
+	[Fact]
+	public void TheEndPopupCountsTheScoreUpThenTheGemsAndTimeDown()
+	{
+		Start();
+		Win();
+		Do("wait 4");
+		string s = Screen();
+		Assert.Contains("ScoreCount: Score " + Game.missions[0].score, s);
+		Assert.Contains("GemsCount: Gems 0", s);
+		Assert.Contains("TimeCount: Time 0:00", s);
+
+		// 900 over 3 s: the 300 gems count down in the first second, then 125 s of time in the next two
+		GameHost.Find("EndGamePopup").GetComponent<EndGameUI>().ShowResult(GameManager.EndGameType.Win, 900, 300, 125);
+		Do("wait 0.5");
+		s = Screen();
+		Assert.Contains("ScoreCount: Score 150", s);
+		Assert.Contains("GemsCount: Gems 150", s);
+		Assert.Contains("TimeCount: Time 2:05", s);
+		Do("wait 1");
+		s = Screen();
+		Assert.Contains("ScoreCount: Score 450", s);
+		Assert.Contains("GemsCount: Gems 0", s);
+		Assert.Contains("TimeCount: Time 1:34", s);
+		Do("wait 2");
+		Assert.Contains("ScoreCount: Score 900", Screen());
+		Assert.Contains("TimeCount: Time 0:00", Screen());
+	}
+
 	// ---- game flow
 
 	[Fact]
@@ -406,6 +434,24 @@ public class MissionTests : GameTest
 		o = Walk("UpArrow", 1) + Walk("DownArrow", 1);
 		Assert.Contains("ScoringObjectDetector > Activate scoring object detector", o);
 		Assert.Contains("ScoringObject > Pen (ObjectDetector) activated by MercenaryPlayer(Clone)", o);
+	}
+
+	[Fact]
+	public void APistolFiresOnceACooldownClicksWhenEmptyAndIsReloadedForTheNextGame()
+	{
+		Start();
+		Walk("Fire1", 0.05f);   // the ammo box takes the press, the held button one shot
+		Do("wait 0.5");
+		Walk("Fire1", 0.35f);   // 0.1 s to fire, 0.3 s to cool down: one shot
+		Do("wait 0.5");
+		Assert.Contains("Ammo: Ammo 10", Screen());
+		Do("key Fire1", "wait 6");
+		Assert.Contains("Ammo: Ammo 0", Screen());
+		Assert.Contains(Object.FindObjectsOfType<AudioSource>(), a => a.name == "One shot audio" && a.clip.name == "Empty");
+		Do("keyup Fire1", "wait 0.5");
+		Assert.Contains("Ammo: Ammo 0", Screen());
+		Do("click PauseButton", "wait 0.5", "click PauseRestartButton", "wait 5", "click HintCloseButton", "wait 0.5");
+		Assert.Contains("Ammo: Ammo 12", Screen());
 	}
 
 	[Fact]

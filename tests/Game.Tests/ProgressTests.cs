@@ -120,6 +120,22 @@ public class ProgressTests : GameTest
 	}
 
 	[Fact]
+	public void XPAbilitiesScoresStarsAndSpentEnergySurviveARestart()
+	{
+		Game.IncreaseXP(100);
+		Game.AddAbility(GameManager.PlayerAbilities.ExtraHealth1, null);
+		Game.FindMissionWithKey(GameManager.MissionKeys.Mission01).SaveResult(500);
+		Do("wait 1", "click PlayButton", "wait 0.5", "click Mission1Button", "wait 0.5", "click StartMissionButton", "wait 1");
+		Restart();
+		Do("wait 1");
+		Assert.Equal(100, Game.selectedPlayer.xp);
+		Assert.True(Game.HasPlayerAbility(GameManager.PlayerAbilities.ExtraHealth1));
+		Assert.Equal(500, Game.FindMissionWithKey(GameManager.MissionKeys.Mission01).score);
+		Assert.Equal(3, Game.starsTotal);
+		Assert.Contains("EnergyLabel: Energy 9/10", Screen());
+	}
+
+	[Fact]
 	public void ResetProgressWipesXPAbilitiesMissionsAndAchievementsAndRefillsEnergy()
 	{
 		Game.IncreaseXP(100);
