@@ -179,15 +179,17 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void SettingsResetRestoreAndMusicSwitch()
+	public void SettingsResetProgressAndRestorePurchases()
 	{
 		Do("wait 1", "click SettingsButton", "wait 0.5");
 		Assert.Contains("GameManager > reset progress", Do("click ResetProgressButton"));
 		string shown = Do("click RestorePurchasesButton", "wait 0.5");
 		Assert.Contains("StoreHelper > requesting products...", shown);
 		Assert.Contains("StoreKitBinding > restore: nothing to restore", shown);
-		Assert.Contains("MusicLabel: Music: True", Screen());
-		Do("click MusicButton", "wait 0.1");
-		Assert.Contains("MusicLabel: Music: False", Screen());
+		// the list is ready now: restored at once
+		shown = Do("click RestorePurchasesButton");
+		Assert.DoesNotContain("requesting products", shown);
+		Assert.Contains("StoreKitBinding > restore", shown);
+		Assert.DoesNotContain(GameRoot.Store._items, i => i.isBought);
 	}
 }

@@ -147,19 +147,6 @@ public class ServiceTests : GameTest
 	}
 
 	[Fact]
-	public void RestoreLoadsTheProductListFirstAndRestoresNothing()
-	{
-		string shown = Do("wait 1", "click SettingsButton", "wait 0.5", "click RestorePurchasesButton", "wait 0.5");
-		Assert.Contains("StoreHelper > requesting products...", shown);
-		Assert.Contains("StoreKitBinding > restore: nothing to restore", shown);
-		// the list is ready now: restored at once
-		shown = Do("click RestorePurchasesButton");
-		Assert.DoesNotContain("requesting products", shown);
-		Assert.Contains("StoreKitBinding > restore", shown);
-		Assert.DoesNotContain(GameRoot.Store._items, i => i.isBought);
-	}
-
-	[Fact]
 	public void VirtualItemIsGrantedWithoutTheStoreKitAndCanBeBoughtAgain()
 	{
 		PlayerPrefsExt.SetFloat(PlayerPrefsExt.PrefKeys.EnergyAmount, 3);
