@@ -41,6 +41,12 @@ public abstract class GameTest : IDisposable
 
 	protected static string Screen() { return GameHost.Screen(); }
 
+	/// <summary>From the title screen to mission 1 of the island, up to its start button.</summary>
+	protected const string ToStart = "wait 1|click PlayButton|wait 1|click Mission1Button|wait 1|click StartMissionButton";
+
+	/// <summary>Mission01 from the title screen up to play, the first task's hint closed. The player stands at (0, 1, 0) facing +z.</summary>
+	protected string StartMission() { return Do((ToStart + "|wait 6|click HintCloseButton|wait 1").Split('|')); }
+
 	public void Dispose()
 	{
 		Console.SetOut(stdout);

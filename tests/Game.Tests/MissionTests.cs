@@ -9,11 +9,6 @@ public class MissionTests : GameTest
 {
 	static GameManager Game { get { return GameRoot.Game; } }
 
-	const string ToStart = "wait 1|click PlayButton|wait 1|click Mission1Button|wait 1|click StartMissionButton";
-
-	/// <summary>Mission01 from the title screen up to play, the first task's hint closed. The player stands at (0, 1, 0) facing +z.</summary>
-	string Start() { return Do((ToStart + "|wait 6|click HintCloseButton|wait 1").Split('|')); }
-
 	string Walk(string key, float seconds) { return Do("key " + key, "wait " + seconds.ToString(System.Globalization.CultureInfo.InvariantCulture), "keyup " + key); }
 
 	/// <summary>Back through both crates, then the pistol at the fuel barrel: the last task, a win.</summary>
@@ -50,7 +45,7 @@ public class MissionTests : GameTest
 	[Fact]
 	public void Job12_KeysAndSticksMoveTurnAndJumpThePlayerOnlyWhilePlaying()
 	{
-		Start();
+		StartMission();
 		Walk("DownArrow", 1);
 		Assert.Equal(-5f, PlayerAt.z, 1);
 		Walk("LeftArrow", 0.5f);
@@ -80,7 +75,7 @@ public class MissionTests : GameTest
 	[Fact]
 	public void Job13_ObjectsScoreByActionTouchDetectorAndProgression()
 	{
-		Start();
+		StartMission();
 		Assert.Contains("ActionButtonLabel: Action", Screen());
 		Assert.Contains("ScoringObject > AmmoBox (Box) activated by MercenaryPlayer(Clone)", Walk("Fire1", 0.05f));
 		Assert.DoesNotContain("ScoringObject > AmmoBox", Do("wait 0.5") + Walk("Fire1", 0.05f));   // once only
@@ -128,7 +123,7 @@ public class MissionTests : GameTest
 	{
 		PlayerPrefsExt.SetInt(PlayerPrefsExt.PrefKeys.Achievement2, 3);
 		Restart();
-		Start();
+		StartMission();
 		Assert.Contains("GameManager > achievement Demolition: 4/5", Walk("Fire1", 0.05f));
 		Assert.Contains("AchievementCaption: Demolition", Screen());
 		Assert.Contains("AchievementAmount: 4/5", Screen());
@@ -151,7 +146,7 @@ public class MissionTests : GameTest
 	[Fact]
 	public void Job16_MeleeBulletsAndBlastsDamageAndDestroy()
 	{
-		Start();
+		StartMission();
 		string o = Do("key Fire2", "wait 0.3", "keyup Fire2", "wait 0.5", "key Fire2", "wait 0.3", "keyup Fire2", "wait 0.5");
 		Assert.Contains("DestroyableObject > TrainingDummy destroyed by MercenaryPlayer(Clone)", o);
 		o = Walk("Fire1", 1) + Do("wait 1");
@@ -169,7 +164,7 @@ public class MissionTests : GameTest
 	[Fact]
 	public void TheCrosshairLocksOnATargetAndTheRifleHitsWhereItAims()
 	{
-		Start();
+		StartMission();
 		GameRoot.Game.SelectWeapon(GameManager.WeaponType.Rifle);   // as the rifle pickup does
 		Do("wait 0.2");
 		WeaponCrosshair crosshair = GameRoot.Player.GetComponentInChildren<WeaponCrosshair>();
@@ -185,7 +180,7 @@ public class MissionTests : GameTest
 	[Fact]
 	public void Job17_HudFollowsTheGame()
 	{
-		Start();
+		StartMission();
 		string s = Screen();
 		foreach (string line in new[] { "Score: Score 0", "TimeLeft: 14:5", "Level: Level 1", "Ammo: Ammo 12", "MissionLabel: 1", "HealthBarValue: 1.00",
 			"EnergyBarValue: 0.90", "XPBarValue: 0.00", "ActionButtonLabel: Action", "AttackButtonLabel: Attack", "SwitchButtonLabel: Switch" })
@@ -204,7 +199,7 @@ public class MissionTests : GameTest
 	[Fact]
 	public void Job18_PauseFreezesTheGameAndContinueOrGiveUp()
 	{
-		Start();
+		StartMission();
 		string o = Do("click PauseButton", "wait 0.5");
 		Assert.Contains("GameManager > pause", o);
 		Assert.Contains("NJGMap > world map shown", o);
@@ -232,7 +227,7 @@ public class MissionTests : GameTest
 	[Fact]
 	public void Job19_AWinShowsStarsSavesTheBestAndLeadsToTheNextMission()
 	{
-		Start();
+		StartMission();
 		string o = Win();
 		Assert.Contains("GameManager > end game: Win, score: 200", o);
 		Assert.Matches("Mission > Mission01 result: 3\\d\\d, best: -1", o);
@@ -254,7 +249,7 @@ public class MissionTests : GameTest
 	[Fact]
 	public void TheEndPopupCountsTheScoreUpThenTheGemsAndTimeDown()
 	{
-		Start();
+		StartMission();
 		Win();
 		Do("wait 4");
 		string s = Screen();
@@ -284,7 +279,7 @@ public class MissionTests : GameTest
 	[Fact]
 	public void RestartStartsAFreshGame()
 	{
-		Start();
+		StartMission();
 		Walk("Fire1", 0.05f);
 		Walk("DownArrow", 0.8f);
 		Do("wait 2");
@@ -304,7 +299,7 @@ public class MissionTests : GameTest
 	[Fact]
 	public void TheTimerRunsDownToATimeOut()
 	{
-		Start();
+		StartMission();
 		float time = Game.timeLeft;
 		Do("wait 2");
 		Assert.Equal(time - 2, Game.timeLeft, 1);
@@ -321,7 +316,7 @@ public class MissionTests : GameTest
 	[Fact]
 	public void AGameEndsOnceAndScoresOnlyWhilePlaying()
 	{
-		Start();
+		StartMission();
 		Win();
 		int score = Game.score;
 		int best = Game.missions[0].score;
@@ -348,7 +343,7 @@ public class MissionTests : GameTest
 	[Fact]
 	public void ThePlayersDeathEndsTheGameThroughItsHealth()
 	{
-		Start();
+		StartMission();
 		DestroyableObject body = Game.playerRef.GetComponent<DestroyableObject>();
 		Assert.Equal(20, body.totalHp);
 		GameRoot.Player.GetComponent<DamageListener>().ApplyDamage(11, null, GameManager.DamageType.None);
@@ -374,7 +369,7 @@ public class MissionTests : GameTest
 	[Fact]
 	public void FastTaskCompleteEndsATaskAtItsFirstStep()
 	{
-		Start();
+		StartMission();
 		Config.Debug_FastTaskComplete = true;
 		try
 		{
@@ -391,7 +386,7 @@ public class MissionTests : GameTest
 	[Fact]
 	public void HitCollidersMultiplyDamageAndTheDestroyedStayDownUntilResurrected()
 	{
-		Start();
+		StartMission();
 		DestroyableObject dummy = GameHost.Find("TrainingDummy").GetComponent<DestroyableObject>();
 		GameObject player = GameRoot.Player.gameObject;
 		dummy.GetComponent<DamageListener>().ApplyDamage(10, player, GameManager.DamageType.None);
@@ -417,7 +412,7 @@ public class MissionTests : GameTest
 	[Fact]
 	public void ActionObjectsIgnoreTouchTagFiltersChooseTheToucherAndTheDetectorCountsInAndOut()
 	{
-		Start();
+		StartMission();
 		GameHost.Find("SupplyCrate1").GetComponent<ScoringObject>().activateByPlayerAction = true;
 		ScoringObject crate2 = GameHost.Find("SupplyCrate2").GetComponent<ScoringObject>();
 		crate2.useTagFilter = true;
@@ -439,7 +434,7 @@ public class MissionTests : GameTest
 	[Fact]
 	public void APistolFiresOnceACooldownClicksWhenEmptyAndIsReloadedForTheNextGame()
 	{
-		Start();
+		StartMission();
 		Walk("Fire1", 0.05f);   // the ammo box takes the press, the held button one shot
 		Do("wait 0.5");
 		Walk("Fire1", 0.35f);   // 0.1 s to fire, 0.3 s to cool down: one shot
@@ -457,7 +452,7 @@ public class MissionTests : GameTest
 	[Fact]
 	public void XPBallsComeFromThePool()
 	{
-		Start();
+		StartMission();
 		Walk("Fire1", 1);   // the barrel, 10 ahead, drops its XP
 		Do("wait 2");
 		XPBall[] balls = Game.defaultSpawnPool.GetComponentsInChildren<XPBall>(true);

@@ -10,12 +10,6 @@ public class ServiceTests : GameTest
 
 	static StoreItem Item(string name) { return System.Array.Find(GameRoot.Store._items, i => i.name == name); }
 
-	/// <summary>Menu to mission 1 of the island, the hint closed: the player stands at (0, 1, 0) facing +z.</summary>
-	string StartMission()
-	{
-		return Do("wait 1", "click PlayButton", "wait 0.5", "click Mission1Button", "wait 0.5", "click StartMissionButton", "wait 5", "click HintCloseButton", "wait 0.5");
-	}
-
 	static int OneShots(string clip)
 	{
 		return System.Array.FindAll(Object.FindObjectsOfType<AudioSource>(), s => s.name == "One shot audio" && s.clip.name.StartsWith(clip)).Length;

@@ -15,12 +15,8 @@ using Xunit;
 /// </summary>
 public class WorldTests : GameTest
 {
-	/// <summary>START: the first mission from the title with its hint closed; the player stands at (0, 1, 0) facing +z.</summary>
-	string StartMission(bool ranger = false)
-	{
-		if (ranger) Do("wait 1", "click PlayButton", "wait 1", "click PlayerButton", "wait 0.5", "click NextPlayerButton", "click PlayerOkButton", "wait 0.5");
-		return Do("wait 1", "click PlayButton", "wait 1", "click Mission1Button", "wait 1", "click StartMissionButton", "wait 6", "click HintCloseButton", "wait 1");
-	}
+	/// <summary>The ranger chosen on the player screen, back on the level select.</summary>
+	void ChooseRanger() { Do("wait 1", "click PlayButton", "wait 1", "click PlayerButton", "wait 0.5", "click NextPlayerButton", "click PlayerOkButton", "wait 0.5"); }
 
 	static GameObject Get(string name) { return GameHost.Find(name); }
 
@@ -359,7 +355,8 @@ public class WorldTests : GameTest
 	[Fact]
 	public void ARushHurtsEachListenerOnceAnAttackAndNeverItsOwner()
 	{
-		StartMission(true);
+		ChooseRanger();
+		StartMission();
 		GameObject dummy = Get("TrainingDummy");
 		DestroyableObject dummyBody = dummy.GetComponent<DestroyableObject>(), self = GameRoot.Player.GetComponent<DestroyableObject>();
 		float health = self.hp;
@@ -377,7 +374,8 @@ public class WorldTests : GameTest
 	[Fact]
 	public void ASeekerRocketTurnsToItsTargetAndWithoutOneFliesStraight()
 	{
-		StartMission(true);
+		ChooseRanger();
+		StartMission();
 		GameRoot.Player.position = new Vector3(-20, 1, -20);   // in the open, nothing to act on
 		Do("key Fire1", "wait 0.2", "keyup Fire1");
 		Transform rocket = All("RangerRocket(Clone)")[0].transform;
