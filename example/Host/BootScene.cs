@@ -49,7 +49,7 @@ public static class BootScene
 		gameRoot.adsManager = Comp<AdsManager>("AdsManager", root);
 		gameRoot.ui = Comp<UIManager>("UIManager", root, u => {
 			u.purchasePopupPrefab = PurchasePopupPrefab();
-			u.marker3DPrefab = Prefab("Marker").Add<UIWidget>().gameObject.Add<Marker3D>();
+			u.marker3DPrefab = Prefab("Marker").Add<Marker3D>();
 			u.hintBoxPrefab = HintBoxPrefab();
 		});
 		gameRoot.scores = Comp<LeaderboardManager>("LeaderboardManager", root, l => l.mapHighscores = new LeaderboardManager.MapHighscoreBinding[] {
@@ -187,7 +187,6 @@ public static class BootScene
 		v.crosshairVictims = ~(1 << PlayerLayer);
 		v.crosshairSprite = "Crosshair";
 		v.crosshairLockedSprite = "CrosshairLocked";
-		Bind(Label("CrosshairWatch", v.crosshair.gameObject), v.crosshair, "target", "Crosshair on {0}");
 		return player;
 	}
 
@@ -239,7 +238,6 @@ public static class BootScene
 	static XPBall XPBallPrefab()
 	{
 		GameObject b = Prefab("XPBall");
-		b.Add<Rigidbody>();
 		b.Add<SphereCollider>(c => c.radius = 0.3f);
 		b.Add<ScoringObject>(s => { s.objectType = ScoringObjectType.XP; s.score = 1; s.activateOnTouch = true; s.destroyOnActivate = true; });
 		// Pickable after 0.5 s, drawn to the player from 1 s, gone unpicked after 8 s.
@@ -249,14 +247,13 @@ public static class BootScene
 	static PurchasePopup PurchasePopupPrefab()
 	{
 		GameObject p = Prefab("PurchasePopup");
-		p.Add<UIPanel>();
 		PurchasePopup popup = p.Add<PurchasePopup>();
 		popup.productListProgress = Label("ProductListProgress", p, "Connecting to the store...").gameObject;
 		popup.productListFail = Label("ProductListFail", p, "The store is not available").gameObject;
-		popup.purchaseButton = Button("PurchaseButton", p, null, "Buy");
+		popup.purchaseButton = Button("PurchaseButton", p, "Buy");
 		popup.productLabel = Label("ProductLabel", p);
 		popup.freeMarker = Label("FreeMarker", p, "FREE").gameObject;
-		Button("ClosePurchaseButton", p, popup.Hide, "Close");
+		Button("ClosePurchaseButton", p, "Close", popup.Hide);
 		popup.iconBinding = System.Array.ConvertAll(Items, i => new PurchasePopup.ProductIconBinding { item = i, icon = Label(i.name + "Icon", p, "[" + i.label + "]").gameObject });
 		return popup;
 	}
@@ -264,12 +261,11 @@ public static class BootScene
 	static HintBox HintBoxPrefab()
 	{
 		GameObject h = Prefab("HintBox");
-		h.Add<UIPanel>();
 		HintBox box = h.Add<HintBox>(b => { b.showTweenGroup = 0; });
 		box.titleLabel = Label("HintTitle", h);
 		box.hintLabel = Label("HintText", h);
-		Tween(h, 0, 0.3f);
-		Button("HintCloseButton", h, box.OnHintClose, "OK");
+		Tween(h, 0.3f);
+		Button("HintCloseButton", h, "OK", box.OnHintClose);
 		return box;
 	}
 }

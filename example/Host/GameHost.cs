@@ -9,15 +9,12 @@ using UnityEngine;
 /// </summary>
 public static class GameHost
 {
-	/// <summary>Registers the levels, runs as an iPhone, loads level 0 and runs one frame. A reset first ends a game
-	/// that runs (see Stop) and clears the engine.</summary>
-	public static void Start(bool reset = true)
+	/// <summary>Ends a game that runs (see Stop), clears the engine, registers the levels, runs as an iPhone,
+	/// loads level 0 and runs one frame.</summary>
+	public static void Start()
 	{
-		if (reset)
-		{
-			Stop();
-			EngineHost.Reset();
-		}
+		Stop();
+		EngineHost.Reset();
 		Scenes.Register();
 		EngineHost.platform = RuntimePlatform.IPhonePlayer;
 		Application.LoadLevel(0);
@@ -26,7 +23,7 @@ public static class GameHost
 
 	/// <summary>Ends the running game as quitting the application does: every object is destroyed (OnDisable,
 	/// OnDestroy), and the static events of the game's code are emptied, as in a new process.</summary>
-	public static void Stop()
+	static void Stop()
 	{
 		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
 			if (t.parent == null) UnityEngine.Object.Destroy(t.gameObject);

@@ -45,7 +45,7 @@ public static class GameScene
 		Label("IntermissionTitle", inter.gameObject, "Get ready");
 		LoadingPanel loading = Comp<LoadingPanel>("LoadingOverlay", inter.gameObject, p => p.showTweenGroup = 0);
 		loading.loadingLabel = Label("LoadingLabel", loading.gameObject, "Loading...").gameObject.Off();
-		Tween(loading.gameObject, 0, 0.5f, 0f, state.OnStartLevelLoading);
+		Tween(loading.gameObject, 0.5f, state.OnStartLevelLoading);
 		inter.loadingOverlay = loading;
 		state.intermissionPanel = inter;
 		inter.gameObject.Off();
@@ -74,8 +74,6 @@ public static class GameScene
 	/// <summary>A HUD button that shows while a bool property of the state is true.</summary>
 	static UIButton ShownWhen(UIButton button, Component source, string property)
 	{
-		Label(button.name + "Label", button.gameObject, button.name.Replace("Button", ""));
-		button.gameObject.Add<UISprite>(s => s.spriteName = button.name);
 		button.gameObject.Add<BindWidgetVisibility>(b => b.source = new PropertyReference(source, property));
 		return button;
 	}
@@ -89,7 +87,6 @@ public static class GameScene
 		Bind(Label("Level", hud), state, "level", "Level {0}");
 		Bind(Label("Ammo", hud), state, "ammoString", "Ammo {0}");
 		Bind(Label("MissionLabel", hud), state, "missionLabel");
-		Bind(Label("RechargeTimer", hud), state, "rechargeTimer");
 		// The demolition achievement's stored progress.
 		Label("Demolitions", hud).gameObject.Add<BindPrefInt>(b => { b.bindedKey = PlayerPrefsExt.PrefKeys.Achievement2; b.textFormat = "Demolitions {0}"; });
 
@@ -103,10 +100,10 @@ public static class GameScene
 		Bar("EnergyBar", hud, state, "energyPercent");
 		Bar("XPBar", hud, state, "xpPercent");
 
-		actionButton = ShownWhen(Button("ActionButton", hud), state, "canActivate");
-		attackButton = ShownWhen(Button("AttackButton", hud), state, "canAttack");
-		switchButton = ShownWhen(Button("SwitchButton", hud), state, "canSwitchWeapons");
-		Button("PauseButton", hud, state.OnPauseGame, "Pause");
+		actionButton = ShownWhen(Button("ActionButton", hud, "Action"), state, "canActivate");
+		attackButton = ShownWhen(Button("AttackButton", hud, "Attack"), state, "canAttack");
+		switchButton = ShownWhen(Button("SwitchButton", hud, "Switch"), state, "canSwitchWeapons");
+		Button("PauseButton", hud, "Pause", state.OnPauseGame);
 		// Saved off: GameState shows it in StartPlaying, once the bound properties have a player.
 		hud.Off();
 	}
@@ -120,8 +117,8 @@ public static class GameScene
 		stick.thumb = Comp<UISprite>(name + "Thumb", go, s => s.SetDimensions(60, 60));
 		stick.thumb.gameObject.layer = UILayer;
 		// The thumb follows the touch while pressed, as NGUI's event forwarding calls these.
-		Button(name + "Press", go, stick.OnThumbPress);
-		Button(name + "Release", go, stick.OnThumbRelease);
+		Button(name + "Press", go, null, stick.OnThumbPress);
+		Button(name + "Release", go, null, stick.OnThumbRelease);
 		return stick;
 	}
 
@@ -151,18 +148,18 @@ public static class GameScene
 			j.joystick = Stick("MoveStick", joy.gameObject);
 			j.fireButton = attackButton;
 			j.fireButton2 = switchButton;
-			j.jumpButton = Button("JumpButton", joy.gameObject, null, "Jump");
-			j.gasButton = Button("GasButton", joy.gameObject, null, "Gas");
-			j.breakButton = Button("BrakeButton", joy.gameObject, null, "Brake");
-			j.steerLeft = Button("SteerLeftButton", joy.gameObject, null, "Left");
-			j.steerRight = Button("SteerRightButton", joy.gameObject, null, "Right");
+			j.jumpButton = Button("JumpButton", joy.gameObject, "Jump");
+			j.gasButton = Button("GasButton", joy.gameObject, "Gas");
+			j.breakButton = Button("BrakeButton", joy.gameObject, "Brake");
+			j.steerLeft = Button("SteerLeftButton", joy.gameObject, "Left");
+			j.steerRight = Button("SteerRightButton", joy.gameObject, "Right");
 		});
 
 		GameplayState dino = Scheme("DinoControls", controls);
 		dino.gameObject.Add<JoystickDinoController>(d => {
 			d.joystick = Stick("DinoStick", dino.gameObject);
 			d.attackButton = actionButton;
-			d.runButton = Button("RunButton", dino.gameObject, null, "Run");
+			d.runButton = Button("RunButton", dino.gameObject, "Run");
 		});
 
 		GameplayState twin = Scheme("DoubleJoystickControls", controls);
@@ -171,14 +168,12 @@ public static class GameScene
 			d.rightJoystick = Stick("RightStick", twin.gameObject);
 		});
 
-		Scheme("TouchControls", controls).gameObject.Add<VirtualTouchController>();
-
 		// Scheme switches, as a settings row would offer them.
 		GameObject row = Obj("ControlSchemes", controls);
-		Button("UseKeyboard", row, () => state.ChangePlayerState(keys));
-		Button("UseJoystick", row, () => state.ChangePlayerState(joy));
-		Button("UseDinoStick", row, () => state.ChangePlayerState(dino));
-		Button("UseTwinSticks", row, () => state.ChangePlayerState(twin));
+		Button("UseKeyboard", row, null, () => state.ChangePlayerState(keys));
+		Button("UseJoystick", row, null, () => state.ChangePlayerState(joy));
+		Button("UseDinoStick", row, null, () => state.ChangePlayerState(dino));
+		Button("UseTwinSticks", row, null, () => state.ChangePlayerState(twin));
 	}
 
 	static void BuildPause(GameState state, GameObject root)
@@ -186,12 +181,12 @@ public static class GameScene
 		MenuPanel pause = Comp<MenuPanel>("PauseScreen", root);
 		state.pauseScreen = pause;
 		Label("PausedLabel", pause.gameObject, "Paused");
-		Button("ContinueButton", pause.gameObject, state.OnContinueGame, "Continue");
-		Button("GiveUpButton", pause.gameObject, state.OnEndGame, "Give up");
-		Button("PauseRestartButton", pause.gameObject, state.OnRestartLevel, "Restart");
-		Button("PauseMenuButton", pause.gameObject, state.OnReturnToMenu, "Menu");
-		Button("LeaderboardButton", pause.gameObject, state.OnShowLeaderboard, "Leaderboard");
-		Button("AchievementsButton", pause.gameObject, state.OnShowAchievements, "Achievements");
+		Button("ContinueButton", pause.gameObject, "Continue", state.OnContinueGame);
+		Button("GiveUpButton", pause.gameObject, "Give up", state.OnEndGame);
+		Button("PauseRestartButton", pause.gameObject, "Restart", state.OnRestartLevel);
+		Button("PauseMenuButton", pause.gameObject, "Menu", state.OnReturnToMenu);
+		Button("LeaderboardButton", pause.gameObject, "Leaderboard", state.OnShowLeaderboard);
+		Button("AchievementsButton", pause.gameObject, "Achievements", state.OnShowAchievements);
 	}
 
 	static void BuildEndPopup(GameState state, GameObject root)
@@ -210,10 +205,10 @@ public static class GameScene
 		Bind(Label("GemsCount", totals), end, "gemsAnimated", "Gems {0}");
 		Bind(Label("TimeCount", totals), end, "timeAnimated", "Time {0}");
 		end.hideWhenTimeout = new GameObject[] { totals };
-		end.nextMissionButton = Button("NextMissionButton", go, state.OnLoadNextMission, "Next mission");
-		end.nextEpisodeButton = Button("NextEpisodeButton", go, state.OnReturnToMenu, "Next episode").gameObject;
-		Button("RestartButton", go, state.OnRestartLevel, "Restart");
-		Button("MenuButton", go, state.OnReturnToMenu, "Menu");
+		end.nextMissionButton = Button("NextMissionButton", go, "Next mission", state.OnLoadNextMission);
+		end.nextEpisodeButton = Button("NextEpisodeButton", go, "Next episode", state.OnReturnToMenu).gameObject;
+		Button("RestartButton", go, "Restart", state.OnRestartLevel);
+		Button("MenuButton", go, "Menu", state.OnReturnToMenu);
 		go.Off();
 	}
 

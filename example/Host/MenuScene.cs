@@ -60,25 +60,24 @@ public static class MenuScene
 		state.settingsPopup = settings;
 		state.weaponSelect = weapons;
 
-		StoreItem[] items = GameRoot.Store._items;
+		StoreItem[] items = BootScene.Items;
 		StoreItem rocket = items[0], homing = items[1], map2 = items[3], refill = items[4];
 
 		// title: play, settings, scores, video, energy, platform switches
 		GameObject t = title.gameObject;
 		Label("TitleLabel", t, "HUNTING GAME");
-		UIButton play = ButtonTo("PlayButton", t, "Play", state.OnPlayPressed);
+		UIButton play = Button("PlayButton", t, "Play", state.OnPlayPressed);
 		play.gameObject.Add<UIButtonEnergyLocked>(l => l.energyIconGroup = Label("PlayEnergyIcon", play.gameObject, "No energy").gameObject);
-		ButtonTo("SettingsButton", t, "Settings", state.ShowSettingsPopup);
-		ButtonTo("HighscoreButton", t, "Leaderboard", state.OnHighscorePressed);
-		ButtonTo("AchievementsButton", t, "Achievements", state.ShowAchievementUI);
-		ButtonTo("WatchVideoButton", t, "Watch video: +25 XP", state.OnWatchVideo);
+		Button("SettingsButton", t, "Settings", state.ShowSettingsPopup);
+		Button("HighscoreButton", t, "Leaderboard", state.OnHighscorePressed);
+		Button("AchievementsButton", t, "Achievements", state.ShowAchievementUI);
+		Button("WatchVideoButton", t, "Watch video: +25 XP", state.OnWatchVideo);
 		Platforms(Obj("PlatformInfo", t));
 
 		// the energy bar over every screen
 		GameObject e = Panel("EnergyPanel", ui).gameObject;
 		Bind(Label("EnergyLabel", e), state, "energyLabel", "Energy {0}");
 		Bind(Label("RechargeTimer", e), state, "rechargeTimer", "Next energy in {0}");
-		Comp<UISlider>("EnergyBar", e).gameObject.Add<BindValueToProgressBar>(b => b.source = new PropertyReference(state, "energyPercent"));
 		UIButton refillButton = Clickable<PurchaseStoreItemButton>("RefillEnergyButton", e, b => b.storeItem = refill, "Refill energy").GetComponent<UIButton>();
 		refillButton.gameObject.Add<PurchaseEnergyButton>(b => b.maxPurchaseEnergy = 9f);
 
@@ -92,16 +91,15 @@ public static class MenuScene
 		Clickable<UnlockByStore>("UnlockMap2Button", l, u => { u.unlockingStoreItem = map2; u.hideWhenUnlocked = true;
 			u.showWhenLocked = new GameObject[0]; u.showWhenUnlocked = new GameObject[] { owned }; u.fadeOutWhenLocked = new UIWidget[0]; }, "Unlock map 2");
 		Label("Map1Highscore", l).gameObject.Add<HighscoreLabel>(h => { h.mapType = GameManager.MapType.Map1_Island; h.format = "Island best {0}, rank {1}"; });
-		Label("Map2Highscore", l).gameObject.Add<HighscoreLabel>(h => { h.mapType = GameManager.MapType.Map2; h.format = "Map 2 best {0}, rank {1}"; });
 		levels.missionButtons = new MissionButton[3];
 		for (int i = 0; i < 3; i++)
 			levels.missionButtons[i] = MissionButtonObj(l, "Mission" + (i + 1) + "Button", true, state.OnReturnToWeaponSelect);
 		levels.regalPanel = Regal(l);
 		levels.unlockRegalButton = Clickable<PurchaseStoreItemButton>("UnlockLootButton", l, b => b.storeItem = rocket, "Get the loot now");
 		levels.purchaseEnergyButton = refillButton;
-		ButtonTo("PlayerButton", l, "Hero", levels.Hide, players.Show);
-		ButtonTo("MapViewButton", l, "Map", levels.Hide, select3D.Show);
-		ButtonTo("LevelBackButton", l, "Back", state.OnBackPressed);
+		Button("PlayerButton", l, "Hero", levels.Hide, players.Show);
+		Button("MapViewButton", l, "Map", levels.Hide, select3D.Show);
+		Button("LevelBackButton", l, "Back", state.OnBackPressed);
 
 		// player select
 		GameObject p = players.gameObject;
@@ -110,9 +108,9 @@ public static class MenuScene
 		players.skySystem = sky;
 		players.playerStats = StatPanel("PlayerStatPanel", p);
 		Label("LevelProgressLabel", p).gameObject.Add<LevelProgressLabel>(x => x.format = "Level {0} of {1}");
-		ButtonTo("PrevPlayerButton", p, "<", players.PrevPlayer);
-		ButtonTo("NextPlayerButton", p, ">", players.NextPlayer);
-		ButtonTo("PlayerOkButton", p, "OK", players.Hide, state.OnPlayerSelected);
+		Button("PrevPlayerButton", p, "<", players.PrevPlayer);
+		Button("NextPlayerButton", p, ">", players.NextPlayer);
+		Button("PlayerOkButton", p, "OK", players.Hide, state.OnPlayerSelected);
 
 		// 3D mission select: a button over each marker, the info panel
 		GameObject s = select3D.gameObject;
@@ -131,11 +129,11 @@ public static class MenuScene
 		info.lockIcon = Label("MissionLockIcon", info.gameObject, "Locked").gameObject;
 		info.starContainer = Obj("MissionStars", info.gameObject);
 		info.stars = Stars(info.starContainer, "MissionStar");
-		info.playButton = ButtonTo("PlayMissionButton", info.gameObject, "Play", select3D.Hide, state.OnReturnToWeaponSelect);
+		info.playButton = Button("PlayMissionButton", info.gameObject, "Play", select3D.Hide, state.OnReturnToWeaponSelect);
 		select3D.missionInfo = info;
-		ButtonTo("PrevMissionButton", s, "<", select3D.OnPrevMission);
-		ButtonTo("NextMissionButton", s, ">", select3D.OnNextMission);
-		ButtonTo("MapBackButton", s, "Back", select3D.Hide, levels.Show);
+		Button("PrevMissionButton", s, "<", select3D.OnPrevMission);
+		Button("NextMissionButton", s, ">", select3D.OnNextMission);
+		Button("MapBackButton", s, "Back", select3D.Hide, levels.Show);
 
 		// weapon select
 		GameObject w = weapons.gameObject;
@@ -152,28 +150,28 @@ public static class MenuScene
 			WeaponButtonObj(switcher.gameObject, "RifleButton", GameManager.WeaponType.Rifle, 1),
 			WeaponButtonObj(switcher.gameObject, "ShotgunButton", GameManager.WeaponType.Shotgun, 3),
 			WeaponButtonObj(switcher.gameObject, "MacheteButton", GameManager.WeaponType.Machete, 6) };
-		UIButton start = ButtonTo("StartMissionButton", w, "Start mission", state.OnStarMission);
+		UIButton start = Button("StartMissionButton", w, "Start mission", state.OnStarMission);
 		start.gameObject.Add<StartMissionButton>(b => b.energyShortIcon = Label("StartEnergyIcon", start.gameObject, "Not enough energy").gameObject);
-		ButtonTo("WeaponBackButton", w, "Back", state.OnBackPressed);
-		ButtonTo("HomeButton", w, "Title", state.OnReturnToTitle);
+		Button("WeaponBackButton", w, "Back", state.OnBackPressed);
+		Button("HomeButton", w, "Title", state.OnReturnToTitle);
 
 		// loading: the label's tween starts the game level when it has shown
-		Tween(Label("LoadingLabel", loading.gameObject, "Loading...").gameObject, 0, 0.5f, 0f, state.OnLoadingLabelShown);
+		Tween(Label("LoadingLabel", loading.gameObject, "Loading...").gameObject, 0.5f, state.OnLoadingLabelShown);
 
 		// settings popup
 		GameObject o = settings.gameObject;
-		ButtonTo("MusicButton", o, "Music on/off", () => GameRoot.Sound.SwitchMusicState());
+		Button("MusicButton", o, "Music on/off", () => GameRoot.Sound.SwitchMusicState());
 		Bind(Label("MusicLabel", o), GameRoot.Sound, "isMusicEnabled", "Music: {0}");
-		ButtonTo("ResetProgressButton", o, "Reset progress", state.OnResetProgress);
-		ButtonTo("RestorePurchasesButton", o, "Restore purchases", state.OnRestorePurchase);
-		ButtonTo("SettingsLeaderboardButton", o, "Leaderboard", state.OnHighscorePressed);
-		ButtonTo("SettingsAchievementsButton", o, "Achievements", state.ShowAchievementUI);
+		Button("ResetProgressButton", o, "Reset progress", state.OnResetProgress);
+		Button("RestorePurchasesButton", o, "Restore purchases", state.OnRestorePurchase);
+		Button("SettingsLeaderboardButton", o, "Leaderboard", state.OnHighscorePressed);
+		Button("SettingsAchievementsButton", o, "Achievements", state.ShowAchievementUI);
 		Label("HunterProgress", o, "Hunter: {0}/10").gameObject.Add<BindPrefInt>(b => { b.bindedKey = PlayerPrefsExt.PrefKeys.Achievement1; b.textFormat = string.Empty; });
-		UIButton badge = ButtonTo("VeteranBadgeButton", o, null);
+		UIButton badge = Button("VeteranBadgeButton", o, null);
 		badge.gameObject.Add<UnlockByPref>(u => { u.prefKey = PlayerPrefsExt.PrefKeys.Achievement4; u.minUnlockValue = 1;
 			u.showWhenLocked = new GameObject[] { Label("VeteranBadgeLocked", badge.gameObject, "Veteran badge: locked").gameObject };
 			u.showWhenUnlocked = new GameObject[] { Label("VeteranBadgeUnlocked", badge.gameObject, "Veteran badge: unlocked").gameObject }; });
-		ButtonTo("CloseSettingsButton", o, "Close", state.ShowSettingsPopup);
+		Button("CloseSettingsButton", o, "Close", state.ShowSettingsPopup);
 
 		// screens start switched off, as MenuState.EnterState leaves them
 		foreach (MenuPanel m in new MenuPanel[] { title, levels, weapons, loading, settings, players, select3D }) m.gameObject.SetActive(false);
@@ -183,15 +181,14 @@ public static class MenuScene
 	static T Screen<T>(string name, MenuPanel prev) where T : MenuPanel
 	{
 		T panel = Comp<T>(name, ui, x => { x.showTweenGroup = 0; x.prevScreen = prev; });
-		Tween(panel.gameObject, 0, 0.25f);
+		Tween(panel.gameObject, 0.25f);
 		return panel;
 	}
 
 	// a map tab: the episode button selects its map (its own OnClick, run first here), then its page and the mission list show
 	static void Episode(GameObject parent, string name, GameManager.MapType map, GameManager.PlayerAbilities ability, StoreItem item, EventDelegate.Callback page)
 	{
-		EpisodeButton e = Tap(Obj(name, parent)).Add<EpisodeButton>(x => { x.linkedMapType = map; x.unlockingAbility = ability; x.storeItem = item; });
-		Label(name + "Label", e.gameObject, name.Replace("Button", ""));
+		EpisodeButton e = Clickable<EpisodeButton>(name, parent, x => { x.linkedMapType = map; x.unlockingAbility = ability; x.storeItem = item; }, name.Replace("Button", ""));
 		UIButton b = e.GetComponent<UIButton>();
 		b.onClick.Add(new EventDelegate(e, "OnClick"));
 		b.onClick.Add(new EventDelegate(page));

@@ -28,20 +28,18 @@ public static class SceneKit
 		return go;
 	}
 
-	/// <summary>A prefab asset: no lifecycle until Instantiate'd; children added with Obj belong to it.
-	/// An asset is a root of its own unless its parent is a prefab too (the parent is then only for reading).</summary>
-	public static GameObject Prefab(string name, GameObject parent = null)
+	/// <summary>A prefab asset: no lifecycle until Instantiate'd; children added with Obj belong to it.</summary>
+	public static GameObject Prefab(string name)
 	{
 		GameObject go = EngineHost.CreatePrefab(name);
 		prefabs.Add(go);
-		if (IsPrefab(parent)) go.transform.parent = parent.transform;
 		return go;
 	}
 
 	/// <summary>An NGUI root, placed far below the world so its buttons' colliders stay out of the game's physics.</summary>
-	public static UIRoot UI(string name, GameObject parent = null)
+	public static UIRoot UI(string name)
 	{
-		GameObject go = Obj(name, parent, new Vector3(0, -10000, 0));
+		GameObject go = Obj(name, null, new Vector3(0, -10000, 0));
 		go.layer = UILayer;
 		return go.Add<UIRoot>();
 	}
@@ -83,15 +81,9 @@ public static class SceneKit
 		return label;
 	}
 
-	/// <summary>A UIButton whose onClick calls the given method (as wired in the NGUI inspector), with a collider
-	/// for taps and a caption label named NAME + "Label".</summary>
-	public static UIButton Button(string name, GameObject parent, EventDelegate.Callback onClick = null, string caption = null)
-	{
-		return ButtonTo(name, parent, caption, onClick == null ? new EventDelegate.Callback[0] : new EventDelegate.Callback[] { onClick });
-	}
-
-	/// <summary>A UIButton whose onClick calls several methods in order.</summary>
-	public static UIButton ButtonTo(string name, GameObject parent, string caption, params EventDelegate.Callback[] onClick)
+	/// <summary>A UIButton whose onClick calls the given methods in order (as wired in the NGUI inspector), with a collider
+	/// for taps and, given a caption, a label named NAME + "Label".</summary>
+	public static UIButton Button(string name, GameObject parent, string caption = null, params EventDelegate.Callback[] onClick)
 	{
 		UIButton b = Tap(Obj(name, parent)).Add<UIButton>();
 		foreach (EventDelegate.Callback c in onClick) b.onClick.Add(new EventDelegate(c));
@@ -126,13 +118,11 @@ public static class SceneKit
 		return go.Add<MeshRenderer>(r => r.sharedMaterial = Mat(material));
 	}
 
-	/// <summary>A position tween of a show/hide group; onFinished is called when it ends.</summary>
-	public static TweenPosition Tween(GameObject go, int group, float duration, float delay = 0f, EventDelegate.Callback onFinished = null)
+	/// <summary>A position tween of show/hide group 0; onFinished is called when it ends.</summary>
+	public static TweenPosition Tween(GameObject go, float duration, EventDelegate.Callback onFinished = null)
 	{
 		TweenPosition t = go.AddComponent<TweenPosition>();
-		t.tweenGroup = group;
 		t.duration = duration;
-		t.delay = delay;
 		t.enabled = false;
 		if (onFinished != null) t.AddOnFinished(onFinished);
 		return t;

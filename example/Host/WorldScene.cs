@@ -50,8 +50,7 @@ public static class WorldScene
 		level.missionSkies = new LevelData.MissionSkyBinding[] {
 			new LevelData.MissionSkyBinding { mapType = GameManager.MapType.Map1_Island, skySetupIndex = 0 },
 			new LevelData.MissionSkyBinding { mapType = GameManager.MapType.Map2, skySetupIndex = 1 } };
-		Mission[] missions = GameRoot.instance != null ? GameRoot.Game.missions : new Mission[0];
-		level.missionSetup = Array.ConvertAll(missions, m => new LevelData.MissionElements {
+		level.missionSetup = Array.ConvertAll(GameRoot.Game.missions, m => new LevelData.MissionElements {
 			mission = m.missionKey,
 			missionInitializer = MissionSetup(m),
 			missionElements = new GameObject[] { Label(m.missionKey + "Sign", null, m.title).gameObject.Off() } });
@@ -80,7 +79,7 @@ public static class WorldScene
 	static LevelData.SkySetup SkySetup(string name, Color fog)
 	{
 		return new LevelData.SkySetup {
-			skyBoxMaterial = new Material { name = name + "Skybox" }, fogColor = fog, ambientLight = fog * 0.5f, music = Clip(name + "Music", 60),
+			skyBoxMaterial = Mat(name + "Skybox"), fogColor = fog, ambientLight = fog * 0.5f, music = Clip(name + "Music", 60),
 			fogMode = FogMode.Linear, linearFogStart = 50, linearFogEnd = 300, fogDensity = 0.01f,
 			lightObjects = new GameObject[] { Comp<Light>(name + "Light", null).gameObject.Off() } };
 	}
@@ -119,7 +118,7 @@ public static class WorldScene
 			int i = Array.IndexOf(m.tasks, t);
 			return new MissionInitializer.BindToTask {
 				task = t,
-				showObjects = i == 0 ? new GameObject[] { live, GameScene.wavePanel != null ? GameScene.wavePanel.gameObject : null, goals[0] } : new GameObject[] { goals[i] },
+				showObjects = i == 0 ? new GameObject[] { live, GameScene.wavePanel.gameObject, goals[0] } : new GameObject[] { goals[i] },
 				hideObjects = i == 0 ? new GameObject[0] : new GameObject[] { goals[i - 1] } };
 		});
 		return mi;
@@ -311,47 +310,26 @@ public static class WorldScene
 		wire.Add<ShowHideOnActivate>(s => s.gameObjects = new GameObject[] { blast });
 	}
 
-	/// <summary>Right: the shop gate, the store-locked area, the bike, the pond.</summary>
+	/// <summary>Right: the shop gate, the bike, the pond.</summary>
 	static void Right()
 	{
-		StoreItem[] items = GameRoot.instance != null ? GameRoot.Store._items : new StoreItem[0];
-		StoreItem rocket = Array.Find(items, i => i.itemIdFree == Config.IAP_Rocket);
-		StoreItem map2 = Array.Find(items, i => i.itemIdFree == Config.IAP_Map2);
-
 		Scoring(Thing("ShopGate", live, new Vector3(4, 1, 0), 2f, true), ScoringObjectType.Shelter, 10)
-			.gameObject.Add<GameplayStateActivator>(g => { g.unlockingStoreItem = map2; g.trialStoreItem = Array.Find(items, i => i is StoreItemTrial) as StoreItemTrial; });
-
-		GameObject area = Thing("LockedArea", null, new Vector3(7, 1, 0), 2f);
-		area.Add<UnlockByStore>(u => {
-			u.unlockingStoreItem = rocket;
-			u.showWhenLocked = new GameObject[] { Label("AreaLocked", area, "Locked: rocket launcher").gameObject };
-			u.showWhenUnlocked = new GameObject[] { Label("AreaOpen", area, "Armory open").gameObject };
-			u.fadeOutWhenLocked = new UIWidget[0];
-		});
-
-		GameObject gate = Obj("PrefGate", null, new Vector3(7, 1, 3));
-		gate.Add<UIButton>();
-		gate.Add<UnlockByPref>(u => {
-			u.prefKey = PlayerPrefsExt.PrefKeys.Achievement2;
-			u.minUnlockValue = 2;
-			u.showWhenLocked = new GameObject[] { Label("PrefGateLocked", gate, "Demolish 2 to open").gameObject };
-			u.showWhenUnlocked = new GameObject[] { Label("PrefGateOpen", gate, "Demolition gate open").gameObject };
-		});
+			.gameObject.Add<GameplayStateActivator>(g => { g.unlockingStoreItem = BootScene.Items[3]; g.trialStoreItem = (StoreItemTrial)BootScene.Items[2]; });
 
 		GameObject bike = Thing("Bike", null, new Vector3(10, 1, 0), 1.5f);
 		Body(bike, true);
 		CarControl car = bike.Add<CarControl>();
 		BikeController rider = bike.Add<BikeController>(b => { b.showOnBike = Label("BikeRider", bike, "On the bike").gameObject.Off(); b.carComponents = new MonoBehaviour[] { car }; b.steerWithButtons = true; });
-		Button("RideBike", bike, rider.ActivateBikeMode, "Ride");
-		Button("LeaveBike", bike, rider.DeactivateBikeMode, "Leave");
+		Button("RideBike", bike, "Ride", rider.ActivateBikeMode);
+		Button("LeaveBike", bike, "Leave", rider.DeactivateBikeMode);
 		Watch(bike, bike.rigidbody, "velocity", "Bike velocity {0}");
 
 		// The pond stands from the load, so its splash cooldown (from its Awake) is over when the log drops in.
 		GameObject pond = Thing("Pond", null, new Vector3(14, 1, 10), 1f, true);
 		pond.GetComponent<BoxCollider>().size = new Vector3(8, 2.2f, 8);
-		pond.Add<WaterVolume>();
-		SetField(pond.GetComponent<WaterVolume>(), "splashEffect", Prefab("Splash").Add<ParticleSystem>().gameObject);
-		SetField(pond.GetComponent<WaterVolume>(), "splashSounds", Clips("Splash", 2));
+		WaterVolume water = pond.Add<WaterVolume>();
+		SetField(water, "splashEffect", Prefab("Splash").Add<ParticleSystem>().gameObject);
+		SetField(water, "splashSounds", Clips("Splash", 2));
 		GameObject log = Thing("DriftLog", live, new Vector3(14, 3, 10));
 		// Drops into the pond; its own drag settles it just over the waterline once lifted out.
 		Rigidbody logBody = Body(log, false);
@@ -361,7 +339,6 @@ public static class WorldScene
 		Watch(log, log.transform, "position", "Drift log at {0}");
 
 		GameObject whale = Obj("Whale", live, new Vector3(17, 1, 10));
-		whale.Add<AudioSource>();
 		whale.Add<WhaleAI>(w => { w.swimAroundPoint = pond.transform; w.swimRadius = 3; w.swimSpeed = 2; w.swimAnimation = AnimationClip.Create("Swim", 2); });
 		Watch(whale, whale.transform, "position", "Whale at {0}");
 	}
@@ -390,7 +367,6 @@ public static class WorldScene
 		GameObject man = Thing("Researcher", live, new Vector3(-2.5f, 1, -10));
 		Scoring(man, ScoringObjectType.AI_Researcher, 10, false);
 		Destroyable(man, 10);
-		man.Add<Pathfinding.Seeker>();
 		PedestrianAI walker = man.Add<PedestrianAI>(p => {
 			p.graphIndex = 0; p.wanderRange = 4; p.wanderChance = 0.005f; p.wanderSpeed = 2; p.runSpeed = 4;
 			p.animations = Array.ConvertAll((PedestrianAI.BehaviourPattern[])Enum.GetValues(typeof(PedestrianAI.BehaviourPattern)), b => new PedestrianAI.StateAnimation {
@@ -399,7 +375,6 @@ public static class WorldScene
 		});
 		foreach (PedestrianAI.StateAnimation s in walker.animations) man.animation.AddClip(s.clips[0], s.clips[0].name);
 		Watch(man, walker, "pattern", "Researcher {0}");
-		Bind(Label("ResearcherPlace", man), man.transform, "position", "Researcher at {0}");
 
 		GameObject heli = Thing("Helicopter", live, new Vector3(-10, 8, 10), 3f);
 		Scoring(heli, ScoringObjectType.Helicopter, 200, false);
@@ -439,14 +414,12 @@ public static class WorldScene
 		});
 		Watch(soldiers.gameObject, soldiers, "spawnTotal", "Soldiers {0}");
 
-		GameObject waves = Obj("WaveSpawner", live);
-		waves.Add<AudioSource>();
-		WaveSpawner wave = waves.Add<WaveSpawner>(s => {
+		WaveSpawner wave = Comp<WaveSpawner>("WaveSpawner", live, s => {
 			s.zombiePrefab = new GameObject[] { Enemy("Raider", ScoringObjectType.Infantry, 10) }; s.maxZombieAmount = 4;
 			s.waveStartSize = 2; s.waveIncreaseAmount = 1; s.waveTimeout = 20; s.waveDelayTimeout = 5;
 			s.spawnDistanceMin = 20; s.spawnDistanceMax = 30; s.spawnableLayers = groundMask; s.newWaveSound = Clip("NewWave");
 		});
-		if (GameScene.wavePanel != null) GameScene.wavePanel.waveSpawner = wave;
+		GameScene.wavePanel.waveSpawner = wave;
 
 		NavAISpawner raptors = Comp<NavAISpawner>("RaptorSpawner", live, s => {
 			s.zombiePrefab = new GameObject[] { Enemy("Raptor", ScoringObjectType.AI_Veloceraptor, 10) }; s.maxZombieAmount = 3;
