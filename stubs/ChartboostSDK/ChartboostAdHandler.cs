@@ -5,12 +5,7 @@ using UnityEngine;
 
 namespace ChartboostSDK {
 	public class ChartboostAdHandler : IAdHandler {
-		AdSetupInfo info;
-		AdsManager manager;
-
 		public void Initialize(AdSetupInfo info, AdsManager manager) {
-			this.info = info;
-			this.manager = manager;
 			Debug.Log("ChartboostAdHandler > initialized");
 		}
 

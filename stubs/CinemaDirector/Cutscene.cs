@@ -4,20 +4,18 @@ using UnityEngine;
 
 namespace CinemaDirector {
 	public class Cutscene : MonoBehaviour {
-		public enum CutsceneState { Inactive, Playing }
-
 		[SerializeField] float duration = 30f;
+		bool playing;
 		public float Duration { get { return duration; } set { duration = value; } }
 		public float RunningTime { get; set; }
-		public CutsceneState State { get; private set; }
 
-		public void Play() { State = CutsceneState.Playing; }
+		public void Play() { playing = true; }
 
 		/// <summary>Advances on scaled time while playing; stops once RunningTime reaches Duration.</summary>
 		void Update() {
-			if (State != CutsceneState.Playing) return;
+			if (!playing) return;
 			RunningTime = Mathf.Min(RunningTime + Time.deltaTime, Duration);
-			if (RunningTime >= Duration) State = CutsceneState.Inactive;
+			if (RunningTime >= Duration) playing = false;
 		}
 	}
 

@@ -14,8 +14,6 @@ public class EventDelegate
 	[SerializeField] string mMethodName;
 	Callback mCall;
 
-	public EventDelegate() { }
-
 	public EventDelegate(Callback call)
 	{
 		mCall = call;
@@ -49,8 +47,6 @@ public class PropertyReference
 {
 	public Component target;
 	public string name;
-
-	public PropertyReference() { }
 
 	public PropertyReference(Component target, string name) { this.target = target; this.name = name; }
 

@@ -57,13 +57,8 @@ public abstract class UITweener : MonoBehaviour
 	public void AddOnFinished(EventDelegate.Callback del) { onFinished.Add(new EventDelegate(del)); }
 }
 
+// Nothing sets a from or to position, so the tween only keeps time and reports the end.
 public class TweenPosition : UITweener
 {
-	public Vector3 from;
-	public Vector3 to;
-
-	protected override void OnUpdate(float factor, bool isFinished)
-	{
-		transform.localPosition = from * (1f - factor) + to * factor;
-	}
+	protected override void OnUpdate(float factor, bool isFinished) { }
 }

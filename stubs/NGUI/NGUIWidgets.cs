@@ -2,7 +2,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public abstract class UIRect : MonoBehaviour
+public class UIWidget : MonoBehaviour
 {
 	[System.Serializable]
 	public class AnchorPoint
@@ -13,10 +13,7 @@ public abstract class UIRect : MonoBehaviour
 
 	public AnchorPoint leftAnchor = new AnchorPoint();
 	public AnchorPoint rightAnchor = new AnchorPoint();
-}
 
-public class UIWidget : UIRect
-{
 	[SerializeField] int mWidth = 100, mHeight = 100;
 
 	public Color color = Color.white;
@@ -25,10 +22,9 @@ public class UIWidget : UIRect
 	public int width
 	{
 		get { return leftAnchor.target != null && rightAnchor.target != null ? rightAnchor.absolute - leftAnchor.absolute : mWidth; }
-		set { mWidth = value; }
 	}
 
-	public int height { get { return mHeight; } set { mHeight = value; } }
+	public int height { get { return mHeight; } }
 
 	public void SetDimensions(int w, int h) { mWidth = w; mHeight = h; }
 }
@@ -49,19 +45,17 @@ public class UILabel : UIWidget
 	public string text { get { return mText; } set { mText = value ?? ""; } }
 }
 
-public class UIPanel : UIRect { }
+public class UIPanel : MonoBehaviour { }
 
 public class UIRoot : MonoBehaviour { }
 
 public class UICamera : MonoBehaviour
 {
-	/// <summary>The touch being handled (-1 the left mouse button); the host sets it around the events it sends.</summary>
+	/// <summary>The touch being handled (-1 the left mouse button); the host only sends mouse-like taps, so it stays -1.</summary>
 	public static int currentTouchID = -1;
 }
 
-public class UIWidgetContainer : MonoBehaviour { }
-
-public class UIProgressBar : UIWidgetContainer
+public class UIProgressBar : MonoBehaviour
 {
 	[SerializeField] float mValue = 1f;
 
@@ -70,9 +64,9 @@ public class UIProgressBar : UIWidgetContainer
 
 public class UISlider : UIProgressBar { }
 
-public class UIButtonColor : UIWidgetContainer
+public class UIButtonColor : MonoBehaviour
 {
-	public enum State { Normal, Hover, Pressed, Disabled }
+	public enum State { Normal, Pressed, Disabled }
 
 	public State state { get; set; }
 
@@ -104,7 +98,7 @@ public class UIButton : UIButtonColor
 	}
 }
 
-public class UIToggle : UIWidgetContainer
+public class UIToggle : MonoBehaviour
 {
 	public bool value;
 }

@@ -74,9 +74,7 @@ namespace StateMachine.Action {
 	/// <summary>Finds the Animator of its game object in OnEnter; without one the action is disabled.</summary>
 	[Serializable]
 	public class AnimatorAction : StateAction {
-		[Tooltip("A game object that has an Animator")]
-		[ObjectType(typeof(GameObject))]
-		[RequiredField(DefaultReference.Owner, false)]
+		[RequiredField(DefaultReference.Owner)]
 		public ObjectParameter gameObject;
 		protected Animator animator;
 

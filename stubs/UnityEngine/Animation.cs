@@ -20,7 +20,7 @@ namespace UnityEngine {
     public sealed class AnimationState {
         public AnimationClip clip;
         public string name;
-        public float speed = 1f, time;
+        public float speed = 1f;
         public bool enabled;
         public float length { get { return clip != null ? clip.length : 0f; } }
         internal double started;
@@ -29,14 +29,12 @@ namespace UnityEngine {
     }
 
     public sealed class Animation : Behaviour {
-        public AnimationClip clip;
-        public List<AnimationState> states = new List<AnimationState>();
+        readonly List<AnimationState> states = new List<AnimationState>();
 
         public AnimationState this[string name] { get { return states.FirstOrDefault(s => s.name == name); } }
         public void AddClip(AnimationClip clip, string newName) {
             states.RemoveAll(s => s.name == newName);
             states.Add(new AnimationState { clip = clip, name = newName });
-            if (this.clip == null) this.clip = clip;
         }
 
         public bool isPlaying { get { return states.Any(s => s.Playing()); } }
@@ -45,34 +43,29 @@ namespace UnityEngine {
             var s = this[animation];
             if (s == null) { Debug.Log("The animation state " + animation + " could not be played because it couldn't be found!"); return false; }
             Stop();
-            s.enabled = true; s.time = 0f; s.started = Engine.time;
+            s.enabled = true; s.started = Engine.time;
             return true;
         }
         public void CrossFade(string animation, float fadeLength = 0.3f, PlayMode mode = PlayMode.StopSameLayer) { Play(animation, mode); }
-        public void Stop() { foreach (var s in states) { s.enabled = false; s.time = 0f; } }
+        public void Stop() { foreach (var s in states) s.enabled = false; }
     }
 
     public struct AnimatorStateInfo {
         internal string m_Name;
-        internal float m_NormalizedTime;
         public int nameHash { get { return Animator.StringToHash("Base Layer." + m_Name); } }
-        public float normalizedTime { get { return m_NormalizedTime; } }
     }
 
     public sealed class Animator : Behaviour {
         [NonSerialized] Dictionary<string, object> parameters = new Dictionary<string, object>();
         string state = "";
-        double stateStarted;
         public AnimatorCullingMode cullingMode { get; set; }
 
-        public void SetFloat(string name, float value) { parameters[name] = value; }
-        public void SetBool(string name, bool value) { parameters[name] = value; }
         public void SetInteger(string name, int value) { parameters[name] = value; }
         public void SetTrigger(string name) { parameters[name] = true; }
-        public void Play(string stateName, int layer = -1, float normalizedTime = 0f) { state = stateName; stateStarted = Engine.time; }
+        public void Play(string stateName, int layer = -1, float normalizedTime = 0f) { state = stateName; }
         public void StopPlayback() { }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) {
-            return new AnimatorStateInfo { m_Name = state, m_NormalizedTime = (float)(Engine.time - stateStarted) };
+            return new AnimatorStateInfo { m_Name = state };
         }
         // Unity hashes state and parameter names with CRC-32.
         public static int StringToHash(string name) {

@@ -16,9 +16,8 @@ namespace UnityEngine {
     [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field, Inherited = true)] public abstract class PropertyAttribute : Attribute { }
     [AttributeUsage(AttributeTargets.Field, Inherited = true)]
-    public sealed class RangeAttribute : PropertyAttribute {
+    public sealed class RangeAttribute : Attribute {
         public readonly float min, max;
         public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
     }
@@ -27,5 +26,5 @@ namespace UnityEngine {
         OSXPlayer = 1, WindowsPlayer = 2, OSXWebPlayer = 3, WindowsWebPlayer = 5,
         IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, WP8Player = 21,
     }
-    public enum iPhoneGeneration { Unknown = 0 }
+    public enum iPhoneGeneration { }
 }

@@ -11,20 +11,19 @@ namespace UnityEngine {
 
     public sealed class AudioSource : Behaviour {
         public AudioClip clip;
-        public float volume = 1f, pitch = 1f, maxDistance = 500f;
-        public bool loop, playOnAwake = true;
+        public float volume = 1f;
+        public bool loop;
         bool playing;
         double playEnd, oneShotEnd;
 
         static double Now { get { return Engine.realtime; } }
-        static double Length(AudioClip c, float pitch) { return c == null ? 0 : c.length / Math.Max(0.01f, Math.Abs(pitch)); }
+        static double Length(AudioClip c) { return c == null ? 0 : c.length; }
         public bool isPlaying {
             get { return (playing && clip != null && (loop || Now < playEnd)) || Now < oneShotEnd; }
         }
-        public void Play() { playing = true; playEnd = Now + Length(clip, pitch); }
+        public void Play() { playing = true; playEnd = Now + Length(clip); }
         public void Stop() { playing = false; oneShotEnd = 0; }
-        public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { oneShotEnd = Math.Max(oneShotEnd, Now + Length(clip, pitch)); }
+        public void PlayOneShot(AudioClip clip) { oneShotEnd = Math.Max(oneShotEnd, Now + Length(clip)); }
         // A temporary "One shot audio" object at the position, destroyed when the clip ends.
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1f) {
             if (clip == null) return;

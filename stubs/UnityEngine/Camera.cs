@@ -17,7 +17,7 @@ namespace UnityEngine {
         public int pixelWidth { get { return Screen.width; } }
         public int pixelHeight { get { return Screen.height; } }
 
-        static bool Usable(Camera c) { return !c.destroyed && c.m_Enabled && c.gameObject.activeInHierarchy && !c.gameObject.isPrefabAsset; }
+        static bool Usable(Camera c) { return c.m_Enabled && c.gameObject.live; }
         // The first enabled camera on an active object tagged "MainCamera".
         public static Camera main { get { return cameras.FirstOrDefault(c => Usable(c) && c.gameObject.tag == "MainCamera"); } }
 

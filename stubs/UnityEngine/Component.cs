@@ -11,13 +11,13 @@ namespace UnityEngine {
 
         public GameObject gameObject { get { return m_GameObject; } }
         public Transform transform { get { return this as Transform ?? m_GameObject.transform; } }
-        public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
+        public string tag { get { return m_GameObject.tag; } }
         public Rigidbody rigidbody { get { return m_GameObject.rigidbody; } }
         public Collider collider { get { return m_GameObject.collider; } }
         public AudioSource audio { get { return m_GameObject.audio; } }
         public Animation animation { get { return m_GameObject.animation; } }
-        public Renderer renderer { get { return m_GameObject.renderer; } }
-        public Light light { get { return m_GameObject.light; } }
+        public Renderer renderer { get { return m_GameObject.GetComponent<Renderer>(); } }
+        public Light light { get { return m_GameObject.GetComponent<Light>(); } }
 
         public T GetComponent<T>() where T : Component { return m_GameObject.GetComponent<T>(); }
         public T[] GetComponents<T>() where T : Component { return m_GameObject.GetComponents<T>(); }
@@ -43,7 +43,7 @@ namespace UnityEngine {
         internal readonly List<Coroutine> routines = new List<Coroutine>();
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-        public void StopAllCoroutines() { foreach (var c in routines) c.done = true; }
+        public void StopAllCoroutines() { Engine.StopCoroutines(this); }
     }
 
     public class YieldInstruction { }

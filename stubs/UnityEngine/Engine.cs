@@ -17,7 +17,7 @@ namespace UnityEngine {
         static readonly List<MonoBehaviour> deferred = new List<MonoBehaviour>();
         internal static double time, realtime, fixedAccum;
         internal static float deltaTime, timeScale = 1f, fixedDeltaTime = 0.02f;
-        internal static int frameCount, loadedLevel, deferDepth;
+        internal static int frameCount, deferDepth;
         internal static bool inFixed, inFrame, loading;
         internal static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
 
@@ -151,7 +151,7 @@ namespace UnityEngine {
             Advance(c);
             return c;
         }
-        static void StopCoroutines(MonoBehaviour b) {
+        internal static void StopCoroutines(MonoBehaviour b) {
             foreach (var c in b.routines) c.done = true;
             b.routines.RemoveAll(c => c.done);
         }
@@ -204,7 +204,6 @@ namespace UnityEngine {
             if (!additive) {
                 foreach (var go in GameObject.all.ToArray())
                     if (!go.destroyed && go.transform.parent == null && !go.assetRoot && !go.dontDestroyOnLoad) DestroyNow(go);
-                loadedLevel = index;
             }
             loading = true;
             try { BuildDeferred(build); } finally { loading = false; }
@@ -250,13 +249,13 @@ namespace UnityEngine {
 
         internal static void Reset() {
             foreach (var go in GameObject.all.ToArray()) {
-                foreach (var c in go.components.ToArray()) { c.destroyed = c.destroyPending = true; c.OnInternalDestroy(); }
+                foreach (var c in go.components.ToArray()) Kill(c);
                 go.destroyed = go.destroyPending = true;
             }
             GameObject.all.Clear();
             behaviours.Clear(); coroutines.Clear(); pendingDestroys.Clear(); timedDestroys.Clear();
             levels.Clear(); pendingLoads.Clear(); deferred.Clear();
-            deferDepth = 0; frameCount = 0; loadedLevel = 0;
+            deferDepth = 0; frameCount = 0;
             time = realtime = fixedAccum = 0;
             deltaTime = 0; timeScale = 1f; fixedDeltaTime = 0.02f;
             inFixed = inFrame = loading = false;
@@ -277,12 +276,10 @@ namespace UnityEngine {
             }
             set { m_PrefsPath = value; PlayerPrefs.Reload(); }
         }
-        public static RuntimePlatform platform { get { return Engine.platform; } set { Engine.platform = value; } }
+        public static RuntimePlatform platform { set { Engine.platform = value; } }
         // Every object gone, levels and input cleared, time at zero, prefs reloaded from prefsPath.
         public static void Reset() { Engine.Reset(); }
         public static void RegisterLevel(int index, Action build) { Engine.levels[index] = build; }
-        // Runs build with Awake/OnEnable deferred until it returns, as Unity loads a whole scene first.
-        public static void Build(Action build) { Engine.BuildDeferred(build); }
         // A prefab asset: outside the scene, no lifecycle, not found; Object.Instantiate gives a live copy.
         public static GameObject CreatePrefab(string name) {
             GameObject go = null;
@@ -295,7 +292,6 @@ namespace UnityEngine {
             for (double end = Engine.realtime + seconds - 1e-4; Engine.realtime < end;) Engine.Step();
         }
         public static void SetKey(string name, bool held) { Input.SetKey(name, held); }
-        public static void SetAxis(string name, float value) { Input.axes[name] = value; }
         public static void Quit() { PlayerPrefs.Save(); }
     }
 
@@ -310,8 +306,6 @@ namespace UnityEngine {
     public static class Application {
         public static RuntimePlatform platform { get { return Engine.platform; } }
         public static bool isEditor { get { return false; } }
-        public static bool isPlaying { get { return true; } }
-        public static int loadedLevel { get { return Engine.loadedLevel; } }
         public static void LoadLevel(int index) { Engine.LoadLevel(index, false); }
         public static void LoadLevelAdditive(int index) { Engine.LoadLevel(index, true); }
         public static void OpenURL(string url) { Debug.Log("Application > OpenURL " + url); }

@@ -88,8 +88,6 @@ namespace UnityEngine {
         public Collider collider { get { return GetComponent<Collider>(); } }
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
         public Animation animation { get { return GetComponent<Animation>(); } }
-        public Renderer renderer { get { return GetComponent<Renderer>(); } }
-        public Light light { get { return GetComponent<Light>(); } }
 
         // ---- messages ----
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
@@ -109,7 +107,7 @@ namespace UnityEngine {
         }
 
         // ---- find ----
-        static IEnumerable<GameObject> SceneObjects() { return all.ToArray().Where(g => !g.destroyed && !g.isPrefabAsset && g.activeInHierarchy); }
+        internal static IEnumerable<GameObject> SceneObjects() { return all.ToArray().Where(g => g.live); }
         public static GameObject FindGameObjectWithTag(string tag) { return SceneObjects().FirstOrDefault(g => g.tag == tag); }
     }
 }

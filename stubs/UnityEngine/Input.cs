@@ -6,24 +6,24 @@ using System.Linq;
 namespace UnityEngine {
     public enum TouchPhase { Began = 0 }
 
-    // Setters are the host's part (Unity's Touch is read-only).
+    // The host has no touch screen: there are never any touches.
     public struct Touch {
-        public Vector2 position { get; set; }
-        public TouchPhase phase { get; set; }
+        public Vector2 position { get; }
+        public TouchPhase phase { get; }
     }
 
     public static class Input {
         static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
         static HashSet<KeyCode> keysDown = new HashSet<KeyCode>(), nextDown = new HashSet<KeyCode>();
         static readonly HashSet<string> buttons = new HashSet<string>();
-        internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         static readonly Dictionary<string, KeyCode[]> buttonKeys = new Dictionary<string, KeyCode[]> {
             { "Fire1", new[] { KeyCode.LeftControl, KeyCode.Mouse0 } }, { "Fire2", new[] { KeyCode.LeftAlt, KeyCode.Mouse1 } },
             { "Jump", new[] { KeyCode.Space } },
         };
 
-        public static Vector3 mousePosition { get; internal set; }
-        public static Touch[] touches { get; internal set; } = new Touch[0];
+        // The host has no mouse: the pointer stays at the screen's corner.
+        public static Vector3 mousePosition { get; }
+        static readonly Touch[] touches = new Touch[0];
         public static int touchCount { get { return touches.Length; } }
         public static Touch GetTouch(int index) { return touches[index]; }
 
@@ -34,7 +34,6 @@ namespace UnityEngine {
         public static bool GetButton(string buttonName) { return buttons.Contains(buttonName) || KeysOf(buttonName).Any(GetKey); }
 
         public static float GetAxis(string axisName) {
-            if (axes.TryGetValue(axisName, out var v)) return v;
             if (axisName == "Horizontal") return Dir(KeyCode.RightArrow, KeyCode.D) - Dir(KeyCode.LeftArrow, KeyCode.A);
             if (axisName == "Vertical") return Dir(KeyCode.UpArrow, KeyCode.W) - Dir(KeyCode.DownArrow, KeyCode.S);
             return 0f;
@@ -56,11 +55,9 @@ namespace UnityEngine {
         // Key presses since the last frame count as down during this frame only.
         internal static void NewFrame() { keysDown = nextDown; nextDown = new HashSet<KeyCode>(); }
         internal static void Reset() {
-            keys.Clear(); buttons.Clear(); axes.Clear();
+            keys.Clear(); buttons.Clear();
             nextDown.Clear();
             NewFrame();
-            mousePosition = Vector3.zero;
-            touches = new Touch[0];
         }
     }
 

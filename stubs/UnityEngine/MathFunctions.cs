@@ -7,16 +7,12 @@ namespace UnityEngine {
         public const float Infinity = float.PositiveInfinity;
         public const float Deg2Rad = 0.0174532924f;
         public const float Rad2Deg = 57.29578f;
-        public static readonly float Epsilon = float.Epsilon;
 
         public static float Sin(float f) { return (float)Math.Sin(f); }
         public static float Cos(float f) { return (float)Math.Cos(f); }
-        public static float Acos(float f) { return (float)Math.Acos(f); }
-        public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
         public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
         public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
         public static float Abs(float f) { return Math.Abs(f); }
-        public static int Abs(int v) { return Math.Abs(v); }
         public static float Min(float a, float b) { return a < b ? a : b; }
         public static int Min(int a, int b) { return a < b ? a : b; }
         public static float Max(float a, float b) { return a > b ? a : b; }
@@ -37,19 +33,9 @@ namespace UnityEngine {
 
     public sealed class Random {
         static System.Random rng = new System.Random();
-        static int s;
-        public static int seed { get { return s; } set { s = value; rng = new System.Random(value); } }
+        public static int seed { set { rng = new System.Random(value); } }
         public static float value { get { return (float)(rng.Next(0, 16777217) / 16777216.0); } }
         public static float Range(float min, float max) { return min + (max - min) * value; }
         public static int Range(int min, int max) { return min < max ? rng.Next(min, max) : min; }
-        public static Vector3 onUnitSphere {
-            get {
-                float z = Range(-1f, 1f), t = Range(0f, 2f * Mathf.PI), r = Mathf.Sqrt(1f - z * z);
-                return new Vector3(r * Mathf.Cos(t), r * Mathf.Sin(t), z);
-            }
-        }
-        public static Vector2 insideUnitCircle {
-            get { float t = Range(0f, 2f * Mathf.PI), r = Mathf.Sqrt(value); return new Vector2(r * Mathf.Cos(t), r * Mathf.Sin(t)); }
-        }
     }
 }

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: Quaternion (Euler order Z, X, Y as Unity) and Matrix4x4.
 using System;
-using System.Globalization;
 
 namespace UnityEngine {
     public struct Quaternion {
@@ -119,61 +118,12 @@ namespace UnityEngine {
             Vector3 t = Vector3.Cross(u, v) * 2f;
             return v + t * q.w + Vector3.Cross(u, t);
         }
-        public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
     }
 
+    // Only an affine map here (Transform.worldToLocalMatrix): columns for x, y, z and the translation.
     public struct Matrix4x4 {
-        public float m00, m10, m20, m30, m01, m11, m21, m31, m02, m12, m22, m32, m03, m13, m23, m33;
-
-        // Column-major copies, as Unity indexes a matrix.
-        float[] A() { return new[] { m00, m10, m20, m30, m01, m11, m21, m31, m02, m12, m22, m32, m03, m13, m23, m33 }; }
-        static Matrix4x4 M(float[] a) {
-            return new Matrix4x4 { m00 = a[0], m10 = a[1], m20 = a[2], m30 = a[3], m01 = a[4], m11 = a[5], m21 = a[6], m31 = a[7],
-                m02 = a[8], m12 = a[9], m22 = a[10], m32 = a[11], m03 = a[12], m13 = a[13], m23 = a[14], m33 = a[15] };
-        }
-        public static Matrix4x4 zero { get { return new Matrix4x4(); } }
-        public static Matrix4x4 identity { get { return new Matrix4x4 { m00 = 1f, m11 = 1f, m22 = 1f, m33 = 1f }; } }
-
-        public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s) {
-            Vector3 x = q * new Vector3(s.x, 0, 0), y = q * new Vector3(0, s.y, 0), z = q * new Vector3(0, 0, s.z);
-            return M(new[] { x.x, x.y, x.z, 0f, y.x, y.y, y.z, 0f, z.x, z.y, z.z, 0f, pos.x, pos.y, pos.z, 1f });
-        }
-
-        public static Matrix4x4 operator *(Matrix4x4 ma, Matrix4x4 mb) {
-            float[] a = ma.A(), b = mb.A(), m = new float[16];
-            for (int r = 0; r < 4; r++)
-                for (int c = 0; c < 4; c++)
-                    m[r + c * 4] = a[r] * b[c * 4] + a[r + 4] * b[c * 4 + 1] + a[r + 8] * b[c * 4 + 2] + a[r + 12] * b[c * 4 + 3];
-            return M(m);
-        }
-
-        public Vector3 MultiplyPoint3x4(Vector3 v) { return MultiplyVector(v) + new Vector3(m03, m13, m23); }
-        public Vector3 MultiplyVector(Vector3 v) {
-            return new Vector3(m00 * v.x + m01 * v.y + m02 * v.z, m10 * v.x + m11 * v.y + m12 * v.z, m20 * v.x + m21 * v.y + m22 * v.z);
-        }
-
-        public Matrix4x4 inverse {
-            get {
-                // Gauss-Jordan elimination with partial pivoting; element (r, c) is at r + c * 4.
-                float[] a = A(), inv = identity.A();
-                for (int c = 0; c < 4; c++) {
-                    int p = c;
-                    for (int r = c + 1; r < 4; r++) if (Math.Abs(a[r + c * 4]) > Math.Abs(a[p + c * 4])) p = r;
-                    if (Math.Abs(a[p + c * 4]) < 1e-12f) return zero;
-                    for (int k = 0; k < 16; k += 4) {
-                        float t = a[c + k]; a[c + k] = a[p + k]; a[p + k] = t;
-                        t = inv[c + k]; inv[c + k] = inv[p + k]; inv[p + k] = t;
-                    }
-                    float d = a[c + c * 4];
-                    for (int k = 0; k < 16; k += 4) { a[c + k] /= d; inv[c + k] /= d; }
-                    for (int r = 0; r < 4; r++) {
-                        float f = a[r + c * 4];
-                        if (r == c || f == 0f) continue;
-                        for (int k = 0; k < 16; k += 4) { a[r + k] -= f * a[c + k]; inv[r + k] -= f * inv[c + k]; }
-                    }
-                }
-                return M(inv);
-            }
-        }
+        Vector3 c0, c1, c2, c3;
+        internal Matrix4x4(Vector3 x, Vector3 y, Vector3 z, Vector3 t) { c0 = x; c1 = y; c2 = z; c3 = t; }
+        public Vector3 MultiplyPoint3x4(Vector3 v) { return c0 * v.x + c1 * v.y + c2 * v.z + c3; }
     }
 }

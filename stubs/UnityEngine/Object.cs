@@ -51,8 +51,7 @@ namespace UnityEngine {
         public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
         public static Object[] FindObjectsOfType(Type type) {
             var list = new List<Object>();
-            foreach (var go in GameObject.all) {
-                if (go.destroyed || go.isPrefabAsset || !go.activeInHierarchy) continue;
+            foreach (var go in GameObject.SceneObjects()) {
                 if (type.IsInstanceOfType(go)) list.Add(go);
                 foreach (var c in go.components) if (!c.destroyed && type.IsInstanceOfType(c)) list.Add(c);
             }
@@ -66,13 +65,12 @@ namespace UnityEngine {
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, position, rotation); }
 
         static Object Clone(Object original, Vector3? position, Quaternion? rotation) {
+            // The game instantiates game objects and components only.
             var map = new Dictionary<Object, Object>();
             if (original is GameObject go) return CloneGameObject(go, map, position, rotation);
-            if (original is Component c) { CloneGameObject(c.gameObject, map, position, rotation); return map[c]; }
-            var copy = original is Material mat ? new Material(mat) : (Object)original.MemberwiseClone();
-            copy.destroyed = copy.destroyPending = false;
-            copy.name = original.name + "(Clone)";
-            return copy;
+            var c = (Component)original;
+            CloneGameObject(c.gameObject, map, position, rotation);
+            return map[c];
         }
         static GameObject CloneGameObject(GameObject original, Dictionary<Object, Object> map, Vector3? position, Quaternion? rotation) {
             GameObject clone = null;

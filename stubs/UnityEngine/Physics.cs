@@ -7,14 +7,12 @@ namespace UnityEngine {
     public struct RaycastHit {
         public Vector3 point { get; internal set; }
         public Vector3 normal { get; internal set; }
-        public float distance { get; internal set; }
         public Collider collider { get; internal set; }
         public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
 
     public struct ContactPoint {
         public Vector3 point { get; internal set; }
-        public Vector3 normal { get; internal set; }
     }
 
     // What one side of a collision learns about the other.
@@ -95,7 +93,7 @@ namespace UnityEngine {
                 int axis = 0;
                 for (int i = 1; i < 3; i++) if (Math.Abs(rel[i]) / e[i] > Math.Abs(rel[axis]) / e[axis]) axis = i;
                 n[axis] = Math.Sign(rel[axis]);
-                hitInfo = new RaycastHit { point = radius > 0f ? b.ClosestPoint(p) : p, normal = n, distance = d, collider = c };
+                hitInfo = new RaycastHit { point = radius > 0f ? b.ClosestPoint(p) : p, normal = n, collider = c };
             }
             return found;
         }
@@ -154,7 +152,7 @@ namespace UnityEngine {
         static Collision Describe(Collider other, Collider self, Bounds ob, Bounds sb, Rigidbody orb, Rigidbody srb) {
             Vector3 lo = Vector3.Max(ob.min, sb.min), hi = Vector3.Min(ob.max, sb.max);
             Vector3 vo = orb != null ? orb.velocity : Vector3.zero, vs = srb != null ? srb.velocity : Vector3.zero;
-            ContactPoint cp = new ContactPoint { point = (lo + hi) * 0.5f, normal = (sb.center - ob.center).normalized };
+            ContactPoint cp = new ContactPoint { point = (lo + hi) * 0.5f };
             return new Collision { collider = other, relativeVelocity = vs - vo, contacts = new[] { cp } };
         }
 

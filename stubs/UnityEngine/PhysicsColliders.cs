@@ -14,7 +14,7 @@ namespace UnityEngine {
         public bool isTrigger;
         public PhysicMaterial sharedMaterial;
 
-        internal bool counts { get { return enabled && gameObject.activeInHierarchy && !gameObject.isPrefabAsset; } }
+        internal bool counts { get { return enabled && gameObject.live; } }
 
         public Rigidbody attachedRigidbody {
             get {
@@ -26,70 +26,50 @@ namespace UnityEngine {
             }
         }
 
-        // Local center and half size of the shape, before scale and rotation.
-        internal virtual void Shape(Vector3 scale, out Vector3 center, out Vector3 half) { center = half = Vector3.zero; }
+        // Half size of the shape (centred on the transform) at this scale, before rotation.
+        internal virtual Vector3 HalfSize(Vector3 scale) { return Vector3.zero; }
 
         public Bounds bounds {
             get {
                 Transform t = transform;
-                Vector3 s = t.lossyScale, c, h;
-                s = new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z));
-                Shape(s, out c, out h);
+                Vector3 h = HalfSize(Abs(t.lossyScale));
                 Quaternion q = t.rotation;
                 Vector3 ax = Abs(q * Vector3.right), ay = Abs(q * Vector3.up), az = Abs(q * Vector3.forward);
-                return new Bounds(t.position + q * Vector3.Scale(c, t.lossyScale), (ax * h.x + ay * h.y + az * h.z) * 2f);
+                return new Bounds(t.position, (ax * h.x + ay * h.y + az * h.z) * 2f);
             }
         }
-        static Vector3 Abs(Vector3 v) { return new Vector3(Math.Abs(v.x), Math.Abs(v.y), Math.Abs(v.z)); }
+        internal static Vector3 Abs(Vector3 v) { return new Vector3(Math.Abs(v.x), Math.Abs(v.y), Math.Abs(v.z)); }
 
         public Vector3 ClosestPointOnBounds(Vector3 position) { return bounds.ClosestPoint(position); }
     }
 
     public class BoxCollider : Collider {
-        public Vector3 center;
         public Vector3 size = Vector3.one;
-        internal override void Shape(Vector3 s, out Vector3 c, out Vector3 h) { c = center; h = Vector3.Scale(size, s) * 0.5f; h = Vector3.Max(h, -h); }
+        internal override Vector3 HalfSize(Vector3 s) { return Abs(Vector3.Scale(size, s) * 0.5f); }
     }
 
     public class SphereCollider : Collider {
-        public Vector3 center;
         public float radius = 0.5f;
-        internal override void Shape(Vector3 s, out Vector3 c, out Vector3 h) {
-            c = center;
+        internal override Vector3 HalfSize(Vector3 s) {
             float r = Math.Abs(radius) * Math.Max(s.x, Math.Max(s.y, s.z));
-            h = new Vector3(r, r, r);
+            return new Vector3(r, r, r);
         }
     }
-
-    public class CapsuleCollider : Collider {
-        public Vector3 center;
-        public float radius = 0.5f, height = 2f;
-        public int direction = 1;   // 0 = x, 1 = y, 2 = z axis
-        internal override void Shape(Vector3 s, out Vector3 c, out Vector3 h) { c = center; h = Capsule(s, radius, height, direction); }
-        internal static Vector3 Capsule(Vector3 s, float radius, float height, int dir) {
-            float r = Math.Abs(radius) * Math.Max(s[(dir + 1) % 3], s[(dir + 2) % 3]);
-            Vector3 h = new Vector3(r, r, r);
-            h[dir] = Math.Max(Math.Abs(height) * s[dir] * 0.5f, r);
-            return h;
-        }
-    }
-
-    [Flags]
-    public enum CollisionFlags { None = 0, Below = 4 }
 
     // No ground exists in the stand-in: a move is grounded when it did not go up.
+    // The shape is Unity's default upright capsule: radius 0.5, height 2.
     public class CharacterController : Collider {
-        public Vector3 center;
-        public float radius = 0.5f, height = 2f;
         bool grounded;
         public bool isGrounded { get { return grounded; } }
-        internal override void Shape(Vector3 s, out Vector3 c, out Vector3 h) { c = center; h = CapsuleCollider.Capsule(s, radius, height, 1); }
+        internal override Vector3 HalfSize(Vector3 s) {
+            float r = 0.5f * Math.Max(s.x, s.z);
+            return new Vector3(r, Math.Max(s.y, r), r);
+        }
 
-        public CollisionFlags Move(Vector3 motion) {
-            if (!enabled) return CollisionFlags.None;
+        public void Move(Vector3 motion) {
+            if (!enabled) return;
             transform.position += motion;
             grounded = motion.y <= 0f;
-            return grounded ? CollisionFlags.Below : CollisionFlags.None;
         }
         public bool SimpleMove(Vector3 speed) {
             Move(new Vector3(speed.x, 0f, speed.z) * Time.deltaTime);
@@ -110,9 +90,9 @@ namespace UnityEngine {
         public Vector3 angularVelocity;
         public bool isKinematic;
         public bool useGravity = true;
-        public float mass = 1f, drag, angularDrag = 0.05f;
+        public float drag, angularDrag = 0.05f;
 
-        internal bool counts { get { return gameObject.activeInHierarchy && !gameObject.isPrefabAsset; } }
+        internal bool counts { get { return gameObject.live; } }
 
         public void Sleep() { sleeping = true; v = angularVelocity = Vector3.zero; }
         public void WakeUp() { sleeping = false; }
@@ -121,7 +101,6 @@ namespace UnityEngine {
 
         public void AddForce(Vector3 force, ForceMode mode) {
             if (isKinematic) return;
-            if (mode == ForceMode.Force || mode == ForceMode.Impulse) force /= mass;
             if (mode == ForceMode.Force || mode == ForceMode.Acceleration) force *= Time.fixedDeltaTime;
             sleeping = false;
             v += force;

@@ -1,18 +1,11 @@
 // Stand-in for the iTween library: ValueTo, MoveTo (to a position or along a path), RotateTo and Stop, run by an iTween component on the target in Update.
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	public enum EaseType
-	{
-		easeInQuad, easeOutQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic,
-		easeInQuart, easeOutQuart, easeInOutQuart, easeInQuint, easeOutQuint, easeInOutQuint,
-		easeInSine, easeOutSine, easeInOutSine, easeInExpo, easeOutExpo, easeInOutExpo,
-		easeInCirc, easeOutCirc, easeInOutCirc, linear
-	}
+	public enum EaseType { easeInSine, easeOutExpo, linear }
 
 	enum Kind { Value, Move, Rotate }
 
@@ -104,7 +97,8 @@ public class iTween : MonoBehaviour
 
 	void Apply(float e)
 	{
-		if (kind == Kind.Value) { Call("onupdate", from + (to - from) * e); return; }
+		// iTween sends its callbacks by name (SendMessage) to the tweened object.
+		if (kind == Kind.Value) { gameObject.SendMessage((string)args["onupdate"], from + (to - from) * e, SendMessageOptions.DontRequireReceiver); return; }
 		if (kind == Kind.Rotate) { transform.rotation = Quaternion.Slerp(startRot, endRot, e); return; }
 		float d = e * lengths[lengths.Length - 1];
 		int i = 1;
@@ -116,29 +110,11 @@ public class iTween : MonoBehaviour
 		transform.position = pos;
 	}
 
-	// iTween sends its callbacks by name (SendMessage) to the tweened object.
-	void Call(string key, object value)
-	{
-		foreach (MonoBehaviour b in GetComponents<MonoBehaviour>())
-			foreach (MethodInfo m in b.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-				if (m.Name == (string)args[key] && m.GetParameters().Length == (value == null ? 0 : 1))
-				{
-					m.Invoke(b, value == null ? null : new object[] { value });
-					break;
-				}
-	}
-
-	// In, out and in-out forms of the power, sine, expo and circ curves; linear otherwise.
 	static float Ease(EaseType type, float t)
 	{
-		int k = (int)type;
-		if (k >= (int)EaseType.linear) return t;
-		int g = k / 3, form = k % 3;
-		System.Func<float, float> f = x => g < 4 ? Mathf.Pow(x, g + 2) : g == 4 ? 1f - Mathf.Cos(x * Mathf.PI / 2f)
-			: g == 5 ? (x <= 0f ? 0f : Mathf.Pow(2f, 10f * (x - 1f))) : 1f - Mathf.Sqrt(1f - x * x);
-		if (form == 0) return t >= 1f ? 1f : f(t);
-		if (form == 1) return t >= 1f ? 1f : 1f - f(1f - t);
-		return t < 0.5f ? f(2f * t) / 2f : t >= 1f ? 1f : 1f - f(2f - 2f * t) / 2f;
+		if (t >= 1f || type == EaseType.linear) return t;
+		if (type == EaseType.easeInSine) return 1f - Mathf.Cos(t * Mathf.PI / 2f);
+		return 1f - Mathf.Pow(2f, -10f * t);   // easeOutExpo
 	}
 }
 
