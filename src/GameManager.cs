@@ -318,6 +318,7 @@ public class GameManager : MonoBehaviour
 		Debug.Log( "GameManager > select player: " + playerType );
 		selectedPlayerType = playerType;
 		selectedPlayer = Array.Find( players, match => match.playerType == playerType );
+		CheckMissionLocks();
 		if( onPlayerChanged != null ) onPlayerChanged();
 	}
 
@@ -385,7 +386,9 @@ public class GameManager : MonoBehaviour
 	{
 		if( player == null ) player = selectedPlayer;
 		Debug.Log( "GameManager > add ability " + ability + " to " + player.playerType );
-		if( player.AddAbility( ability ) && onPlayerAbilitiesChanged != null ) onPlayerAbilitiesChanged( player, ability );
+		bool added = player.AddAbility( ability );
+		CheckMissionLocks();
+		if( added && onPlayerAbilitiesChanged != null ) onPlayerAbilitiesChanged( player, ability );
 	}
 
 	public void IncreaseXP( int amount )

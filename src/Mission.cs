@@ -52,13 +52,15 @@ public class Mission : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Locked while the mission before it on the same map has no star.
+	/// Locked while the mission before it on the same map has no star, and on map 2 while the
+	/// selected player lacks its ability, as the map's episode button is.
 	/// </summary>
 	public void CheckLocked()
 	{
 		Mission[] list = GameRoot.Game.GetMissionsForMap( mapType );
 		int index = System.Array.IndexOf( list, this );
-		isLocked = index > 0 && list[index - 1].starCount == 0;
+		isLocked = index > 0 && list[index - 1].starCount == 0
+			|| mapType == GameManager.MapType.Map2 && !GameRoot.Game.HasPlayerAbility( GameManager.PlayerAbilities.Map2 );
 	}
 
 	public Task GetNextTask()

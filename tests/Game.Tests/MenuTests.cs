@@ -104,11 +104,14 @@ public class MenuTests : GameTest
 		Do("click PrevMissionButton", "click PrevMissionButton", "click PrevMissionButton", "wait 0.6");
 		Assert.Contains("MissionTitleLabel: Web", Screen());
 		Assert.True((Camera.main.transform.position - GameHost.Find("MarkerMission04").transform.position - new Vector3(0, 40, -40)).magnitude < 0.5f);
+		// map 2 is locked while the player lacks its ability (a store item, unbought)
+		Assert.Contains("MissionScoreLabel: Locked", Screen());
+		Assert.Contains("click: PlayMissionButton is disabled", Do("click PlayMissionButton"));
 
-		string shown = Do("click PlayMissionButton", "wait 0.5");
+		string shown = Do("click NextMissionButton", "click NextMissionButton", "click NextMissionButton", "wait 0.6", "click PlayMissionButton", "wait 0.5");
 		Assert.Contains("MissionInfoUI > play!", shown);
-		Assert.Contains("GameManager > select mission: Mission04", shown);
-		Assert.Contains("GameManager > select map: Map2", shown);
+		Assert.Contains("GameManager > select mission: Mission01", shown);
+		Assert.Contains("GameManager > select map: Map1_Island", shown);
 		Assert.Contains("[panel] WeaponSelectScreen", Screen());
 	}
 

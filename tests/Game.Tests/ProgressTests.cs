@@ -103,13 +103,15 @@ public class ProgressTests : GameTest
 		m1.SaveResult(100);
 		Assert.Equal(400, m1.score);
 		Assert.Equal(2, m1.starCount);
-		m2.CheckLocked(); m4.CheckLocked(); m5.CheckLocked();
+		m2.CheckLocked(); m4.CheckLocked();
 		Assert.False(m2.isLocked);
+		Assert.True(m4.isLocked);   // map 2 waits for its ability, which buying the map grants
+		GameRoot.Store.PurchaseAsVirtual(BootScene.Items[3]);
+		m5.CheckLocked();
 		Assert.False(m4.isLocked);
 		Assert.True(m5.isLocked);
 
 		// the same three buttons serve both maps: a button locked on map 2 shows its mission again on map 1
-		GameRoot.Store.PurchaseAsVirtual(BootScene.Items[3]);
 		Do("wait 1", "click PlayButton", "wait 0.5");
 		Assert.Contains("Mission2ButtonLabel: 2", Screen());
 		Do("click Map2Button", "wait 0.5");
