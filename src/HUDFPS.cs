@@ -18,8 +18,8 @@ public class HUDFPS : MonoBehaviour
 	void Update()
 	{
 		timeleft -= Time.deltaTime;
-		// Sums instantaneous fps scaled by timeScale, so a paused game reads as 0.
-		accum += Time.timeScale/Time.deltaTime;
+		// Sums instantaneous fps scaled by timeScale; a paused frame (no time passes) adds 0.
+		accum += Time.deltaTime > 0 ? Time.timeScale/Time.deltaTime : 0;
 		++frames;
 		 
 		// Interval ended - update GUI text and start new interval

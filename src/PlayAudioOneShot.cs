@@ -17,7 +17,7 @@ public class PlayAudioOneShot : MonoBehaviour {
 		}
 	}
 	
-	void Awake(){
+	void Start(){
 		if (playOnAwake){
 			PlayOneShot();
 		}

@@ -4,8 +4,8 @@ using brisaVik.Weapons;
 
 /// <summary>
 /// The player's controller (on the player prefab and on the menu's model). Each physics step it
-/// reads VirtualInput: Horizontal turns and Vertical walks at the speeds of the player's stats,
-/// Jump jumps, Fire acts on the ScoringObjectActivator's target when there is one
+/// reads VirtualInput: Horizontal and LookHorizontal turn and Vertical walks at the speeds of the
+/// player's stats, Jump jumps, Fire acts on the ScoringObjectActivator's target when there is one
 /// or else attacks with the current weapon, FireAlt attacks with the secondary weapon. While the
 /// controls are locked it stands still.
 /// </summary>
@@ -44,6 +44,7 @@ public class VeteranController : MonoBehaviour {
 	int current = -1;
 	bool[] equipped;
 	bool fireHeld;
+	bool acted;
 	bool jumpHeld;
 	float jumpTime = -1;
 	RangedWeapon crosshairWeapon;
@@ -133,7 +134,7 @@ public class VeteranController : MonoBehaviour {
 
 	void FixedUpdate () {
 		bool locked = GameRoot.instance != null && GameRoot.Game.controlsLocked;
-		float turn = locked ? 0 : VirtualInput.GetAxis(VirtualInput.Axis.Horizontal);
+		float turn = locked ? 0 : VirtualInput.GetAxis(VirtualInput.Axis.Horizontal) + VirtualInput.GetAxis(VirtualInput.Axis.LookHorizontal);
 		float walk = locked ? 0 : VirtualInput.GetAxis(VirtualInput.Axis.Vertical);
 		bool jump = !locked && VirtualInput.GetButton(VirtualInput.Button.Jump);
 		bool fire = !locked && VirtualInput.GetButton(VirtualInput.Button.Fire);
@@ -160,10 +161,15 @@ public class VeteranController : MonoBehaviour {
 		}
 		jumpHeld = jump;
 
-		// Acting on a target takes one press; a held Fire keeps attacking.
+		// Acting on a target takes one press, which attacks no more until Fire is released; a
+		// held Fire keeps attacking.
+		if (!fire) acted = false;
 		if (fire && activator != null && activator.canActivate) {
-			if (!fireHeld) activator.Activate();
-		} else if (fire && currentWeapon != null) {
+			if (!fireHeld) {
+				activator.Activate();
+				acted = true;
+			}
+		} else if (fire && currentWeapon != null && !acted) {
 			// A ranged weapon shoots at the crosshair's aim point.
 			if (currentWeapon == crosshairWeapon) crosshairWeapon.Attack(crosshair.position);
 			else currentWeapon.Attack();

@@ -14,6 +14,9 @@ public class MissionTests : GameTest
 	/// <summary>Back through both crates, then the pistol at the fuel barrel: the last task, a win.</summary>
 	string Win() { return Walk("DownArrow", 1.3f) + Do("wait 3.5", "key Fire1", "wait 1", "keyup Fire1", "wait 4"); }
 
+	/// <summary>A Fire tap on the ammo box in front of the start, then Fire up for a frame: the next press attacks.</summary>
+	string Act() { return Walk("Fire1", 0.05f) + Do("wait 0.1"); }
+
 	static Vector3 PlayerAt { get { return GameRoot.Player.transform.position; } }
 
 	static int Count(string text, string line) { return Regex.Matches(text, Regex.Escape(line)).Count; }
@@ -65,6 +68,9 @@ public class MissionTests : GameTest
 		Assert.True(PlayerAt.y > 2);
 		jump.SendMessage("OnPress", false);
 		Do("wait 1");
+		Vector3 heading = GameRoot.Player.transform.forward;
+		Do("click UseTwinSticks", "wait 0.2", "click RightStickPress", "wait 0.5", "click RightStickRelease", "wait 0.2");
+		Assert.True(Vector3.Angle(heading, GameRoot.Player.transform.forward) > 30);   // the right stick turns the view
 
 		Do("click PauseButton", "wait 0.5", "click GiveUpButton", "wait 1");
 		before = PlayerAt;
@@ -149,7 +155,7 @@ public class MissionTests : GameTest
 		StartMission();
 		string o = Do("key Fire2", "wait 0.3", "keyup Fire2", "wait 0.5", "key Fire2", "wait 0.3", "keyup Fire2", "wait 0.5");
 		Assert.Contains("DestroyableObject > TrainingDummy destroyed by MercenaryPlayer(Clone)", o);
-		o = Walk("Fire1", 1) + Do("wait 1");
+		o = Act() + Walk("Fire1", 1) + Do("wait 1");
 		Assert.Contains("Projectile explode > apply 10 dmg to FuelBarrel", o);
 		Assert.Contains("DestroyableObject > FuelBarrel destroyed by MercenaryBullet(Clone)", o);
 		Assert.Contains("FuelBarrelWatch: Barrel hp 0", Screen());
@@ -169,7 +175,7 @@ public class MissionTests : GameTest
 		Do("wait 0.2");
 		WeaponCrosshair crosshair = GameRoot.Player.GetComponentInChildren<WeaponCrosshair>();
 		Assert.Equal("FuelBarrel", crosshair.target.name);
-		string o = Walk("Fire1", 0.05f) + Do("wait 0.5");
+		string o = Act() + Walk("Fire1", 0.05f) + Do("wait 0.5");
 		Assert.Contains("Projectile explode > apply 25 dmg to FuelBarrel", o);
 		Assert.Contains("DestroyableObject > FuelBarrel destroyed by MercenarySlug(Clone)", o);
 		GameRoot.Game.SelectWeapon(GameManager.WeaponType.Machete);
@@ -185,6 +191,7 @@ public class MissionTests : GameTest
 		foreach (string line in new[] { "Score: Score 0", "TimeLeft: 14:5", "Level: Level 1", "Ammo: Ammo 12", "MissionLabel: 1", "HealthBarValue: 1.00",
 			"EnergyBarValue: 0.90", "XPBarValue: 0.00", "ActionButtonLabel: Action", "AttackButtonLabel: Attack", "SwitchButtonLabel: Switch" })
 			Assert.Contains(line, s);
+		Act();
 		Walk("Fire1", 0.05f);
 		Do("wait 0.5");
 		s = Screen();
@@ -212,7 +219,9 @@ public class MissionTests : GameTest
 		Assert.Contains("TaskCaption: Collect 2 supply crates", s);
 		Assert.DoesNotContain("[panel] HUD", s);
 
-		o = Do("click ContinueButton", "wait 1");
+		o = Do("click ContinueButton", "wait 0.5");
+		Assert.DoesNotContain("NaN FPS", Screen());   // the paused frames add 0 to the FPS count
+		o += Do("wait 0.5");
 		Assert.Contains("GameManager > unpause", o);
 		Assert.Contains("NJGMap > world map hidden", o);
 		Assert.Equal(1, Time.timeScale);
@@ -435,12 +444,11 @@ public class MissionTests : GameTest
 	public void APistolFiresOnceACooldownClicksWhenEmptyAndIsReloadedForTheNextGame()
 	{
 		StartMission();
-		Walk("Fire1", 0.05f);   // the ammo box takes the press, the held button one shot
-		Do("wait 0.5");
+		Act();   // the ammo box takes the press, which fires no shot
 		Walk("Fire1", 0.35f);   // 0.1 s to fire, 0.3 s to cool down: one shot
 		Do("wait 0.5");
-		Assert.Contains("Ammo: Ammo 10", Screen());
-		Do("key Fire1", "wait 6");
+		Assert.Contains("Ammo: Ammo 11", Screen());
+		Do("key Fire1", "wait 6.5");
 		Assert.Contains("Ammo: Ammo 0", Screen());
 		Assert.Contains(Object.FindObjectsOfType<AudioSource>(), a => a.name == "One shot audio" && a.clip.name == "Empty");
 		Do("keyup Fire1", "wait 0.5");
@@ -453,6 +461,7 @@ public class MissionTests : GameTest
 	public void XPBallsComeFromThePool()
 	{
 		StartMission();
+		Act();
 		Walk("Fire1", 1);   // the barrel, 10 ahead, drops its XP
 		Do("wait 2");
 		XPBall[] balls = Game.defaultSpawnPool.GetComponentsInChildren<XPBall>(true);
@@ -461,11 +470,15 @@ public class MissionTests : GameTest
 	}
 
 	[Fact]
-	public void APickupSoundPlaysWhenTheCrateAwakes()
+	public void APickupIsSilentWhenItAppearsAndSoundsWhenPickedUp()
 	{
 		Do(ToStart.Split('|'));
 		GameObject crate = null;
 		for (int i = 0; i < 100 && crate == null; i++) { Do("wait 0.1"); crate = GameHost.Find("SupplyCrate1"); }
-		Assert.True(crate.audio.isPlaying);
+		AudioSource sound = crate.audio;
+		Assert.False(sound.isPlaying);
+		Do("wait 6", "click HintCloseButton", "wait 1");
+		Walk("DownArrow", 0.5f);
+		Assert.True(sound.isPlaying);
 	}
 }

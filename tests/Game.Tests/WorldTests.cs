@@ -377,7 +377,7 @@ public class WorldTests : GameTest
 		ChooseRanger();
 		StartMission();
 		GameRoot.Player.position = new Vector3(-20, 1, -20);   // in the open, nothing to act on
-		Do("key Fire1", "wait 0.2", "keyup Fire1");
+		Do("wait 0.1", "key Fire1", "wait 0.2", "keyup Fire1");
 		Transform rocket = All("RangerRocket(Clone)")[0].transform;
 		Assert.Equal(new Vector3(0, 0, 1), rocket.forward);
 		Do("wait 2");   // gone back to the pool
