@@ -269,10 +269,11 @@ namespace UnityEngine {
     // The host's part (not in Unity): what the player application does around the scripts.
     public static class EngineHost {
         static string m_PrefsPath;
+        // The local application data folder, made when missing (else "" would put the prefs in the working folder).
         public static string prefsPath {
             get {
                 return m_PrefsPath ?? (m_PrefsPath = System.IO.Path.Combine(
-                    Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "HuntingGame", "prefs.txt"));
+                    Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "HuntingGame", "prefs.txt"));
             }
             set { m_PrefsPath = value; PlayerPrefs.Reload(); }
         }
