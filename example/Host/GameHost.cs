@@ -76,7 +76,8 @@ public static class GameHost
 		return true;
 	}
 
-	/// <summary>Each active, enabled label as "name: text" (line breaks as " / "), then "[panel] name" per active panel.</summary>
+	/// <summary>Each active, enabled label as "name: text" (line breaks as " / "), then "[panel] name" per active panel,
+	/// then "[gui] text" per GUI.Label of the last frame's OnGUI.</summary>
 	public static string Screen()
 	{
 		System.Text.StringBuilder sb = new System.Text.StringBuilder();
@@ -86,6 +87,8 @@ public static class GameHost
 		foreach (UIPanel p in UnityEngine.Object.FindObjectsOfType<UIPanel>())
 			if (p.gameObject.activeInHierarchy)
 				sb.Append("[panel] ").Append(p.name).Append('\n');
+		foreach (string text in EngineHost.guiTexts)
+			sb.Append("[gui] ").Append(text.Replace("\n", " / ")).Append('\n');
 		return sb.ToString();
 	}
 }

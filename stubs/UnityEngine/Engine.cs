@@ -243,6 +243,8 @@ namespace UnityEngine {
                 Broadcast("Update");
                 ResumeCoroutines(false);
                 Broadcast("LateUpdate");
+                GUI.texts.Clear();
+                Broadcast("OnGUI");
                 EndOfFrame();
             } finally { inFrame = false; }
         }
@@ -254,7 +256,7 @@ namespace UnityEngine {
             }
             GameObject.all.Clear();
             behaviours.Clear(); coroutines.Clear(); pendingDestroys.Clear(); timedDestroys.Clear();
-            levels.Clear(); pendingLoads.Clear(); deferred.Clear();
+            levels.Clear(); pendingLoads.Clear(); deferred.Clear(); GUI.texts.Clear();
             deferDepth = 0; frameCount = 0;
             time = realtime = fixedAccum = 0;
             deltaTime = 0; timeScale = 1f; fixedDeltaTime = 0.02f;
@@ -278,6 +280,8 @@ namespace UnityEngine {
             set { m_PrefsPath = value; PlayerPrefs.Reload(); }
         }
         public static RuntimePlatform platform { set { Engine.platform = value; } }
+        // The texts GUI.Label showed in the last frame's OnGUI.
+        public static string[] guiTexts { get { return GUI.texts.ToArray(); } }
         // Every object gone, levels and input cleared, time at zero, prefs reloaded from prefsPath.
         public static void Reset() { Engine.Reset(); }
         public static void RegisterLevel(int index, Action build) { Engine.levels[index] = build; }

@@ -81,7 +81,9 @@ namespace UnityEngine {
     }
 
     public static class GUI {
-        public static void Label(Rect position, string text) { }
+        // The texts this frame's OnGUI calls showed (nothing is drawn).
+        internal static readonly List<string> texts = new List<string>();
+        public static void Label(Rect position, string text) { texts.Add(text); }
     }
     public static class GUILayoutUtility {
         public static Rect GetRect(float width, float height) { return new Rect(0, 0, width, height); }

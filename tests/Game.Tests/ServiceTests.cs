@@ -114,6 +114,7 @@ public class ServiceTests : GameTest
 			Assert.Contains(shown + ":", screen);
 		Assert.DoesNotContain("AndroidOnlyLabel", screen);
 		Assert.DoesNotContain("ProEditionLabel", screen);
+		Assert.Contains("[gui] Runtime Platform: IPhonePlayer / Detected Platform: iPhone / Version: FREE_VERSION / someBundledString: iPhone text\n", screen);
 	}
 
 	// ---- the rules the jobs rest on
