@@ -165,7 +165,7 @@ public static class BootScene
 		});
 	}
 
-	// the player: body, health, action activator, footsteps, and the four weapons under it (the ranger's with rockets and a rush)
+	// the player: body, health, action activator, and the four weapons under it (the ranger's with rockets and a rush)
 	static Player PlayerPrefab(string name)
 	{
 		GameObject p = Prefab(name + "Player");
@@ -178,7 +178,6 @@ public static class BootScene
 		p.Add<DamageListener>(l => l.destroyable = body);
 		Player player = p.Add<Player>();
 		p.Add<ScoringObjectActivator>(a => { a.layerMask = ~(1 << PlayerLayer); a.activationRange = 3f; });
-		p.Add<FootstepGenerator>(f => { f.footstepSounds = Clips("Step", 2, 0.2f); f.legs = new Transform[] { Obj("LeftLeg", p, new Vector3(-0.3f, -1, 0)).transform, Obj("RightLeg", p, new Vector3(0.3f, -1, 0)).transform }; });
 		VeteranController v = Arm(p, Projectile(name + "Bullet", 10f, 40f, 0.2f, null), Projectile(name + "Slug", 25f, 0f, 1f, ExplosionPrefab(name + "Blast")),
 			name == "Ranger" ? Projectile(name + "Rocket", 10f, 20f, 0.3f, ExplosionPrefab(name + "RocketBlast"), true) : null);
 		// The crosshair moves itself to where the ranged weapon aims, so it sits on a child of the player.

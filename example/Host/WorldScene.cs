@@ -370,10 +370,17 @@ public static class WorldScene
 		PedestrianAI walker = man.Add<PedestrianAI>(p => {
 			p.graphIndex = 0; p.wanderRange = 4; p.wanderChance = 0.005f; p.wanderSpeed = 2; p.runSpeed = 4;
 			p.animations = Array.ConvertAll((PedestrianAI.BehaviourPattern[])Enum.GetValues(typeof(PedestrianAI.BehaviourPattern)), b => new PedestrianAI.StateAnimation {
-				pattern = b, clips = new AnimationClip[] { AnimationClip.Create(b.ToString(), b == PedestrianAI.BehaviourPattern.Afraid ? 2 : 1) },
+				pattern = b, clips = new AnimationClip[] { AnimationClip.Create(b.ToString(), 2) },
 				sounds = b == PedestrianAI.BehaviourPattern.Panic ? Clips("Scream", 1) : new AudioClip[0] });
 		});
-		foreach (PedestrianAI.StateAnimation s in walker.animations) man.animation.AddClip(s.clips[0], s.clips[0].name);
+		// Its walking clips (Wander, Panic) step every half second, left leg then right, by animation events to its FootstepGenerator.
+		man.Add<FootstepGenerator>(f => { f.footstepSounds = Clips("Step", 2, 0.2f); f.legs = new Transform[] { Point("LeftLeg", man, new Vector3(-0.3f, -1, 0)), Point("RightLeg", man, new Vector3(0.3f, -1, 0)) }; });
+		foreach (PedestrianAI.StateAnimation s in walker.animations)
+		{
+			man.animation.AddClip(s.clips[0], s.clips[0].name);
+			if (s.pattern == PedestrianAI.BehaviourPattern.Wander || s.pattern == PedestrianAI.BehaviourPattern.Panic)
+				for (int step = 0; step < 4; step++) s.clips[0].AddEvent(new AnimationEvent { time = 0.25f + 0.5f * step, functionName = "OnFootstep", intParameter = 1 << step % 2 });
+		}
 		Watch(man, walker, "pattern", "Researcher {0}");
 
 		GameObject heli = Thing("Helicopter", live, new Vector3(-10, 8, 10), 3f);

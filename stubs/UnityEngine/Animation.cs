@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Animation and Animator keep their states and values (nothing moves).
+// Stand-in for the Unity engine: Animation and Animator keep their states and values (nothing moves); a playing clip sends its events.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,9 +9,17 @@ namespace UnityEngine {
     public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
     public enum AnimatorCullingMode { AlwaysAnimate = 0 }
 
+    public sealed class AnimationEvent {
+        public float time { get; set; }
+        public string functionName { get; set; }
+        public int intParameter { get; set; }
+    }
+
     public sealed class AnimationClip : Object {
         float m_Length;
+        internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
         public float length { get { return m_Length; } }
+        public void AddEvent(AnimationEvent evt) { events.Add(evt); }
         // The host's part: a named clip of the given length in seconds.
         public static AnimationClip Create(string name, float length) { return new AnimationClip { name = name, m_Length = length }; }
     }
@@ -23,13 +31,26 @@ namespace UnityEngine {
         public float speed = 1f;
         public bool enabled;
         public float length { get { return clip != null ? clip.length : 0f; } }
-        internal double started;
+        internal double started, sampled;
         // Playing while enabled and not past its length at its speed.
         internal bool Playing() { return enabled && (speed == 0 || (Engine.time - started) * Math.Abs(speed) < length); }
+        // Sends each event of the clip once, when the state's time passes it.
+        internal void SendEvents(GameObject go) {
+            double from = sampled, to = sampled = Math.Min((Engine.time - started) * Math.Abs(speed), length);
+            foreach (var e in clip.events.ToArray()) if (enabled && e.time > from && e.time <= to) go.SendMessage(e.functionName, e.intParameter);
+        }
     }
 
     public sealed class Animation : Behaviour {
+        internal static readonly List<Animation> all = new List<Animation>();
         readonly List<AnimationState> states = new List<AnimationState>();
+        public Animation() { all.Add(this); }
+        internal override void OnInternalDestroy() { all.Remove(this); }
+        // Each frame after Update, as Unity samples animations: the events of the enabled states.
+        internal static void SendEvents() {
+            foreach (var a in all.ToArray())
+                if (a.enabled && a.gameObject.live) foreach (var s in a.states.ToArray()) if (s.enabled && s.clip != null) s.SendEvents(a.gameObject);
+        }
 
         public AnimationState this[string name] { get { return states.FirstOrDefault(s => s.name == name); } }
         public void AddClip(AnimationClip clip, string newName) {
@@ -43,7 +64,7 @@ namespace UnityEngine {
             var s = this[animation];
             if (s == null) { Debug.Log("The animation state " + animation + " could not be played because it couldn't be found!"); return false; }
             Stop();
-            s.enabled = true; s.started = Engine.time;
+            s.enabled = true; s.started = Engine.time; s.sampled = -1;
             return true;
         }
         public void CrossFade(string animation, float fadeLength = 0.3f, PlayMode mode = PlayMode.StopSameLayer) { Play(animation, mode); }

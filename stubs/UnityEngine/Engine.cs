@@ -242,6 +242,7 @@ namespace UnityEngine {
                 }
                 Broadcast("Update");
                 ResumeCoroutines(false);
+                Animation.SendEvents();
                 Broadcast("LateUpdate");
                 GUI.texts.Clear();
                 Broadcast("OnGUI");

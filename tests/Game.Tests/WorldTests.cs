@@ -102,10 +102,10 @@ public class WorldTests : GameTest
 		Assert.True(float.Parse(Regex.Match(screen, @"Sky time ([\d.]+)").Groups[1].Value, CultureInfo.InvariantCulture) > sky);
 		Assert.NotEqual(facing, Watched(screen, "Billboard"));
 
-		GameObject player = GameRoot.Player.gameObject;
-		Assert.False(player.audio.isPlaying);
-		player.SendMessage("OnFootstep", 1);
-		Assert.True(player.audio.isPlaying);
+		GameObject man = Get("Researcher");   // its walking clips' events play its footsteps
+		man.GetComponent<PedestrianAI>().wanderChance = 1;
+		for (int i = 0; i < 50 && !man.audio.isPlaying; i++) Do("wait 0.02");
+		Assert.True(man.audio.isPlaying);
 
 		Do("click RideBike", "key UpArrow", "wait 1", "keyup UpArrow");
 		Assert.Contains("BikeRider: On the bike", Screen());
