@@ -359,12 +359,14 @@ public static class WorldScene
 		spider.Add<SpiderController>(s => { s.walkSpeed = 2; s.turnSpeed = 360; s.walkPoints = new Transform[] { Point("SpiderPoint1", live, new Vector3(9, 1, 6)), Point("SpiderPoint2", live, new Vector3(9, 1, 9)), Point("SpiderPoint3", live, new Vector3(6, 1, 6)) }; });
 		Watch(spider, spider.transform, "position", "Spider at {0}");
 
-		GameObject boat = Thing("Boat", live, new Vector3(8, 1, -8), 2f);
+		GameObject boat = Thing("Boat", live, new Vector3(8, 0, -8), 2f);
+		boat.GetComponent<BoxCollider>().center = Vector3.up;
 		Destroyable(boat, 20, false);
 		boat.Add<BoatAI>(b => { b.graphIndex = 0; b.swimRange = 10; b.swimSpeed = 3; });
 		Watch(boat, boat.transform, "position", "Boat at {0}");
 
-		GameObject man = Thing("Researcher", live, new Vector3(-2.5f, 1, -10));
+		GameObject man = Obj("Researcher", live, new Vector3(-2.5f, 0, -10));
+		man.Box(new Vector3(1, 2, 1)).center = Vector3.up;
 		Scoring(man, ScoringObjectType.AI_Researcher, 10, false);
 		Destroyable(man, 10);
 		PedestrianAI walker = man.Add<PedestrianAI>(p => {
@@ -395,7 +397,7 @@ public static class WorldScene
 	static GameObject Enemy(string name, ScoringObjectType type, float hp)
 	{
 		GameObject e = Prefab(name);
-		e.Box(new Vector3(1, 2, 1));
+		e.Box(new Vector3(1, 2, 1)).center = Vector3.up;   // standing on its pivot, which spawners put on the ground
 		Scoring(e, type, 20, false);
 		e.Add<DestroyableObject>(d => d.totalHp = hp);
 		e.Add<DamageListener>();

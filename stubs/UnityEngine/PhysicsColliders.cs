@@ -26,8 +26,9 @@ namespace UnityEngine {
             }
         }
 
-        // Half size of the shape (centred on the transform) at this scale, before rotation.
+        // Half size of the shape at this scale, before rotation, and its centre in the transform's space.
         internal virtual Vector3 HalfSize(Vector3 scale) { return Vector3.zero; }
+        internal virtual Vector3 Center() { return Vector3.zero; }
 
         public Bounds bounds {
             get {
@@ -35,7 +36,7 @@ namespace UnityEngine {
                 Vector3 h = HalfSize(Abs(t.lossyScale));
                 Quaternion q = t.rotation;
                 Vector3 ax = Abs(q * Vector3.right), ay = Abs(q * Vector3.up), az = Abs(q * Vector3.forward);
-                return new Bounds(t.position, (ax * h.x + ay * h.y + az * h.z) * 2f);
+                return new Bounds(t.TransformPoint(Center()), (ax * h.x + ay * h.y + az * h.z) * 2f);
             }
         }
         internal static Vector3 Abs(Vector3 v) { return new Vector3(Math.Abs(v.x), Math.Abs(v.y), Math.Abs(v.z)); }
@@ -44,7 +45,9 @@ namespace UnityEngine {
     }
 
     public class BoxCollider : Collider {
+        public Vector3 center;
         public Vector3 size = Vector3.one;
+        internal override Vector3 Center() { return center; }
         internal override Vector3 HalfSize(Vector3 s) { return Abs(Vector3.Scale(size, s) * 0.5f); }
     }
 

@@ -155,6 +155,14 @@ public class WorldTests : GameTest
 	}
 
 	[Fact]
+	public void APistolShotHitsASpawnedSoldier()
+	{
+		StartMission();
+		All("Infantry(Clone)")[0].transform.position = new Vector3(0, 0, 6);   // ahead, on the ground as its spawner puts it
+		Assert.Contains("DestroyableObject > Infantry(Clone) destroyed by MercenaryBullet(Clone)", Do("key Fire1", "wait 1", "keyup Fire1", "wait 0.5"));
+	}
+
+	[Fact]
 	public void ObjectSpawnerShowsItsObjectWithinSpawnDistanceAndHidesItBeyondDespawnDistance()
 	{
 		StartMission();
