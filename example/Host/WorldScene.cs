@@ -29,7 +29,7 @@ using static SceneKit;
 /// </summary>
 public static class WorldScene
 {
-	public const int GroundLayer = 9, ObstacleLayer = 10;
+	public const int GroundLayer = 9, ObstacleLayer = 10, RagdollLayer = 11;
 
 	static GameObject live;
 	static Marker3D healthBar;
@@ -275,6 +275,7 @@ public static class WorldScene
 
 		// The soldier: health scaled by its level, a ragdoll, XP on hits.
 		GameObject soldier = Thing("Soldier", live, new Vector3(-10, 1, 4));
+		soldier.layer = RagdollLayer;   // a ragdoll turns off collisions within its bones' layer
 		Body(soldier, true);
 		Scoring(soldier, ScoringObjectType.Infantry, 50, false);
 		DestroyableObject body = Destroyable(soldier, 10);
@@ -284,6 +285,7 @@ public static class WorldScene
 			e.maxStats = new EntityStats.Stats { health = 40, size = 1.4f, defence = 0.5f };
 		});
 		GameObject bone = Thing("SoldierBone", soldier, new Vector3(0, 0.5f, 0), 0.5f);
+		bone.layer = RagdollLayer;
 		Body(bone, true);
 		DestroyableObjectRagdoll ragdoll = soldier.Add<DestroyableObjectRagdoll>(r => r.ragdollBones = new Transform[] { bone.transform });
 		soldier.Add<XPDropGenerator>(x => { x.generateOnHit = true; x.xpMin = 1; x.xpMax = 2; });

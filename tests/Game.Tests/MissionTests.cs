@@ -168,6 +168,17 @@ public class MissionTests : GameTest
 	}
 
 	[Fact]
+	public void BulletsStillHitTheBarrelAfterTheTrapBlastRagdollsTheSoldier()
+	{
+		StartMission();
+		Walk("LeftArrow", 0.5f);
+		Assert.Contains("Soldier destroyed by TrapBlast", Walk("UpArrow", 1) + Do("wait 0.5"));
+		Walk("DownArrow", 1);
+		Walk("RightArrow", 0.5f);
+		Assert.Contains("DestroyableObject > FuelBarrel destroyed by MercenaryBullet(Clone)", Walk("Fire1", 1) + Do("wait 1"));
+	}
+
+	[Fact]
 	public void TheCrosshairLocksOnATargetAndTheRifleHitsWhereItAims()
 	{
 		StartMission();
