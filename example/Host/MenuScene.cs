@@ -87,6 +87,8 @@ public static class MenuScene
 		MissionTabs tabs = Comp<MissionTabs>("MapTabs", l, m => m.pages = new GameObject[] { Label("Map1Page", l, "Island").gameObject, Label("Map2Page", l, "Map 2").gameObject.Off() });
 		Episode(l, "Map1Button", GameManager.MapType.Map1_Island, GameManager.PlayerAbilities.None, null, tabs.ShowPageMap1);
 		Episode(l, "Map2Button", GameManager.MapType.Map2, GameManager.PlayerAbilities.Map2, map2, tabs.ShowPageMap2);
+		Comp<StoreItemProcessor>("StoreItemProcessor", l, x => x.storeItemActions = new StoreItemProcessor.StoreItemBinding[] {
+			new StoreItemProcessor.StoreItemBinding { item = map2, purchaseDelegate = new EventDelegate(tabs.ShowPageMap2) } });
 		GameObject owned = Label("Map2OwnedLabel", l, "Map 2 owned").gameObject;
 		Clickable<UnlockByStore>("UnlockMap2Button", l, u => { u.unlockingStoreItem = map2; u.hideWhenUnlocked = true;
 			u.showWhenLocked = new GameObject[0]; u.showWhenUnlocked = new GameObject[] { owned }; u.fadeOutWhenLocked = new UIWidget[0]; }, "Unlock map 2");

@@ -142,6 +142,16 @@ public class ServiceTests : GameTest
 	}
 
 	[Fact]
+	public void BuyingMap2ShowsItsPage()
+	{
+		Do("wait 1", "click PlayButton", "wait 0.5", "click UnlockMap2Button", "wait 0.5");
+		Assert.DoesNotContain("Map2Page", Screen());
+		StoreKitBinding.approveNextPurchaseForTest = true;
+		Do("click PurchaseButton", "wait 0.5");
+		Assert.Contains("Map2Page: Map 2", Screen());
+	}
+
+	[Fact]
 	public void VirtualItemIsGrantedWithoutTheStoreKitAndCanBeBoughtAgain()
 	{
 		PlayerPrefsExt.SetFloat(PlayerPrefsExt.PrefKeys.EnergyAmount, 3);
