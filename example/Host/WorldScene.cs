@@ -465,7 +465,10 @@ public static class WorldScene
 		Watch(walkerGo, walkerGo.transform, "position", "Walker at {0}");
 		GetPlayingState state = new GetPlayingState { gameObject = Param(walkerGo), layer = new IntParameter(), store = new IntParameter(), everyFrame = true };
 		GetMainCamera camera = new GetMainCamera { store = new ObjectParameter() };
-		Obj("StateMachine").Add<ActionRunner>(r => r.actions = new List<StateAction> {
+		GameObject machine = Obj("StateMachine");
+		Bind(Label("WalkerStateWatch", machine), machine.Add<WatchedValue>(v => v.read = () => state.store.Value), "value", "Walker state {0}");
+		Bind(Label("MainCameraWatch", machine), machine.Add<WatchedValue>(v => v.read = () => camera.store.Value), "value", "Main camera {0}");
+		machine.Add<ActionRunner>(r => r.actions = new List<StateAction> {
 			new Disable { gameObject = Param(guard) },
 			new FollowPath { gameObject = Param(walkerGo), path = new ListParameter { Value = new List<object> { new Vector3(3, 1, 10), new Vector3(8, 1, 10), new Vector3(8, 1, 6) } },
 				speed = new FloatParameter { Value = 1 }, turnSpeed = new FloatParameter { Value = 5 }, threshold = new FloatParameter { Value = 0.5f } },
@@ -476,4 +479,11 @@ public static class WorldScene
 	{
 		return new ObjectParameter { Value = go };
 	}
+}
+
+/// <summary>A value that no component holds (a state-machine parameter), for a watch label.</summary>
+public class WatchedValue : MonoBehaviour
+{
+	public Func<object> read;
+	object value { get { return read(); } }
 }

@@ -133,6 +133,17 @@ public class WorldTests : GameTest
 		Assert.Equal(Animator.StringToHash("Base Layer.Idle"), actions.OfType<GetPlayingState>().Single().store.Value);
 	}
 
+	[Fact]
+	public void TheStateMachineResultsShowOnScreen()
+	{
+		StartMission();
+		Assert.Contains("MainCameraWatch: Main camera Main Camera", Screen());
+		Assert.Contains("WalkerStateWatch: Walker state " + Animator.StringToHash("Base Layer.Walk"), Screen());
+		Get("Walker").GetComponent<Animator>().Play("Idle");
+		Do("wait 0.1");
+		Assert.Contains("WalkerStateWatch: Walker state " + Animator.StringToHash("Base Layer.Idle"), Screen());
+	}
+
 	// ---- spawners
 
 	[Fact]
