@@ -39,6 +39,9 @@ public abstract class GameTest : IDisposable
 		GameHost.Start();
 	}
 
+	/// <summary>A Fire tap on the ammo box in front of the start, then Fire up for a frame: the next press attacks.</summary>
+	protected string Act() { return Do("key Fire1", "wait 0.05", "keyup Fire1", "wait 0.1"); }
+
 	protected static string Screen() { return GameHost.Screen(); }
 
 	/// <summary>From the title screen to mission 1 of the island, up to its start button.</summary>

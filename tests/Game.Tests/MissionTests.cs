@@ -14,9 +14,6 @@ public class MissionTests : GameTest
 	/// <summary>Back through both crates, then the pistol at the fuel barrel: the last task, a win.</summary>
 	string Win() { return Walk("DownArrow", 1.3f) + Do("wait 3.5", "key Fire1", "wait 1", "keyup Fire1", "wait 4"); }
 
-	/// <summary>A Fire tap on the ammo box in front of the start, then Fire up for a frame: the next press attacks.</summary>
-	string Act() { return Walk("Fire1", 0.05f) + Do("wait 0.1"); }
-
 	static Vector3 PlayerAt { get { return GameRoot.Player.transform.position; } }
 
 	static int Count(string text, string line) { return Regex.Matches(text, Regex.Escape(line)).Count; }
@@ -175,7 +172,7 @@ public class MissionTests : GameTest
 		Assert.Contains("Soldier destroyed by TrapBlast", Walk("UpArrow", 1) + Do("wait 0.5"));
 		Walk("DownArrow", 1);
 		Walk("RightArrow", 0.5f);
-		Assert.Contains("DestroyableObject > FuelBarrel destroyed by MercenaryBullet(Clone)", Walk("Fire1", 1) + Do("wait 1"));
+		Assert.Contains("DestroyableObject > FuelBarrel destroyed by MercenaryBullet(Clone)", Act() + Walk("Fire1", 1) + Do("wait 1"));
 	}
 
 	[Fact]

@@ -169,8 +169,8 @@ public class WorldTests : GameTest
 	public void APistolShotHitsASpawnedSoldier()
 	{
 		StartMission();
-		All("Infantry(Clone)")[0].transform.position = new Vector3(0, 0, 6);   // ahead, on the ground as its spawner puts it
-		Assert.Contains("DestroyableObject > Infantry(Clone) destroyed by MercenaryBullet(Clone)", Do("key Fire1", "wait 1", "keyup Fire1", "wait 0.5"));
+		All("Raider(Clone)")[0].transform.position = new Vector3(0, 0, 6);   // a wave soldier ahead, on the ground as its spawner puts it
+		Assert.Contains("DestroyableObject > Raider(Clone) destroyed by MercenaryBullet(Clone)", Act() + Do("key Fire1", "wait 1", "keyup Fire1", "wait 0.5"));
 	}
 
 	[Fact]
