@@ -152,27 +152,18 @@ public class MissionTests : GameTest
 		StartMission();
 		string o = Do("key Fire2", "wait 0.3", "keyup Fire2", "wait 0.5", "key Fire2", "wait 0.3", "keyup Fire2", "wait 0.5");
 		Assert.Contains("DestroyableObject > TrainingDummy destroyed by MercenaryPlayer(Clone)", o);
-		o = Act() + Walk("Fire1", 1) + Do("wait 1");
-		Assert.Contains("Projectile explode > apply 10 dmg to FuelBarrel", o);
-		Assert.Contains("DestroyableObject > FuelBarrel destroyed by MercenaryBullet(Clone)", o);
-		Assert.Contains("FuelBarrelWatch: Barrel hp 0", Screen());
-		Assert.DoesNotContain("Ammo: Ammo 12", Screen());
 		Walk("LeftArrow", 0.5f);
 		o = Walk("UpArrow", 1) + Do("wait 0.5");
 		Assert.Contains("Explosion > explode", o);
 		Assert.Contains("DestroyableObject > Soldier destroyed by TrapBlast (Explosive)", o);
 		Assert.Contains("Soldier ragdoll True", Screen());
-	}
-
-	[Fact]
-	public void BulletsStillHitTheBarrelAfterTheTrapBlastRagdollsTheSoldier()
-	{
-		StartMission();
-		Walk("LeftArrow", 0.5f);
-		Assert.Contains("Soldier destroyed by TrapBlast", Walk("UpArrow", 1) + Do("wait 0.5"));
 		Walk("DownArrow", 1);
 		Walk("RightArrow", 0.5f);
-		Assert.Contains("DestroyableObject > FuelBarrel destroyed by MercenaryBullet(Clone)", Act() + Walk("Fire1", 1) + Do("wait 1"));
+		o = Act() + Walk("Fire1", 1) + Do("wait 1");   // the ragdoll's own layer leaves the bullets' alone
+		Assert.Contains("Projectile explode > apply 10 dmg to FuelBarrel", o);
+		Assert.Contains("DestroyableObject > FuelBarrel destroyed by MercenaryBullet(Clone)", o);
+		Assert.Contains("FuelBarrelWatch: Barrel hp 0", Screen());
+		Assert.DoesNotContain("Ammo: Ammo 12", Screen());
 	}
 
 	[Fact]
