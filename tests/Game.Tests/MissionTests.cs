@@ -80,7 +80,7 @@ public class MissionTests : GameTest
 	{
 		StartMission();
 		Assert.Contains("ActionButtonLabel: Action", Screen());
-		Assert.Contains("ScoringObject > AmmoBox (Box) activated by MercenaryPlayer(Clone)", Walk("Fire1", 0.05f));
+		Assert.Contains("ScoringObject > AmmoBox (Box) activated by MercenaryPlayer(Clone)", Act());
 		Assert.DoesNotContain("ScoringObject > AmmoBox", Do("wait 0.5") + Walk("Fire1", 0.05f));   // once only
 
 		Walk("LeftArrow", 0.5f);
@@ -127,7 +127,7 @@ public class MissionTests : GameTest
 		PlayerPrefsExt.SetInt(PlayerPrefsExt.PrefKeys.Achievement2, 3);
 		Restart();
 		StartMission();
-		Assert.Contains("GameManager > achievement Demolition: 4/5", Walk("Fire1", 0.05f));
+		Assert.Contains("GameManager > achievement Demolition: 4/5", Act());
 		Assert.Contains("AchievementCaption: Demolition", Screen());
 		Assert.Contains("AchievementAmount: 4/5", Screen());
 
@@ -164,6 +164,10 @@ public class MissionTests : GameTest
 		Assert.Contains("DestroyableObject > FuelBarrel destroyed by MercenaryBullet(Clone)", o);
 		Assert.Contains("FuelBarrelWatch: Barrel hp 0", Screen());
 		Assert.DoesNotContain("Ammo: Ammo 12", Screen());
+		Do("wait 1");   // the barrel's XP balls come from the pool
+		XPBall[] balls = Game.defaultSpawnPool.GetComponentsInChildren<XPBall>(true);
+		Assert.True(balls.Length >= 2);
+		Assert.All(balls, b => Assert.Same(Game.defaultSpawnPool.transform, b.transform.parent));
 	}
 
 	[Fact]
@@ -197,9 +201,6 @@ public class MissionTests : GameTest
 		Assert.Contains("Score: Score 20", s);
 		Assert.Contains("Ammo: Ammo 11", s);
 		Assert.DoesNotContain("ActionButtonLabel", s);
-		Walk("DownArrow", 2.5f);
-		Assert.Contains("Level: Level 2", Screen());
-		Assert.DoesNotContain("XPBarValue: 0.00", Screen());
 	}
 
 	[Fact]
@@ -288,7 +289,7 @@ public class MissionTests : GameTest
 	public void RestartStartsAFreshGame()
 	{
 		StartMission();
-		Walk("Fire1", 0.05f);
+		Act();
 		Walk("DownArrow", 0.8f);
 		Do("wait 2");
 		Assert.Equal(70, Game.score);
@@ -454,18 +455,6 @@ public class MissionTests : GameTest
 		Assert.Contains("Ammo: Ammo 0", Screen());
 		Do("click PauseButton", "wait 0.5", "click PauseRestartButton", "wait 5", "click HintCloseButton", "wait 0.5");
 		Assert.Contains("Ammo: Ammo 12", Screen());
-	}
-
-	[Fact]
-	public void XPBallsComeFromThePool()
-	{
-		StartMission();
-		Act();
-		Walk("Fire1", 1);   // the barrel, 10 ahead, drops its XP
-		Do("wait 2");
-		XPBall[] balls = Game.defaultSpawnPool.GetComponentsInChildren<XPBall>(true);
-		Assert.True(balls.Length >= 2);
-		Assert.All(balls, b => Assert.Same(Game.defaultSpawnPool.transform, b.transform.parent));
 	}
 
 	[Fact]

@@ -53,9 +53,17 @@ public class ProgressTests : GameTest
 		Assert.Contains("click: StartMissionButton is disabled", Do("click StartMissionButton"));
 
 		Do("click RefillEnergyButton", "wait 0.5");
-		Assert.Contains("GameManager > refill energy", Do("click PurchaseButton", "wait 0.5"));
+		Assert.Contains("ProductLabel: Energy refill", Screen());
+		Assert.Contains("FreeMarker: FREE", Screen());
+		string shown = Do("click PurchaseButton", "wait 0.5");   // a virtual item: granted without the store kit, and not kept as bought
+		Assert.Contains("StoreHelper > purchase virtual item energy.refill", shown);
+		Assert.DoesNotContain("StoreKit", shown);
+		Assert.Contains("GameManager > refill energy", shown);
 		Assert.Contains("EnergyLabel: Energy 10/10", Screen());
+		Assert.False(BootScene.Items[4].isBought);
 		Assert.DoesNotContain("StartEnergyIcon", Screen());
+		// full energy: the refill button is off until energy is short again
+		Assert.Contains("is disabled", Do("click RefillEnergyButton"));
 		Do("click WeaponBackButton", "wait 0.5");
 		Assert.DoesNotContain("Mission1ButtonNoEnergy", Screen());
 		Assert.Contains("MenuState > game level loading", Do("click Mission1Button", "wait 0.5", "click StartMissionButton", "wait 1"));

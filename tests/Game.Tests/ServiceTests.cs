@@ -123,8 +123,10 @@ public class ServiceTests : GameTest
 	public void ApprovedPurchaseGrantsTheOneTimeItemAndItStaysBoughtAfterRestart()
 	{
 		Do("wait 1", "click PlayButton", "wait 0.5", "click UnlockMap2Button", "wait 0.5");
+		Assert.DoesNotContain("Map2Page", Screen());
 		StoreKitBinding.approveNextPurchaseForTest = true;
 		string shown = Do("click PurchaseButton", "wait 0.5");
+		Assert.Contains("Map2Page: Map 2", Screen());   // StoreItemProcessor shows the bought map's page
 		Assert.Contains("GameManager > add ability Map2", shown);
 		Assert.Contains("UnlockableItem UnlockMap2Button > unlock", shown);
 		Assert.Contains("Map2OwnedLabel: Map 2 owned", Screen());
@@ -139,35 +141,6 @@ public class ServiceTests : GameTest
 		Do("wait 1", "click PlayButton", "wait 0.5");
 		Assert.Contains("Map2OwnedLabel", Screen());
 		Assert.DoesNotContain("UnlockMap2Button", Screen());
-	}
-
-	[Fact]
-	public void BuyingMap2ShowsItsPage()
-	{
-		Do("wait 1", "click PlayButton", "wait 0.5", "click UnlockMap2Button", "wait 0.5");
-		Assert.DoesNotContain("Map2Page", Screen());
-		StoreKitBinding.approveNextPurchaseForTest = true;
-		Do("click PurchaseButton", "wait 0.5");
-		Assert.Contains("Map2Page: Map 2", Screen());
-	}
-
-	[Fact]
-	public void VirtualItemIsGrantedWithoutTheStoreKitAndCanBeBoughtAgain()
-	{
-		PlayerPrefsExt.SetFloat(PlayerPrefsExt.PrefKeys.EnergyAmount, 3);
-		Restart();
-		Do("wait 1", "click RefillEnergyButton", "wait 0.5");
-		Assert.Contains("ProductLabel: Energy refill", Screen());
-		Assert.Contains("FreeMarker: FREE", Screen());
-
-		string shown = Do("click PurchaseButton", "wait 0.5");
-		Assert.Contains("StoreHelper > purchase virtual item energy.refill", shown);
-		Assert.DoesNotContain("StoreKit", shown);
-		Assert.Contains("GameManager > refill energy", shown);
-		Assert.Contains("EnergyLabel: Energy 10/10", Screen());
-		Assert.False(Item("EnergyRefill").isBought);
-		// full energy: the refill button is off until energy is short again
-		Assert.Contains("is disabled", Do("click RefillEnergyButton"));
 	}
 
 	[Fact]

@@ -3,9 +3,6 @@ using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
-using StateMachine;
-using StateMachine.Action.UnityAnimator;
-using StateMachine.Action.UnityCamera;
 using brisaVik.Weapons;
 using Xunit;
 
@@ -48,6 +45,7 @@ public class WorldTests : GameTest
 		Assert.Matches(@"GameManager > xp \+6 = \d+, level 1", output);
 		Assert.Contains("GameManager > achievement Veteran: 1/5", output);
 		Assert.Contains("Level: Level 2", Screen());
+		Assert.DoesNotContain("XPBarValue: 0.00", Screen());
 		int xp = GameRoot.Game.selectedPlayer.xp;
 		Restart();
 		Assert.Equal(xp, GameRoot.Game.selectedPlayer.xp);
@@ -125,22 +123,10 @@ public class WorldTests : GameTest
 		Assert.Contains("WalkerWatch: Walker at (7.9, 1.0, 6.5)", Screen());   // within reach of its last point, (8, 1, 6)
 		Do("wait 1");
 		Assert.Contains("WalkerWatch: Walker at (7.9, 1.0, 6.5)", Screen());   // and stays there
-		var actions = Get("StateMachine").GetComponent<ActionRunner>().actions;
-		Assert.Equal(Animator.StringToHash("Base Layer.Walk"), actions.OfType<GetPlayingState>().Single().store.Value);
-		Assert.Same(Get("Main Camera"), actions.OfType<GetMainCamera>().Single().store.Value);
-		Get("Walker").GetComponent<Animator>().Play("Idle");
-		Do("wait 0.1");   // read every frame
-		Assert.Equal(Animator.StringToHash("Base Layer.Idle"), actions.OfType<GetPlayingState>().Single().store.Value);
-	}
-
-	[Fact]
-	public void TheStateMachineResultsShowOnScreen()
-	{
-		StartMission();
-		Assert.Contains("MainCameraWatch: Main camera Main Camera", Screen());
+		Assert.Contains("MainCameraWatch: Main camera Main Camera (UnityEngine.GameObject)", Screen());
 		Assert.Contains("WalkerStateWatch: Walker state " + Animator.StringToHash("Base Layer.Walk"), Screen());
 		Get("Walker").GetComponent<Animator>().Play("Idle");
-		Do("wait 0.1");
+		Do("wait 0.1");   // read every frame
 		Assert.Contains("WalkerStateWatch: Walker state " + Animator.StringToHash("Base Layer.Idle"), Screen());
 	}
 
