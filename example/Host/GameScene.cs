@@ -198,8 +198,7 @@ public static class GameScene
 		end.resultLabel = Label("ResultLabel", go);
 		end.starsContainer = Obj("Stars", go);
 		end.starAnimator = end.starsContainer.Add<Animator>();
-		end.stars = new GameObject[3];
-		for (int i = 0; i < 3; i++) end.stars[i] = Label("Star" + (i + 1), end.starsContainer, "*").gameObject;
+		end.stars = Stars(end.starsContainer, "Star");
 		GameObject totals = Obj("Totals", go);
 		Bind(Label("ScoreCount", totals), end, "scoreAnimated", "Score {0}");
 		Bind(Label("GemsCount", totals), end, "gemsAnimated", "Gems {0}");

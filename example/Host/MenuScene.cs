@@ -218,11 +218,6 @@ public static class MenuScene
 		return m;
 	}
 
-	static GameObject[] Stars(GameObject parent, string name)
-	{
-		return new GameObject[] { Label(name + "1", parent, "*").gameObject, Label(name + "2", parent, "*").gameObject, Label(name + "3", parent, "*").gameObject };
-	}
-
 	static RegalPanel Regal(GameObject parent)
 	{
 		RegalPanel r = Comp<RegalPanel>("RegalPanel", parent);
@@ -259,8 +254,7 @@ public static class MenuScene
 
 	static WeaponButton WeaponButtonObj(GameObject parent, string name, GameManager.WeaponType type, int stars)
 	{
-		GameObject go = Tap(Obj(name, parent));
-		go.Add<UIButton>();
+		GameObject go = Button(name, parent).gameObject;
 		go.Add<UIToggle>();
 		return go.Add<WeaponButton>(b => {
 			b.weaponType = type; b.starsRequired = stars;

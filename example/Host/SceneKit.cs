@@ -99,6 +99,12 @@ public static class SceneKit
 		return c;
 	}
 
+	/// <summary>Three star labels NAME1..NAME3.</summary>
+	public static GameObject[] Stars(GameObject parent, string name)
+	{
+		return new GameObject[] { Label(name + "1", parent, "*").gameObject, Label(name + "2", parent, "*").gameObject, Label(name + "3", parent, "*").gameObject };
+	}
+
 	/// <summary>The collider NGUI's camera hits; a disabled UIButton turns it off, so taps miss.</summary>
 	public static GameObject Tap(GameObject go)
 	{

@@ -327,8 +327,8 @@ public static class WorldScene
 		Watch(bike, bike.rigidbody, "velocity", "Bike velocity {0}");
 
 		// The pond stands from the load, so its splash cooldown (from its Awake) is over when the log drops in.
-		GameObject pond = Thing("Pond", null, new Vector3(14, 1, 10), 1f, true);
-		pond.GetComponent<BoxCollider>().size = new Vector3(8, 2.2f, 8);
+		GameObject pond = Obj("Pond", null, new Vector3(14, 1, 10));
+		pond.Box(new Vector3(8, 2.2f, 8), true);
 		WaterVolume water = pond.Add<WaterVolume>();
 		SetField(water, "splashEffect", Prefab("Splash").Add<ParticleSystem>().gameObject);
 		SetField(water, "splashSounds", Clips("Splash", 2));
@@ -361,8 +361,8 @@ public static class WorldScene
 		spider.Add<SpiderController>(s => { s.walkSpeed = 2; s.turnSpeed = 360; s.walkPoints = new Transform[] { Point("SpiderPoint1", live, new Vector3(9, 1, 6)), Point("SpiderPoint2", live, new Vector3(9, 1, 9)), Point("SpiderPoint3", live, new Vector3(6, 1, 6)) }; });
 		Watch(spider, spider.transform, "position", "Spider at {0}");
 
-		GameObject boat = Thing("Boat", live, new Vector3(8, 0, -8), 2f);
-		boat.GetComponent<BoxCollider>().center = Vector3.up;
+		GameObject boat = Obj("Boat", live, new Vector3(8, 0, -8));
+		boat.Box(Vector3.one * 2).center = Vector3.up;
 		Destroyable(boat, 20, false);
 		boat.Add<BoatAI>(b => { b.graphIndex = 0; b.swimRange = 10; b.swimSpeed = 3; });
 		Watch(boat, boat.transform, "position", "Boat at {0}");
@@ -401,8 +401,7 @@ public static class WorldScene
 		GameObject e = Prefab(name);
 		e.Box(new Vector3(1, 2, 1)).center = Vector3.up;   // standing on its pivot, which spawners put on the ground
 		Scoring(e, type, 20, false);
-		e.Add<DestroyableObject>(d => d.totalHp = hp);
-		e.Add<DamageListener>();
+		Destroyable(e, hp, false);
 		// Its stats bring a pooled enemy back whole each time it is spawned again.
 		e.Add<EntityStats>(x => x.minStats = x.maxStats = new EntityStats.Stats { health = hp, size = 1 });
 		return e;
