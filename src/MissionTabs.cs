@@ -4,8 +4,6 @@ public class MissionTabs : MonoBehaviour
 {
 	public GameObject[] pages;
 
-	private GameObject shownPage;
-
 	private void ChangePage(GameObject page)
 	{
 		// Every other page is hidden before the new one is shown, so only one page is visible at a
@@ -15,7 +13,6 @@ public class MissionTabs : MonoBehaviour
 			if(other != page) other.SetActive(false);
 		}
 		page.SetActive(true);
-		shownPage = page;
 	}
 
 	public void ShowPageMap1()
