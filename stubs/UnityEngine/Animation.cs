@@ -42,14 +42,11 @@ namespace UnityEngine {
     }
 
     public sealed class Animation : Behaviour {
-        internal static readonly List<Animation> all = new List<Animation>();
         readonly List<AnimationState> states = new List<AnimationState>();
-        public Animation() { all.Add(this); }
-        internal override void OnInternalDestroy() { all.Remove(this); }
         // Each frame after Update, as Unity samples animations: the events of the enabled states.
         internal static void SendEvents() {
-            foreach (var a in all.ToArray())
-                if (a.enabled && a.gameObject.live) foreach (var s in a.states.ToArray()) if (s.enabled && s.clip != null) s.SendEvents(a.gameObject);
+            foreach (var a in FindObjectsOfType<Animation>())
+                if (a.enabled) foreach (var s in a.states.ToArray()) if (s.enabled && s.clip != null) s.SendEvents(a.gameObject);
         }
 
         public AnimationState this[string name] { get { return states.FirstOrDefault(s => s.name == name); } }

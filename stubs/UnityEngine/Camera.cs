@@ -14,8 +14,6 @@ namespace UnityEngine {
         public int cullingMask = -1;
         public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
         public float aspect { get { return (float)Screen.width / Screen.height; } }
-        public int pixelWidth { get { return Screen.width; } }
-        public int pixelHeight { get { return Screen.height; } }
 
         static bool Usable(Camera c) { return c.m_Enabled && c.gameObject.live; }
         // The first enabled camera on an active object tagged "MainCamera".
@@ -27,7 +25,7 @@ namespace UnityEngine {
         public Vector3 WorldToViewportPoint(Vector3 position) {
             var t = transform;
             var v = Quaternion.Inverse(t.rotation) * (position - t.position);
-            float hh = orthographic ? orthographicSize : HalfHeight(1f) * v.z, hw = hh * aspect;
+            float hh = HalfHeight(v.z), hw = hh * aspect;
             if (hh == 0) return new Vector3(0.5f, 0.5f, v.z);
             return new Vector3(0.5f + v.x / (2 * hw), 0.5f + v.y / (2 * hh), v.z);
         }
@@ -38,11 +36,11 @@ namespace UnityEngine {
             return t.position + t.rotation * v;
         }
         public Vector3 ScreenToWorldPoint(Vector3 position) { return ViewportToWorldPoint(ScreenToViewportPoint(position)); }
-        public Vector3 ScreenToViewportPoint(Vector3 p) { return new Vector3(p.x / pixelWidth, p.y / pixelHeight, p.z); }
+        public Vector3 ScreenToViewportPoint(Vector3 p) { return new Vector3(p.x / Screen.width, p.y / Screen.height, p.z); }
         public Ray ViewportPointToRay(Vector3 position) {
             var a = ViewportToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
             var b = ViewportToWorldPoint(new Vector3(position.x, position.y, nearClipPlane + 1f));
-            return new Ray(a, (b - a).normalized);
+            return new Ray(a, b - a);
         }
         public Ray ScreenPointToRay(Vector3 position) { return ViewportPointToRay(ScreenToViewportPoint(position)); }
     }

@@ -7,7 +7,6 @@ using System.Linq;
 namespace UnityEngine {
     public class Component : Object {
         internal GameObject m_GameObject;
-        public Component() { m_GameObject = GameObject.constructing; }
 
         public GameObject gameObject { get { return m_GameObject; } }
         public Transform transform { get { return this as Transform ?? m_GameObject.transform; } }
@@ -40,7 +39,6 @@ namespace UnityEngine {
 
     public class MonoBehaviour : Behaviour {
         internal bool awoken, started, enabledState, deferredMark;
-        internal readonly List<Coroutine> routines = new List<Coroutine>();
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
         public void StopAllCoroutines() { Engine.StopCoroutines(this); }

@@ -147,13 +147,11 @@ namespace UnityEngine {
             var c = new Coroutine { owner = b };
             c.stack.Push(routine);
             coroutines.Add(c);
-            b.routines.Add(c);
             Advance(c);
             return c;
         }
         internal static void StopCoroutines(MonoBehaviour b) {
-            foreach (var c in b.routines) c.done = true;
-            b.routines.RemoveAll(c => c.done);
+            foreach (var c in coroutines) if (c.owner == b) c.done = true;
         }
         static void Advance(Coroutine c) {
             while (!c.done) {

@@ -9,7 +9,6 @@ namespace UnityEngine {
 
     public sealed class GameObject : Object {
         internal static readonly List<GameObject> all = new List<GameObject>();
-        [ThreadStatic] internal static GameObject constructing;
         internal readonly List<Component> components = new List<Component>();
         internal bool m_Active = true, dontDestroyOnLoad, assetRoot;
         Transform m_Transform;
@@ -49,12 +48,9 @@ namespace UnityEngine {
             foreach (RequireComponent r in componentType.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (var req in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
                     if (req != null && !req.IsAbstract && GetComponent(req) == null) AddComponent(req);
-            var prev = constructing;
-            constructing = this;
             Component c;
             try { c = (Component)Activator.CreateInstance(componentType, true); }
             catch (TargetInvocationException e) { throw e.InnerException; }
-            finally { constructing = prev; }
             c.m_GameObject = this;
             components.Add(c);
             if (c is MonoBehaviour b) { Engine.behaviours.Add(b); Engine.UpdateState(b); }
@@ -100,7 +96,7 @@ namespace UnityEngine {
         // As in Unity, disabled behaviours get messages (and collision events) too.
         internal bool SendMessageInternal(string method, object arg) {
             bool found = false;
-            if (destroyed || !activeInHierarchy || isPrefabAsset) return false;
+            if (!live) return false;
             foreach (var c in components.ToArray())
                 if (c is MonoBehaviour b && !b.destroyed) found |= Engine.Call(b, method, arg, true);
             return found;

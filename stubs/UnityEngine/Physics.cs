@@ -133,8 +133,8 @@ namespace UnityEngine {
                     if (trigger) {
                         events.Add(() => { Send(a, "OnTriggerEnter", b); Send(b, "OnTriggerEnter", a); });
                     } else {
-                        Collision ca = Describe(b, a, bounds[j], bounds[i], bodies[j], bodies[i]);
-                        Collision cb = Describe(a, b, bounds[i], bounds[j], bodies[i], bodies[j]);
+                        Collision ca = Describe(b, bounds[j], bounds[i], bodies[j], bodies[i]);
+                        Collision cb = Describe(a, bounds[i], bounds[j], bodies[i], bodies[j]);
                         events.Add(() => { Send(a, "OnCollisionEnter", ca); Send(b, "OnCollisionEnter", cb); });
                     }
                 }
@@ -149,7 +149,7 @@ namespace UnityEngine {
         }
 
         // The collision as seen by 'self': the other collider, velocities relative, one contact between the two bounds.
-        static Collision Describe(Collider other, Collider self, Bounds ob, Bounds sb, Rigidbody orb, Rigidbody srb) {
+        static Collision Describe(Collider other, Bounds ob, Bounds sb, Rigidbody orb, Rigidbody srb) {
             Vector3 lo = Vector3.Max(ob.min, sb.min), hi = Vector3.Min(ob.max, sb.max);
             Vector3 vo = orb != null ? orb.velocity : Vector3.zero, vs = srb != null ? srb.velocity : Vector3.zero;
             ContactPoint cp = new ContactPoint { point = (lo + hi) * 0.5f };

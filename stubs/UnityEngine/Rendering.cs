@@ -29,13 +29,10 @@ namespace UnityEngine {
         public void SetTexture(string propertyName, Texture texture) { props[propertyName] = texture; }
     }
 
-    public class Texture : Object {
-        public virtual int width { get; set; }
-        public virtual int height { get; set; }
-    }
+    public class Texture : Object { }
     // Nothing writes pixels, so every sample is the blank (clear) colour a new texture starts with.
     public class Texture2D : Texture {
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public Texture2D(int width, int height) { }
         public Color GetPixelBilinear(float u, float v) { return Color.clear; }
     }
 

@@ -1,9 +1,8 @@
 // Stand-in for the Unity engine: Transform (hierarchy, local and world pose).
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine {
-    public class Transform : Component, IEnumerable {
+    public class Transform : Component {
         internal Vector3 m_LocalPosition, m_LocalScale = Vector3.one;
         internal Quaternion m_LocalRotation = Quaternion.identity;
         internal Transform m_Parent;
@@ -24,7 +23,6 @@ namespace UnityEngine {
             Engine.Refresh(gameObject);
         }
         public Transform root { get { var t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         // ---- pose ----
         public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
