@@ -89,6 +89,6 @@ public static class NGUITools
 	{
 		foreach (Camera cam in Object.FindObjectsOfType(typeof(Camera)))
 			if ((cam.cullingMask & (1 << layer)) != 0) return cam;
-		return Camera.main;
+		return null;
 	}
 }

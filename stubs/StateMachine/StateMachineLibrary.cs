@@ -1,7 +1,6 @@
 // Stand-in for the state-machine action library: action base classes, parameters, attributes and a plain runner.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using StateMachine.Action;
 
@@ -21,13 +20,11 @@ namespace StateMachine {
 		public ObjectTypeAttribute(Type type) { }
 	}
 
-	/// <summary>DefaultReference.Owner: ActionRunner fills an empty ObjectParameter with its own game object.</summary>
 	[AttributeUsage(AttributeTargets.Field)]
 	public class RequiredFieldAttribute : Attribute {
-		public DefaultReference defaultReference;
 		public RequiredFieldAttribute() {}
-		public RequiredFieldAttribute(DefaultReference defaultReference) { this.defaultReference = defaultReference; }
-		public RequiredFieldAttribute(DefaultReference defaultReference, bool canBeNull) { this.defaultReference = defaultReference; }
+		public RequiredFieldAttribute(DefaultReference defaultReference) { }
+		public RequiredFieldAttribute(DefaultReference defaultReference, bool canBeNull) { }
 	}
 
 	[Serializable] public class ObjectParameter { public UnityEngine.Object Value { get; set; } }
@@ -36,23 +33,14 @@ namespace StateMachine {
 	[Serializable] public class ListParameter { public List<object> Value { get; set; } }
 
 	/// <summary>
-	/// Runs its actions: on Start it fills their Owner parameters and calls OnEnter of each enabled one, then
+	/// Runs its actions: on Start it calls OnEnter of each enabled one, then
 	/// each frame OnUpdate of each that is still enabled and has not called Finish.
 	/// </summary>
 	public class ActionRunner : MonoBehaviour {
 		public List<StateAction> actions = new List<StateAction>();
 
 		void Start() {
-			foreach (var a in actions) {
-				foreach (var f in a.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)) {
-					var req = (RequiredFieldAttribute)Attribute.GetCustomAttribute(f, typeof(RequiredFieldAttribute));
-					if (req == null || req.defaultReference != DefaultReference.Owner || f.FieldType != typeof(ObjectParameter)) continue;
-					var p = (ObjectParameter)f.GetValue(a);
-					if (p == null) f.SetValue(a, p = new ObjectParameter());
-					if (p.Value == null) p.Value = gameObject;
-				}
-				if (a.enabled) a.OnEnter();
-			}
+			foreach (var a in actions) if (a.enabled) a.OnEnter();
 		}
 
 		void Update() {

@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	public enum EaseType { easeInSine, easeOutExpo, linear }
+	public enum EaseType { easeInSine, easeOutExpo }
 
 	enum Kind { Value, Move, Rotate }
 
@@ -112,7 +112,7 @@ public class iTween : MonoBehaviour
 
 	static float Ease(EaseType type, float t)
 	{
-		if (t >= 1f || type == EaseType.linear) return t;
+		if (t >= 1f) return t;
 		if (type == EaseType.easeInSine) return 1f - Mathf.Cos(t * Mathf.PI / 2f);
 		return 1f - Mathf.Pow(2f, -10f * t);   // easeOutExpo
 	}
