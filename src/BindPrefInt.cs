@@ -22,9 +22,14 @@ public class BindPrefInt : MonoBehaviour {
 		if(textFormat == string.Empty)
 			textFormat = label.text;
 				
-		// Updates on change events only, not every frame. There is no matching unsubscribe.
+		// Updates on change events only, not every frame; OnDestroy unsubscribes.
 		PlayerPrefsExt.onPrefChanged += HandleonPrefChanged;				
 		UpdateText();
+	}
+	
+	void OnDestroy ()
+	{
+		PlayerPrefsExt.onPrefChanged -= HandleonPrefChanged;
 	}
 	
 	void HandleonPrefChanged (PlayerPrefsExt.PrefKeys key, string newValue)

@@ -24,8 +24,8 @@ public class DebugHUD : MonoBehaviour {
 			
 		if (_output == null) {
 			Debug.LogError("DebugHUD > GuiText component not found");
-			// When no label is found, execution continues past this point with _output still null.
 			this.gameObject.SetActive(false);
+			return;
 		}
 		
 		if(silent)

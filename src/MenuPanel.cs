@@ -125,7 +125,7 @@ public class MenuPanel : MonoBehaviour
     public void HideImmediate()
     {
         if (_hideTweens != null)
-            _hideTweens.Show();
+            _hideTweens.ShowImmediate();
         else if (_showTweens != null)
             _showTweens.HideImmediate();
         else

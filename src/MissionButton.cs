@@ -38,6 +38,7 @@ public class MissionButton : MonoBehaviour
 	public void Refresh(Mission mission)
 	{
         linkedMission = mission;
+        GameRoot.Game.onCanPlayChanged -= HandleOnCanPlayChanged;
         // The mission's key overrides the key set in the inspector.
         missionKey = linkedMission.missionKey;
 		linkedMission.CheckLocked();
@@ -49,7 +50,7 @@ public class MissionButton : MonoBehaviour
         }
         else
         {
-            // Every unlocked Refresh adds another subscription, while OnDisable removes only one.
+            // The subscription of an earlier Refresh was dropped above, so there is only ever one.
             GameRoot.Game.onCanPlayChanged += HandleOnCanPlayChanged;
             UnlockedState();
         }

@@ -35,7 +35,7 @@ public class MissionButton3D : MissionButton
 
         // Out of range, the widget is made fully transparent instead of disabled, and its position
         // is left unchanged.
-        if (targetViewportPos.z < 0 || distance > endDistance || distance <= startDistance)
+        if (targetViewportPos.z < 0 || distance > endDistance)
         {
             widget.color = Color.clear;
             return;

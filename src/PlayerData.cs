@@ -139,13 +139,11 @@ public class PlayerData : MonoBehaviour
 		if( m_abilities != null ) return;
 		m_xp = PlayerPrefsExt.Get<int>( Key( PlayerPrefsExt.PrefKeys.XP ), 0 );
 		m_abilities = new List<GameManager.PlayerAbilities>( PlayerPrefsExt.GetEnumArray<GameManager.PlayerAbilities>( Key( PlayerPrefsExt.PrefKeys.Abilities ), new GameManager.PlayerAbilities[0] ) );
-		// None stands for an empty list, which the pref array can't hold.
-		m_abilities.Remove( GameManager.PlayerAbilities.None );
 	}
 
 	void Save()
 	{
 		PlayerPrefsExt.Set<int>( Key( PlayerPrefsExt.PrefKeys.XP ), m_xp );
-		PlayerPrefsExt.SetEnumArray<GameManager.PlayerAbilities>( Key( PlayerPrefsExt.PrefKeys.Abilities ), m_abilities.Count > 0 ? m_abilities.ToArray() : new GameManager.PlayerAbilities[] { GameManager.PlayerAbilities.None } );
+		PlayerPrefsExt.SetEnumArray<GameManager.PlayerAbilities>( Key( PlayerPrefsExt.PrefKeys.Abilities ), m_abilities.ToArray() );
 	}
 }

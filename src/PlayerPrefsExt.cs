@@ -51,7 +51,8 @@ public class PlayerPrefsExt {
 		string[] names = System.Enum.GetNames(typeof(PrefKeys));
 		PrefKeys[] keys = (PrefKeys[]) System.Enum.GetValues(typeof(PrefKeys));
 		for (int i = 0; i < names.Length; i++) {
-			PlayerPrefs.SetString(names[i], values[keys[i]]);
+			if(values.ContainsKey(keys[i]))
+				PlayerPrefs.SetString(names[i], values[keys[i]]);
 		}
 		PlayerPrefs.Save();
 	}
@@ -146,7 +147,7 @@ public class PlayerPrefsExt {
 	{
 		string stringData = string.Empty;
 		if (values.TryGetValue(key, out stringData)) {
-			string[] data = stringData.Split(ArraySeparator);
+			string[] data = stringData.Split(new char[]{ArraySeparator}, System.StringSplitOptions.RemoveEmptyEntries);
 			int len = data.Length;
 			
 			T[] array = new T[len];
@@ -166,7 +167,7 @@ public class PlayerPrefsExt {
 		string stringData = string.Empty;
 		if (PlayerPrefs.HasKey(key)) {
 			stringData = PlayerPrefs.GetString(key, string.Empty);
-			string[] data = stringData.Split(ArraySeparator);
+			string[] data = stringData.Split(new char[]{ArraySeparator}, System.StringSplitOptions.RemoveEmptyEntries);
 			int len = data.Length;
 			
 			T[] array = new T[len];

@@ -22,7 +22,7 @@ public class UIManager : MonoBehaviour {
 	public void Clear()
 	{
 		if(purchasePopup!=null){
-			NGUITools.Destroy(purchasePopup);
+			NGUITools.Destroy(purchasePopup.gameObject);
 			purchasePopup = null;
 		}
 	}

@@ -18,10 +18,10 @@ public class UnlockByStore : MonoBehaviour {
     }
     
     void OnEnable() {
+        GameRoot.Store.onPurchaseSuccessful += HandleonPurchaseSuccessful;
         CheckState();
         // State is applied on every enable so already bought items show as unlocked.
         ProcessState();
-        GameRoot.Store.onPurchaseSuccessful += HandleonPurchaseSuccessful;
     }
 
     void HandleonPurchaseSuccessful (string productId) {

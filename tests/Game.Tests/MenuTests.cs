@@ -79,6 +79,7 @@ public class MenuTests : GameTest
 		Assert.Contains("MissionPanel > loot item unlocked", shown);
 		s = Screen();
 		Assert.Contains("Mission3ButtonStar3", s);
+		Assert.Contains("Mission3ButtonLabel: 3", s);
 		Assert.DoesNotContain("Mission3ButtonLock", s);
 		Assert.Contains("LootCompleteLabel: Loot unlocked!", s);
 		Assert.DoesNotContain("UnlockLootButtonLabel", s);
@@ -94,6 +95,7 @@ public class MenuTests : GameTest
 		Assert.Contains("MissionTitleLabel: Supply run", s);
 		Assert.Contains("MissionInfoLabel: Collect 2 supply crates / Blow up the fuel barrel", s);
 		Assert.Contains("MissionScoreLabel: Score: n/a", s);
+		Assert.Equal(Color.white, System.Array.Find(Object.FindObjectsOfType<MissionButton3D>(), b => b.missionKey == GameManager.MissionKeys.Mission01).GetComponent<UIWidget>().color);   // near: full colour
 		Do("click NextMissionButton", "click NextMissionButton", "wait 0.5");
 		Assert.Contains("MissionInfoLabel: Clear the outpost of soldiers, then destroy their tank.", Screen());
 		Assert.Contains("MissionScoreLabel: Locked", Screen());

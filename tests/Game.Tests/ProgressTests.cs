@@ -40,12 +40,19 @@ public class ProgressTests : GameTest
 	[Fact]
 	public void SpendingBelowOneEnergyLocksMissionAndStartButtonsUntilRefill()
 	{
+		PlayerPrefsExt.Set<int>("Mission01_stars", 1);   // Mission02 open
+		Game.AddAbility(GameManager.PlayerAbilities.Map2, null);
+		GameRoot.Store.PurchaseAsVirtual(BootScene.Items[3]);
 		RestartWithEnergy(1.5f, 0);
 		Do("click PlayButton", "wait 0.5", "click Mission1Button", "wait 0.5", "click StartMissionButton", "wait 5",
 			"click PauseButton", "wait 0.5", "click PauseMenuButton", "wait 1");
 		Assert.Contains("EnergyLabel: Energy 0/10", Screen());
 		Assert.Contains("Mission1ButtonNoEnergy: No energy", Screen());
 		Assert.Contains("click: Mission1Button is disabled", Do("click Mission1Button"));
+		// the list shown again, then map 2's: its second mission, locked, on the button Mission02 had
+		Do("click Map1Button", "wait 0.5", "click Map2Button", "wait 0.5");
+		MissionButton mission2 = GameHost.Find("Mission2Button").GetComponent<MissionButton>();
+		Assert.True(mission2.lockIcon.activeSelf);
 
 		// the 3D select's play button is not energy-locked: the start button is
 		Do("click MapViewButton", "wait 0.5", "click PlayMissionButton", "wait 0.5");
@@ -60,6 +67,7 @@ public class ProgressTests : GameTest
 		Assert.DoesNotContain("StoreKit", shown);
 		Assert.Contains("GameManager > refill energy", shown);
 		Assert.Contains("EnergyLabel: Energy 10/10", Screen());
+		Assert.True(mission2.lockIcon.activeSelf);   // energy back, map 2's locked mission still locked
 		Assert.False(BootScene.Items[4].isBought);
 		Assert.DoesNotContain("StartEnergyIcon", Screen());
 		// full energy: the refill button is off until energy is short again

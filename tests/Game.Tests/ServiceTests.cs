@@ -37,6 +37,10 @@ public class ServiceTests : GameTest
 		Assert.Contains("ProductLabel: Rocket launcher", Screen());
 		Assert.Contains("RocketLauncherIcon", Screen());
 		Assert.DoesNotContain("Map2Icon", Screen());
+
+		GameRoot.UI.Clear();   // as a new state clears the UI: the popup goes
+		Do("wait 0.1");
+		Assert.DoesNotContain("PurchasePopup", Screen());
 	}
 
 	[Fact]
@@ -75,6 +79,11 @@ public class ServiceTests : GameTest
 		// below the minimum it locks again
 		PlayerPrefsExt.SetInt(PlayerPrefsExt.PrefKeys.Achievement4, 0);
 		Assert.Contains("VeteranBadgeLocked", Screen());
+
+		// once the menu is gone, its label no longer listens to the prefs
+		Do("click CloseSettingsButton", "wait 0.5", "click PlayButton", "wait 0.5", "click Mission1Button", "wait 0.5", "click StartMissionButton", "wait 3");
+		System.Delegate changed = (System.Delegate)typeof(PlayerPrefsExt).GetField("onPrefChanged", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+		Assert.DoesNotContain(changed.GetInvocationList(), h => h.Target is BindPrefInt && !(BindPrefInt)h.Target);
 	}
 
 	[Fact]
@@ -224,6 +233,8 @@ public class ServiceTests : GameTest
 		Assert.DoesNotContain("Achievement8", File.ReadAllText(EngineHost.prefsPath));
 		PlayerPrefsExt.EndBatchEditing();
 		Assert.Contains("Achievement8", File.ReadAllText(EngineHost.prefsPath));
+		PlayerPrefsExt.SavePrefs();   // keys never set are left out
+		PlayerPrefsExt.SetEnumArray(PlayerPrefsExt.PrefKeys.Achievement10, new GameManager.PlayerAbilities[0]);
 
 		Restart();
 		Assert.Equal(1234567890123L, PlayerPrefsExt.GetLong(PlayerPrefsExt.PrefKeys.Achievement5, 0));
@@ -233,5 +244,6 @@ public class ServiceTests : GameTest
 		Assert.Equal(new[] { 4, 5, 6 }, PlayerPrefsExt.GetArray<int>(PlayerPrefsExt.PrefKeys.Achievement7));
 		Assert.Null(PlayerPrefsExt.GetArray<int>(PlayerPrefsExt.PrefKeys.Achievement9));
 		Assert.Empty(PlayerPrefsExt.GetEnumArray<GameManager.PlayerAbilities>(PlayerPrefsExt.PrefKeys.Achievement9));
+		Assert.Empty(PlayerPrefsExt.GetEnumArray<GameManager.PlayerAbilities>(PlayerPrefsExt.PrefKeys.Achievement10));
 	}
 }
