@@ -48,13 +48,13 @@ public class EntityStats : MonoBehaviour {
 		
 		//resize
 		var zeroPoint = new Vector3(transform.position.x, collider.bounds.min.y, transform.position.z);
-		var localPoint = transform.position-zeroPoint;
+		var localPoint = (transform.position-zeroPoint)/transform.localScale.y;
 		
 		transform.localScale = Vector3.one*currentStats.size;
 		
-		// Lifted 0.1 above the new bottom so the rescaled collider does not start inside the
+		// Lifted 0.1 above the bottom it stood on so the rescaled collider does not start inside the
 		// ground.
-		zeroPoint = new Vector3(transform.position.x, collider.bounds.min.y+0.1f, transform.position.z);
+		zeroPoint.y += 0.1f;
 		transform.position = zeroPoint + localPoint*currentStats.size;
 		
 		var destr = GetComponent<DestroyableObject>();

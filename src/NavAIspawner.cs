@@ -45,11 +45,11 @@ public class NavAISpawner : MonoBehaviour {
 		pool = new Stack<GameObject>();
 		if(spawnCenter == null)
 		{
-			// Deactivating doesn't stop this method; the assignment below still runs.
 			if(GameRoot.instance == null)
 			{
 				Debug.LogWarning("NavAISpawner > GameRoot not found, disable");
 				gameObject.SetActive(false);
+				return;
 			}
 			
 			spawnCenter = GameRoot.Player;
@@ -63,6 +63,7 @@ public class NavAISpawner : MonoBehaviour {
 			{
 				gameObject.SetActive(false);
 				Debug.LogError("CarAI > can't find nav graph #" + graphIndex);
+				return;
 			}
 			linkedGraph = AstarPath.active.graphs[graphIndex]; 
 		}

@@ -274,7 +274,7 @@ public class PedestrianAI : MonoBehaviour
 	{
 		if (GameRoot.instance != null) {
 			//check if close to player
-			if ((transform.position - GameRoot.Player.position).sqrMagnitude <= playerSenseDistance) {
+			if ((transform.position - GameRoot.Player.position).sqrMagnitude <= playerSenseDistance * playerSenseDistance) {
 				//Random between panic and afraid
 				if (UnityEngine.Random.value < 0.5F) {
 					DoPanic();

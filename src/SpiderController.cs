@@ -43,9 +43,9 @@ public class SpiderController : MonoBehaviour {
 		else
 		{
 			this.transform.position += this.transform.forward * walkSpeed * Time.deltaTime;
-			// The arrival threshold is one fixed step's travel, so with speed 5 and a step of 0.02
+			// The arrival threshold is this frame's travel, so with speed 5 and a frame of 0.02 s
 			// that is 0.1 units.
-			if(Vector3.Distance(this.transform.position, targetPoint.position) < walkSpeed * Time.fixedDeltaTime)
+			if(Vector3.Distance(this.transform.position, targetPoint.position) < walkSpeed * Time.deltaTime)
 			{
 				targetPointIndex++;
 				// Wraps around, so the spider walks the points as a closed loop.

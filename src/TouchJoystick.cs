@@ -44,9 +44,13 @@ public class TouchJoystick : MonoBehaviour {
 		
 		if (thumbDrag) {
 			
-			// An invalid touch index falls back to the mouse position, which also covers editor
-			// testing.
-			Vector3 pos = GetRelativeMousePosition(touchID < 0 || touchID >= Input.touchCount ? (Vector2)Input.mousePosition : Input.GetTouch(touchID).position);
+			// A touch id that no current finger has falls back to the mouse position, which also
+			// covers editor testing.
+			Vector2 screenPos = Input.mousePosition;
+			for (int i = 0; i < Input.touchCount; i++)
+				if (Input.GetTouch(i).fingerId == touchID)
+					screenPos = Input.GetTouch(i).position;
+			Vector3 pos = GetRelativeMousePosition(screenPos);
 			float dist = pos.magnitude;
 			// Clamps the thumb to the circle so axis magnitude never exceeds 1.
 			if (dist > radius) {

@@ -37,8 +37,8 @@ public class WakeOnTouch : MonoBehaviour {
             }
 
 			foreach (Rigidbody r in activateChildren) {
-				// A null entry ends the loop, so children listed after it stay kinematic.
-				if (r == null) return;
+				// A null entry is skipped; the children listed after it still wake.
+				if (r == null) continue;
 				
 				r.isKinematic = false;
 				r.useGravity = true;

@@ -25,7 +25,7 @@ public class WhaleAI : MonoBehaviour {
         targetSwimPoint.y = swimAroundPoint.position.y; // Assign base's fixed Y (depth).
         targetSwimPoint.z = basepos.z + swimRadius * ((self.z - basepos.z) / dist);
         // Calculate the angle from the base to the new target point.
-        swimAngle = Vector3.Angle(targetSwimPoint - basepos, Vector3.forward) + 90;
+        swimAngle = Mathf.Atan2(targetSwimPoint.z - basepos.z, targetSwimPoint.x - basepos.x) * Mathf.Rad2Deg;
     }
 
     void FindNextSwimPoint() {

@@ -24,10 +24,12 @@ public class XPBall : MonoBehaviour {
 	public float randomSizeMax = 0.15f;
 	
 	private ScoringObject scoring;
+	private float startDrag;
 	
 	void Awake ()
 	{
 		scoring = GetComponent<ScoringObject>();
+		startDrag = rigidbody.drag;
 	}
 	
 	void OnEnable ()
@@ -39,6 +41,7 @@ public class XPBall : MonoBehaviour {
 		
 		collider.isTrigger = false;
 		rigidbody.useGravity = true;
+		rigidbody.drag = startDrag;
 		
 		isLive = false;
 		

@@ -8,6 +8,7 @@ namespace UnityEngine {
 
     // The host has no touch screen: there are never any touches.
     public struct Touch {
+        public int fingerId { get; }
         public Vector2 position { get; }
         public TouchPhase phase { get; }
     }

@@ -161,7 +161,7 @@ public class MissionTests : GameTest
 		Walk("RightArrow", 0.5f);
 		o = Act() + Walk("Fire1", 1) + Do("wait 1");   // the ragdoll's own layer leaves the bullets' alone
 		Assert.Contains("Projectile explode > apply 10 dmg to FuelBarrel", o);
-		Assert.Contains("DestroyableObject > FuelBarrel destroyed by MercenaryBullet(Clone)", o);
+		Assert.Contains("DestroyableObject > FuelBarrel destroyed by MercenaryBullet(Clone) (Push)", o);
 		Assert.Contains("FuelBarrelWatch: Barrel hp 0", Screen());
 		Assert.DoesNotContain("Ammo: Ammo 12", Screen());
 		Do("wait 1");   // the barrel's XP balls come from the pool
@@ -181,6 +181,23 @@ public class MissionTests : GameTest
 		string o = Act() + Walk("Fire1", 0.05f) + Do("wait 0.5");
 		Assert.Contains("Projectile explode > apply 25 dmg to FuelBarrel", o);
 		Assert.Contains("DestroyableObject > FuelBarrel destroyed by MercenarySlug(Clone)", o);
+
+		// a shot that hits nothing leaves no slug behind to blow up later
+		GameRoot.Player.position = new Vector3(-20, 1, -20);
+		o = Do("wait 0.5") + Walk("Fire1", 0.05f) + Do("wait 0.5");
+		Assert.DoesNotContain("explode", o);
+		Assert.DoesNotContain(Object.FindObjectsOfType<Transform>(), t => t.name == "MercenarySlug(Clone)" && t.gameObject.activeInHierarchy);
+
+		// a wall between the rifle and a target in range leaves the target out of reach
+		brisaVik.Weapons.RangedWeapon rifle = GameRoot.Player.GetComponentInChildren<brisaVik.Weapons.InstantRangedWeapon>();
+		DestroyableObject dummy = GameHost.Find("TrainingDummy").GetComponent<DestroyableObject>();
+		dummy.transform.position = rifle.transform.position + rifle.transform.forward * 6;
+		Assert.True(rifle.ValidateTarget(dummy));
+		GameObject wall = new GameObject("Wall");
+		wall.transform.position = rifle.transform.position + rifle.transform.forward * 3;
+		wall.AddComponent<BoxCollider>().size = new Vector3(4, 4, 0.2f);
+		Assert.False(rifle.ValidateTarget(dummy));
+
 		GameRoot.Game.SelectWeapon(GameManager.WeaponType.Machete);
 		Do("wait 0.2");
 		Assert.Null(crosshair.target);
@@ -464,9 +481,17 @@ public class MissionTests : GameTest
 		GameObject crate = null;
 		for (int i = 0; i < 100 && crate == null; i++) { Do("wait 0.1"); crate = GameHost.Find("SupplyCrate1"); }
 		AudioSource sound = crate.audio;
+		AudioClip[] clips = crate.GetComponent<PlayAudioOneShot>().clips;
 		Assert.False(sound.isPlaying);
 		Do("wait 6", "click HintCloseButton", "wait 1");
 		Walk("DownArrow", 0.5f);
 		Assert.True(sound.isPlaying);
+
+		// without a ScoringObject it plays as it appears
+		GameObject chime = new GameObject("Chime");
+		AudioSource chimeSound = chime.AddComponent<AudioSource>();
+		chime.AddComponent<PlayAudioOneShot>().clips = clips;
+		Do("wait 0.1");
+		Assert.True(chimeSound.isPlaying);
 	}
 }

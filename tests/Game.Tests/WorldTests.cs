@@ -123,6 +123,7 @@ public class WorldTests : GameTest
 		Assert.Contains("WalkerWatch: Walker at (7.9, 1.0, 6.5)", Screen());   // within reach of its last point, (8, 1, 6)
 		Do("wait 1");
 		Assert.Contains("WalkerWatch: Walker at (7.9, 1.0, 6.5)", Screen());   // and stays there
+		Assert.All(Get("StateMachine").GetComponent<StateMachine.ActionRunner>().actions.Take(2), a => Assert.True(a.IsFinished));   // the disable and the path
 		Assert.Contains("MainCameraWatch: Main camera Main Camera (UnityEngine.GameObject)", Screen());
 		Assert.Contains("WalkerStateWatch: Walker state " + Animator.StringToHash("Base Layer.Walk"), Screen());
 		Get("Walker").GetComponent<Animator>().Play("Idle");
@@ -191,6 +192,12 @@ public class WorldTests : GameTest
 		Assert.True(raptor.activeSelf);   // the same raptor spawned again
 		Assert.Null(raptor.transform.parent);
 		Assert.Equal(10f, raptor.GetComponent<DestroyableObject>().hp);
+
+		GameObject noGraph = new GameObject("NoGraphSpawner");
+		noGraph.AddComponent<NavAISpawner>().graphIndex = -1;
+		string o = Do("wait 0.1");
+		Assert.False(noGraph.activeSelf);
+		Assert.DoesNotContain("Exception", o);
 	}
 
 	// ---- creatures
@@ -205,7 +212,7 @@ public class WorldTests : GameTest
 		man.transform.position = new Vector3(-2.5f, 1, -10);
 		Do("wait 2");
 		Assert.Contains(ai.pattern, new[] { PedestrianAI.BehaviourPattern.Idle, PedestrianAI.BehaviourPattern.Wander });
-		man.transform.position = new Vector3(1, 1, 1);
+		man.transform.position = new Vector3(3, 1, 4);   // 5 from the player, within its sense distance of 10
 		Do("wait 0.1");
 		Assert.Contains(ai.pattern, new[] { PedestrianAI.BehaviourPattern.Afraid, PedestrianAI.BehaviourPattern.Panic });
 		GameRoot.Player.position = new Vector3(-30, 1, 30);
@@ -294,11 +301,13 @@ public class WorldTests : GameTest
 		Assert.Equal(1.2f, soldier.transform.localScale.x, 3);
 		soldier.GetComponent<DamageListener>().ApplyDamage(5, null, GameManager.DamageType.None);
 		Assert.Equal(21f, body.hp);                    // 5 / (1 + 0.25)
+		float bottom = soldier.collider.bounds.min.y;
 		stats.level = 9;
 		stats.ChangeLevel();                           // clamped to the max level, healed
 		Assert.Equal(4, stats.level);
 		Assert.Equal(40f, body.hp);
 		Assert.Equal(1.4f, soldier.transform.localScale.x, 3);
+		Assert.Equal(bottom + 0.1f, soldier.collider.bounds.min.y, 3);   // grown from where it stood
 	}
 
 	[Fact]

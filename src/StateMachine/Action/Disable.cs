@@ -36,6 +36,7 @@ namespace StateMachine.Action
 			}
 			
 			controller.enabled = false;
+			Finish();
 		}
 	}//Class end
 }//Namespace end

@@ -72,9 +72,10 @@ namespace StateMachine.Action
 				return;
 			}
 			
-			// After the last waypoint, every frame returns early without calling Finish.
+			// After the last waypoint the action finishes.
 			if (path == null || vectorPath.Count <= currentWaypoint)	//The list path is null or the count is over.
 			{
+				Finish();
 				return;
 			}
 			

@@ -25,6 +25,10 @@ namespace brisaVik.Weapons
                 pb.powerScale = powerScale;
                 pb.Explode();
             }
+            else if (pool == null)
+                Destroy(ball);
+            else
+                pool.Despawn(ball.transform);
 		}
 	}
 }

@@ -17,7 +17,7 @@ namespace brisaVik.Weapons
         // Fixes trail issue
         float trailTime = 0;
 
-		void OnEnable()
+		protected virtual void OnEnable()
 		{
 			isDead = false;
             TrailRenderer trail = GetComponent<TrailRenderer>();
@@ -116,7 +116,7 @@ namespace brisaVik.Weapons
                 if (dl != null)
                 {
                     Debug.Log("Projectile explode > apply " + (damage * powerScale)+ " dmg to " + dl.destroyable);
-                    dl.ApplyDamage(damage * powerScale, gameObject, GameManager.DamageType.None);
+                    dl.ApplyDamage(damage * powerScale, gameObject, damageType);
                 }
             }
             Die();

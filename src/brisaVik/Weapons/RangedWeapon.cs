@@ -134,8 +134,10 @@ namespace brisaVik.Weapons
 			if (!validRange)
 				return false;
 
-			bool hitLine = Physics.Raycast(from, (to-from).normalized, range, ~(1 << weaponOwner.layer));
-			if (hitLine)
+			RaycastHit hit;
+			bool hitLine = Physics.Raycast(from, (to-from).normalized, out hit, range, ~(1 << weaponOwner.layer));
+			// Valid only when nothing stands between: the first collider the line hits is the listener's.
+			if (hitLine && hit.collider == listener.collider)
 				return true;
 			return false;
 		}

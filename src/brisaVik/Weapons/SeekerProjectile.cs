@@ -10,8 +10,9 @@ namespace brisaVik.Weapons
 
         private Transform target;
 
-        void OnEnable()
+        protected override void OnEnable()
         {
+            base.OnEnable();
             isDead = false;
             // Only this option sets a target. Without it the shot flies straight.
             if (targetPlayer)
