@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class MissionButton3D : MissionButton
 {
-	public MissionMarkerLik missionMarker;
+	public MissionMarkerLink missionMarker;
 
     private UIWidget widget;
 	

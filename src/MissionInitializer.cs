@@ -3,7 +3,7 @@ using Pathfinding;
 
 public class MissionInitializer : MonoBehaviour {
 
-	public MissionMarkerLik marker;
+	public MissionMarkerLink marker;
 	
 	public LayerMask obstacleLayers;
 	public LayerMask terrainLayers;
@@ -34,7 +34,7 @@ public class MissionInitializer : MonoBehaviour {
 	
 		// The marker is needed by PrepareScan and GetMissionBounds; a missing one causes a null
 		// reference there.
-		if (marker==null) marker = GetComponent<MissionMarkerLik>();
+		if (marker==null) marker = GetComponent<MissionMarkerLink>();
 		var active = AstarPath.active;
 		// Drops the first existing graph so a scan covers only this mission's grid; other graphs
 		// stay.

@@ -13,7 +13,7 @@ public class MissionSelectMode : MenuPanel
 
     [HideInInspector]
     public List<MissionButton3D> missions;
-    public MissionMarkerLik[] missionPlaces;
+    public MissionMarkerLink[] missionPlaces;
     public MissionButton3D missionButtonPrefab;
 
     public MissionInfoUI missionInfo;
@@ -41,7 +41,7 @@ public class MissionSelectMode : MenuPanel
 
                 // A mission without a matching marker keeps a null marker, and selecting it will
                 // fail.
-                MissionMarkerLik missionMarker = Array.Find(missionPlaces, match => match.missionKey == mission.missionKey);
+                MissionMarkerLink missionMarker = Array.Find(missionPlaces, match => match.missionKey == mission.missionKey);
                 if (missionMarker != null)
                 {
                     missionButton.missionMarker = missionMarker;

@@ -32,11 +32,11 @@ public static class MenuScene
 		soldier.Box(new Vector3(1, 2, 1));
 		VeteranController model = BootScene.Arm(soldier, null, null);
 		GameObject markers = Obj("MissionMarkers", null, new Vector3(200, 0, 200));
-		MissionMarkerLik[] places = new MissionMarkerLik[6];
+		MissionMarkerLink[] places = new MissionMarkerLink[6];
 		for (int i = 0; i < places.Length; i++)
 		{
 			GameManager.MissionKeys key = GameManager.MissionKeys.Mission01 + i;
-			places[i] = Comp<MissionMarkerLik>("Marker" + key, markers, m => { m.missionKey = key; m.spawnRadius = 30f; });
+			places[i] = Comp<MissionMarkerLink>("Marker" + key, markers, m => { m.missionKey = key; m.spawnRadius = 30f; });
 			places[i].transform.localPosition = new Vector3((i % 3) * 60 - 60, 0, (i / 3) * 80 - 40);
 		}
 		GameObject scenery = Obj("MenuScenery", null);

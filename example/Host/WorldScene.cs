@@ -93,7 +93,7 @@ public static class WorldScene
 	{
 		GameObject p = Prefab(m.missionKey + "Setup");
 		MissionInitializer mi = p.Add<MissionInitializer>();
-		mi.marker = p.Add<MissionMarkerLik>(k => { k.missionKey = m.missionKey; k.spawnRadius = 30; });
+		mi.marker = p.Add<MissionMarkerLink>(k => { k.missionKey = m.missionKey; k.spawnRadius = 30; });
 		mi.obstacleLayers = 1 << ObstacleLayer;
 		mi.terrainLayers = 1 << GroundLayer;
 		mi.spawnPointName = "SpawnPoint";

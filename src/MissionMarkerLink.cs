@@ -4,7 +4,7 @@ using UnityEngine;
 /// A mission's place in the world: the 3D mission select shows its button here, and the mission's
 /// nav grid and bounds cover spawnRadius around it.
 /// </summary>
-public class MissionMarkerLik : MonoBehaviour {
+public class MissionMarkerLink : MonoBehaviour {
 	public GameManager.MissionKeys missionKey;
 	public float spawnRadius = 50;
 }
