@@ -47,7 +47,7 @@ public class GameRoot : MonoBehaviour
         Ads.ShowStartupAds();
         // Scene 0 is only for bootstrapping; after startup ads, scene 1 is loaded and this object
         // survives via DontDestroyOnLoad.
-        Application.LoadLevel(1);
+        Application.LoadLevel(Config.MenuLevelIndex);
     }
 
     /// <summary>

@@ -359,7 +359,7 @@ public class GameState : StateBase
 		GameRoot.Ads.ShowMissionEndAds(
 			delegate(bool success) {
 				Debug.Log( "GameState > ad complete with " + ( success ? "success" : "error" ) );
-				Application.LoadLevel( 1 );
+				Application.LoadLevel( Config.MenuLevelIndex );
 			}
 		);
 	}
@@ -541,7 +541,7 @@ public class GameState : StateBase
 			GameManager.MapType selectedMap = GameRoot.Game.selectedMapType;
 
 			// Loads the level scene additively; that scene is expected to call ParseLevelData.
-			Application.LoadLevelAdditive( 4 );
+			Application.LoadLevelAdditive( Config.GameLevelIndexMapDefault );
 		}else{
 
 		}
