@@ -68,7 +68,7 @@ public class MissionButton : MonoBehaviour
 
 	private void UnlockedState()
 	{
-        int tempScore = linkedMission.starCount;
+        int starCount = linkedMission.starCount;
 
         levelLabel.text = linkedMission.label;
         levelLabel.gameObject.SetActive(true);
@@ -76,7 +76,7 @@ public class MissionButton : MonoBehaviour
 		{
 			for(int i=0; i<3; i++)
 			{
-				stars[i].SetActive(i < tempScore);
+				stars[i].SetActive(i < starCount);
 			}
 			starContainer.SetActive(true);
 		}
