@@ -14,7 +14,7 @@ public class LevelProgressLabel : MonoBehaviour
 			m_LabelComponent = GetComponent<UILabel>();
 		}
 		
-		// The level cap of 30 is fixed here and is not read from player data.
-		m_LabelComponent.text = string.Format(format, (GameRoot.Game.selectedPlayer.level), 30);
+		// The level cap is Config.MaxPlayerLevel and is not read from player data.
+		m_LabelComponent.text = string.Format(format, GameRoot.Game.selectedPlayer.level, Config.MaxPlayerLevel);
 	}
 }

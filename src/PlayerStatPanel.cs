@@ -49,7 +49,7 @@ public class PlayerStatPanel : MonoBehaviour {
 		// Stopping any running tween first means the ValueTo below is the only one driving the
 		// bar; it starts from the bar's current value, so repeated level-ups animate on from
 		// wherever it is. Level 0 maps to an empty bar and level 30 to a full one.
-		iTween.ValueTo(gameObject, iTween.Hash("from", xp.value, "to", player.level/30f, "onupdate", "UpdateXpValue"));
+		iTween.ValueTo(gameObject, iTween.Hash("from", xp.value, "to", player.level/(float)Config.MaxPlayerLevel, "onupdate", "UpdateXpValue"));
 		// The level shown is one higher than the stored value.
 		level.text=string.Format("{0}",player.level+1);
 	}
