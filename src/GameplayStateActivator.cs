@@ -45,7 +45,7 @@ public class GameplayStateActivator : MonoBehaviour {
 	}
 	
 	void OnTriggerEnter(Collider other) {
-		if (other.tag!="Player") return;
+		if (other.tag!=Config.PlayerTag) return;
 		if (isLocked && unlockingStoreItem!=null) {
 			if (unlockingStoreItem.isBought) {
 				isLocked = false;

@@ -89,7 +89,7 @@ public class MenuState : StateBase
 	
 	public void OpenProVersion()
 	{
-		Application.OpenURL( "http://google.com" );
+		Application.OpenURL( Config.ProVersionUrl );
 	}
 
 	public void ShowProVersionPopup()
@@ -209,7 +209,7 @@ public class MenuState : StateBase
 	private void OnVideoSuccess()
 	{
 		// The reward is given only in the success callback.
-		GameRoot.Game.IncreaseXP( 25 );
+		GameRoot.Game.IncreaseXP( Config.VideoXP );
 		
 		Debug.Log( "MenuState > ater video watch: " + GameRoot.Game.selectedPlayer.level + "(" + GameRoot.Game.selectedPlayer.xp + ")" );
 	}

@@ -125,8 +125,8 @@ public class SoundManager : MonoBehaviour {
 	/// <param name="contactPoint">Contact point.</param>
 	public void GenerateSoundForCollider(Collider collider,Vector3 contactPoint,bool force=false)
 	{
-    if ((GameRoot.Player.position - contactPoint).sqrMagnitude > 30 * 30){return;}
-		if(soundsThisFrame>=1){
+    if ((GameRoot.Player.position - contactPoint).sqrMagnitude > Config.MaxSoundDistanceSq){return;}
+		if(soundsThisFrame>=Config.MaxSoundsPerFrame){
 			return;
 		}
 		AudioClip s;
