@@ -50,7 +50,7 @@ public class GameState : StateBase
 	
 	public SceneIPhoneGenBinding[] sceneIphoneGenLevels;
 
-	public delegate void SimpletEventDelegate();
+	public delegate void SimpleEventDelegate();
 
 	void Awake()
 	{
@@ -538,8 +538,6 @@ public class GameState : StateBase
 		
 		if( loadedLevelData == null )
 		{
-			GameManager.MapType selectedMap = GameRoot.Game.selectedMapType;
-
 			// Loads the level scene additively; that scene is expected to call ParseLevelData.
 			Application.LoadLevelAdditive( Config.GameLevelIndexMapDefault );
 		}else{

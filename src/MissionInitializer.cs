@@ -75,14 +75,14 @@ public class MissionInitializer : MonoBehaviour {
 		var active = AstarPath.active;
 		
 		
-		var ogp = marker.transform.position;
+		var gridCenter = marker.transform.position;
         // The centre is flattened to y 0; heights come from raycasts cast 150 units down onto the
         // terrain layers.
-        ogp.y = 0;
+        gridCenter.y = 0;
         // Create a new grid
         var gg = (GridGraph)active.astarData.AddGraph(typeof(CircleGridCraph));
 		gg.nodeSize = 2;
-        gg.center = ogp;
+        gg.center = gridCenter;
         // The grid spans the spawn diameter in 2-unit nodes; a radius of 50 gives floor(100/2) =
         // 50 nodes per side.
         gg.width = gg.depth = Mathf.FloorToInt(marker.spawnRadius*2f/gg.nodeSize);
