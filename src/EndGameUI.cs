@@ -146,13 +146,13 @@ public class EndGameUI : MonoBehaviour {
 			// Time counts down only after the gem phase, over the remaining share of the score
 			// animation.
 			float baseScoreMaxTime = (totalScore - gems) / scorePerSecond;
-			float gemMaxtime = gems / scorePerSecond;
+			float gemMaxTime = gems / scorePerSecond;
 			
 			// Returns "0" here, not "0:00" as in the other early exit.
 			if(baseScoreMaxTime == 0)
 				return "0";
 			
-			elapsed = Mathf.Min(1f, (elapsed - gemMaxtime) / baseScoreMaxTime);
+			elapsed = Mathf.Min(1f, (elapsed - gemMaxTime) / baseScoreMaxTime);
 			// Clamped at 0 so time stays full while the gems are still counting down.
 			elapsed = Mathf.Max(0, elapsed);
 			
