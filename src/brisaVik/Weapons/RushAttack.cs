@@ -17,8 +17,8 @@ namespace brisaVik.Weapons
                 // forward at rushSpeed units per second while the attack continues.
                 if (Time.time - lastUseTime > rushDelay)
                 {
-                    Transform transform = weaponOwner.transform;
-                    transform.rigidbody.MovePosition(transform.position + transform.forward * Time.deltaTime * rushSpeed);
+                    Transform ownerTransform = weaponOwner.transform;
+                    ownerTransform.rigidbody.MovePosition(ownerTransform.position + ownerTransform.forward * Time.deltaTime * rushSpeed);
                 }
             }
             else
