@@ -78,8 +78,7 @@ namespace brisaVik.Weapons
                 if (dl.gameObject == weaponOwner)
                     continue;
                 // apply with multiplier
-                var d = point.damage * powerScale;
-                dl.ApplyDamage(d, weaponOwner, point.damageType);
+                dl.ApplyDamage(point.damage * powerScale, weaponOwner, point.damageType);
             }
 
             if (fireSounds.Length > 0)

@@ -34,8 +34,7 @@ namespace brisaVik.Weapons
             var dl = System.Array.Find<DamageListener>(dls, CanAttack);
             if (dl != null)
             {
-                var d = damage * powerScale;
-                dl.ApplyDamage(d, weaponOwner, damageType);
+                dl.ApplyDamage(damage * powerScale, weaponOwner, damageType);
             }
         }
 
