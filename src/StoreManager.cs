@@ -68,10 +68,10 @@ public class StoreManager : MonoBehaviour {
 	public void LoadProductList()
 	{
 		iapHandler.PrepareProductList();
-		StartCoroutine(RequrestProductsList());
+		StartCoroutine(RequestProductsList());
 	}
 	
-	IEnumerator RequrestProductsList()
+	IEnumerator RequestProductsList()
 	{
 		yield return new WaitForFixedUpdate();
 		Debug.Log ("StoreHelper > requesting products...");
