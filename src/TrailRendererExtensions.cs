@@ -5,7 +5,7 @@ using UnityEngine;
 /// Extension methods for trail renderers.
 /// Provides the ability to reset a trail renderer.
 /// </summary>
-public static class TrainRendererExtensions {
+public static class TrailRendererExtensions {
 	/// <summary>
 	/// Resets a TrailRenderer by setting its time to zero and restoring it after the next fixed update.
 	/// </summary>
