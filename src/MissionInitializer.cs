@@ -80,7 +80,7 @@ public class MissionInitializer : MonoBehaviour {
         // terrain layers.
         gridCenter.y = 0;
         // Create a new grid
-        var gg = (GridGraph)active.astarData.AddGraph(typeof(CircleGridCraph));
+        var gg = (GridGraph)active.astarData.AddGraph(typeof(CircleGridGraph));
 		gg.nodeSize = 2;
         gg.center = gridCenter;
         // The grid spans the spawn diameter in 2-unit nodes; a radius of 50 gives floor(100/2) =

@@ -5,7 +5,7 @@ using UnityEngine;
 /// The nav grid of a mission's round area (MissionInitializer): nodes outside the circle inscribed
 /// in its width × depth are unwalkable.
 /// </summary>
-public class CircleGridCraph : GridGraph {
+public class CircleGridGraph : GridGraph {
 
 	protected override bool IsNodeWalkable (int x, int z, Vector3 position, bool walkable) {
 		// Node centres measured from the grid's centre, in nodes.
