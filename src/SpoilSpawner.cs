@@ -7,7 +7,7 @@ public class SpoilSpawner : MonoBehaviour {
 	public Transform spawnPoint;
 	public ScoringObject[] spoilPrefabs;
 	
-	public float spawnProbabily = 0.01f;
+	public float spawnProbability = 0.01f;
 	public float spawnDelay = 1f;
 	
 	private float lastSpawnCheck = 0f;
@@ -60,7 +60,7 @@ public class SpoilSpawner : MonoBehaviour {
 		if(!spoilSpawned && Time.time - lastSpawnCheck >= 0.1f)
 		{
 			lastSpawnCheck = Time.time;
-			if(Random.value < spawnProbabily)
+			if(Random.value < spawnProbability)
 			{				
 				DoSpoilSpawn(true);
 			}

@@ -20,7 +20,7 @@ public class XPDropGenerator : MonoBehaviour {
 	void OnEnable () {
         scoringObject = GetComponent<ScoringObject>();
         if (scoringObject != null) {
-            scoringObject.onObjectActivated += HandleonObjectActicated;
+            scoringObject.onObjectActivated += HandleonObjectActivated;
         }
       
         destroyableObject = GetComponent<DestroyableObject>();
@@ -35,7 +35,7 @@ public class XPDropGenerator : MonoBehaviour {
         xpLeft += Random.Range(xpMin, xpMax);
     }
 
-	void HandleonObjectActicated (ScoringObject self) {	
+	void HandleonObjectActivated (ScoringObject self) {	
 		dropPoint = scoringObject.position;
 		xpLeft += Random.Range(xpMin, xpMax);
 
@@ -52,7 +52,7 @@ public class XPDropGenerator : MonoBehaviour {
 
 	void OnDisable () {
         if (scoringObject != null) {
-            scoringObject.onObjectActivated -= HandleonObjectActicated;
+            scoringObject.onObjectActivated -= HandleonObjectActivated;
         }
 
         if (destroyableObject != null && generateOnHit) {

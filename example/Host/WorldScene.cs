@@ -225,7 +225,7 @@ public static class WorldScene
 			s.spawnPoint = Point("SpoilPoint", spoils, new Vector3(-3, 0, 0));
 			s.spoilPrefabs = new ScoringObject[] { food.GetComponent<ScoringObject>() };
 			s.spawnEffect = Obj("SpoilGlow", spoils);
-			s.spawnProbabily = 0.05f;
+			s.spawnProbability = 0.05f;
 			s.spawnDelay = 2f;
 		});
 
