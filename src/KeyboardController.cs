@@ -11,10 +11,8 @@ public float runSpeed = 1.5f;
 	
         bool run = Input.GetKey(KeyCode.LeftShift) || Input.GetKey(KeyCode.RightShift);
 
-        // The names are crossed: v carries the Horizontal axis and h the Vertical one, and the
-        // calls below rely on that.
-        var v = Input.GetAxis("Horizontal");
-        var h = Input.GetAxis("Vertical");
+        var h = Input.GetAxis("Horizontal");
+        var v = Input.GetAxis("Vertical");
 			
 		// Locking zeroes only movement; buttons and look axes keep their last values.
 		if (GameRoot.instance!=null && GameRoot.Game.controlsLocked) {
@@ -23,8 +21,8 @@ public float runSpeed = 1.5f;
 			return;	
 		}
 		
-        VirtualInput.SetAxis(VirtualInput.Axis.Horizontal, (run ? runSpeed : walkSpeed) * v);
-        VirtualInput.SetAxis(VirtualInput.Axis.Vertical, (run ? runSpeed : walkSpeed) * h);
+        VirtualInput.SetAxis(VirtualInput.Axis.Horizontal, (run ? runSpeed : walkSpeed) * h);
+        VirtualInput.SetAxis(VirtualInput.Axis.Vertical, (run ? runSpeed : walkSpeed) * v);
 		
         VirtualInput.SetButton(VirtualInput.Button.Fire, Input.GetButton("Fire1"));
 		VirtualInput.SetButton(VirtualInput.Button.FireAlt, Input.GetButton("Fire2"));
@@ -32,10 +30,10 @@ public float runSpeed = 1.5f;
         VirtualInput.SetButton(VirtualInput.Button.Run, run);
         // Forward and back keys also serve as gas and brake, and left and right as steering, for
         // vehicle control.
-        VirtualInput.SetButton(VirtualInput.Button.Gas, h > 0);
-        VirtualInput.SetButton(VirtualInput.Button.Break, h < 0);
-        VirtualInput.SetButton(VirtualInput.Button.SteerLeft, v < 0);
-        VirtualInput.SetButton(VirtualInput.Button.SteerRight, v > 0);
+        VirtualInput.SetButton(VirtualInput.Button.Gas, v > 0);
+        VirtualInput.SetButton(VirtualInput.Button.Break, v < 0);
+        VirtualInput.SetButton(VirtualInput.Button.SteerLeft, h < 0);
+        VirtualInput.SetButton(VirtualInput.Button.SteerRight, h > 0);
 	
 		if (absoluteMouseLook) {
         // Maps the cursor to -1..1 from the screen centre; for example x = 960 on a 1280-wide

@@ -134,11 +134,11 @@ public class PedestrianAI : MonoBehaviour
 		//play a sound if available
 		if (stateAnimation.sounds.Length > 0) {
 			if (stateAnimation.loopSound) {
-				AudioClip clipy = stateAnimation.sounds[0];
+				AudioClip loopClip = stateAnimation.sounds[0];
 				// A looped sound starts only if nothing is playing, so a clip already running
 				// carries on through state changes.
-				if (audio.clip != clipy && !audio.isPlaying) {
-					audio.clip = clipy;
+				if (audio.clip != loopClip && !audio.isPlaying) {
+					audio.clip = loopClip;
 					audio.loop = true;
 					audio.Play();
 				}

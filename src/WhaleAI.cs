@@ -64,14 +64,14 @@ public class WhaleAI : MonoBehaviour {
             // Visualise radius of this fish in world scene editor view.
             Vector3 pos, start;
             // Minus Vector3.left is the +X point, where the loop at angle zero also starts.
-            Vector3 firstpost = swimAroundPoint.position - Vector3.left * swimRadius;
-            start = firstpost;
+            Vector3 firstPoint = swimAroundPoint.position - Vector3.left * swimRadius;
+            start = firstPoint;
             for (float f = 0; f <= (Mathf.PI * 2); f += (Mathf.PI / 10)) {
                 pos = swimAroundPoint.position + new Vector3(Mathf.Cos(f) * swimRadius, 0, Mathf.Sin(f) * swimRadius);
                 Gizmos.DrawLine(start, pos);
                 start = pos;
             }
-            Gizmos.DrawLine(start, firstpost);
+            Gizmos.DrawLine(start, firstPoint);
         }
         // This fish's target point.
         if (targetSwimPoint != Vector3.zero) {
