@@ -10,11 +10,9 @@ public class MarkTargets : MonoBehaviour
 		ScoringObject[] objects = FindObjectsOfType<ScoringObject>();
 		foreach(ScoringObject obj in objects)
 		{
-			ScoringObjectType objectType = obj.objectType;
-
 			// Only active objects whose type is listed get marked, and an empty list marks
 			// nothing.
-			if(obj.gameObject.activeSelf && System.Array.IndexOf(targetTypes, objectType) != -1)
+			if(obj.gameObject.activeSelf && System.Array.IndexOf(targetTypes, obj.objectType) != -1)
 			{
 				GameRoot.UI.CreateMarkerFor(obj);
 				// A map item is always added, even if the object already carries one.

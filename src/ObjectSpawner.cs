@@ -31,8 +31,7 @@ public class ObjectSpawner : MonoBehaviour
 			
 			if(spawnedObject != null && spawnedObject.activeSelf)
 			{
-				bool canDespawn = despawnCondition;
-				if(canDespawn)
+				if(despawnCondition)
 				{
 					Debug.Log("ObjectSpawner > despawn " + objectPrefab);
 					spawnedObject.SetActive(false);
@@ -43,8 +42,7 @@ public class ObjectSpawner : MonoBehaviour
 			// be reactivated when spawnDistance is at least despawnDistance.
 			if(spawnedObject == null || spawnedObject.activeSelf == false)
 			{
-				bool canSpawn = spawnCondition;
-				if(canSpawn)
+				if(spawnCondition)
 				{
 					Debug.Log("ObjectSpawner > spawn " + objectPrefab);
 					if(spawnedObject == null)

@@ -90,9 +90,7 @@ public class TouchJoystick : MonoBehaviour {
 	Vector3 GetRelativeMousePosition(Vector2 screenPos) {
 		var camera = NGUITools.FindCameraForLayer(gameObject.layer);
         var mousePoint = camera.ScreenToWorldPoint(screenPos);
-        var localPosition = back.transform.worldToLocalMatrix.MultiplyPoint3x4(mousePoint);
-		
-		return localPosition ;
+        return back.transform.worldToLocalMatrix.MultiplyPoint3x4(mousePoint);
 	}
 	
 }

@@ -77,7 +77,7 @@ public class WaveSpawner : ZombieSpawner {
 				return 1f - (waveDelayTimeout + waveTimeout - (Time.time - lastWaveTime)) / waveDelayTimeout;
 			} else {
 				// Share of the current wave already removed; 2 left of 8 gives 0.75.
-				return 1f - (float) spawnTotal / (float) waveSize;
+				return 1f - (float) spawnTotal / waveSize;
 			}
 
 		}
