@@ -18,7 +18,7 @@ public class WakeOnTouch : MonoBehaviour {
 		if (!enabled || activated) return;
 
 		// A relative speed above 5 counts as a hard enough hit from a non-player object.
-		if (collision.gameObject.tag == "Player" || collision.relativeVelocity.magnitude > 5f) {
+		if (collision.gameObject.tag == "Player" || collision.relativeVelocity.magnitude > Config.MinCollisionPowerForNonPlayerObject) {
 			rigidbody.isKinematic = false;
 			rigidbody.useGravity = true;
 			activated = true;
